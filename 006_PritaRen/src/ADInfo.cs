@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.DirectoryServices;
+using System.DirectoryServices.AccountManagement;
+using System.Linq;
+
+namespace PritaRen
+{
+    public class ADInfo
+    {
+        /// <summary>
+        /// Lists every user in the current domain that has the keyname property; the keyname value
+        /// becomes Id and the other selected properties go to Values.
+        /// </summary>
+        public List<AdPerson> GetAdInfo(string keyname, List<string> adnames)
+        {
+            
+            try
+            {
+                List<AdPerson> returnedAdPersons = new List<AdPerson>();
+                using (PrincipalContext ctx = new PrincipalContext(ContextType.Domain,
+                    System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain()
+                        .Name))
+                {
+                    using (var searcher = new PrincipalSearcher(new UserPrincipal(ctx)))
+                    {
+                        // Loads all users in the domain before filtering, so the cost grows with
+                        // the size of the directory.
+                        List<System.DirectoryServices.AccountManagement.Principal> result = searcher.FindAll().ToList();
+                        // Any failure while reading entries ends the loop silently, and the
+                        // persons gathered so far are still returned.
+                        try
+                        {
+                            foreach (System.DirectoryServices.AccountManagement.Principal p in result)
+                            {
+                                    DirectoryEntry de = p.GetUnderlyingObject() as DirectoryEntry;
+                                    if (de != null)
+                                    {
+                                        List<string> de2 =
+                                            ListHelpers.CollectionToList<string>(de.Properties
+                                                .PropertyNames);
+
+                                        if (de2.Contains(keyname))
+                                        {
+                                            var adPerson = new AdPerson();
+                                            List<string> adpersonNames;
+                                            // With a filter, only properties present on the entry
+                                            // and named in adnames are kept, and keyname is added
+                                            // so Id is always set.
+                                            if (adnames != null && adnames.Any())
+                                            {
+                                                adpersonNames = de2.Where(adnames.Contains).ToList();
+                                                adpersonNames.Add(keyname);
+                                            }
+                                            else
+                                            {
+                                                // Without a filter, every property on the entry is
+                                                // copied, keyname included.
+                                                adpersonNames = de2.ToList();
+                                            }
+
+                                            PropertyCollection pc = de.Properties;
+                                            foreach (var name in adpersonNames)
+                                            {
+                                                if (name.Equals(keyname))
+                                                {
+                                                    adPerson.Id = pc[name].Value.ToString();
+                                                }
+                                                else
+                                                {
+                                                    // Only the first value of a multi-valued property is
+                                                    // kept; a duplicate name would throw from
+                                                    // Dictionary.Add.
+                                                    adPerson.Values.Add(name, pc[name].Value.ToString());
+                                                }
+                                            }
+
+                                            returnedAdPersons.Add(adPerson);
+                                        }
+                                    }
+                                }
+                            }
+                            catch
+                            { }
+                        }
+                    }
+
+                return returnedAdPersons;
+            }
+            catch (Exception e)
+            {
+                // Logs and rethrows, so callers still see the failure from opening the domain
+                // context.
+                Console.WriteLine(e);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Returns the property names set on the current user's directory entry, or an empty list
+        /// when there is no entry.
+        /// </summary>
+        public List<string> GetCurrentUserProbsFromAd()
+        {
+            List<string> res = new List<string>();
+
+            using (PrincipalContext context = new PrincipalContext(ContextType.Domain))
+            {
+                DirectoryEntry de = UserPrincipal.Current.GetUnderlyingObject() as DirectoryEntry;
+
+                if (de?.Properties.PropertyNames != null)
+                {
+                    foreach (var item in de.Properties.PropertyNames)
+                    {
+                        res.Add(item.ToString());
+                    }
+                    return res;
+                }
+            }
+
+            return res;
+        }
+
+        public class AdPerson
+        {
+            public AdPerson()
+            {
+                Values = new Dictionary<string, string>();
+            }
+
+            public string Id { get; set; }
+
+            public Dictionary<string, string> Values { get; }
+
+            /// <summary>
+            /// Returns the value for an exact, case-sensitive key match, or an empty string when
+            /// the key is absent.
+            /// </summary>
+            public string GetValueById(string id)
+            {
+                if (Values.Any(i => i.Key.Equals(id)))
+                {
+                    return Values.FirstOrDefault(i => i.Key.Equals(id)).Value;
+                }
+
+                return string.Empty;
+            }
+        }
+    }
+}

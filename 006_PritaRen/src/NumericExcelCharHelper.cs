@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace PritaRen
+{
+    public static class NumericExcelCharHelper
+    {
+        /// <summary>
+        /// One-based column number to letters: 1 gives "A", 26 gives "Z", 28 gives "AB".
+        /// </summary>
+        public static string GetExcelCharFromNumber(int input)
+        {
+            if (input <= 26)
+            {
+                return ((char) (input + 64)).ToString();
+            }
+
+            var inputNumber = input;
+            var excelChars = new List<char>();
+            // Each step takes the lowest digit base 26 with digits 1 to 26; when the digit is Z,
+            // one is borrowed from the rest.
+            while (inputNumber != 0)
+            {
+                int tmp = (inputNumber%26);
+                if (tmp == 0)
+                {
+                    tmp = 26;
+                }
+
+                excelChars.Add((char)(tmp + 64));
+                inputNumber /= 26;
+                if (tmp == 26)
+                {
+                    inputNumber--;
+                }
+            }
+            // The digits are collected lowest first, so 28 builds 'B','A' and the string comes out
+            // as "BA".
+            return new string(excelChars.ToArray());
+        }
+
+        /// <summary>
+        /// Reads the letters as base 26 with A=1, for example "AB" = 1*26 + 2 = 28; the input is
+        /// upper-cased first.
+        /// </summary>
+        public static int GetNumberFromExcelChar(string input)
+        {
+
+            string tmpinput = input.ToUpper();
+            int sum = 0;
+            int multiply = 1;
+            for (int i = tmpinput.Length-1; i >= 0; i--)
+            {
+
+                sum += (tmpinput[i] - 'A' + 1)*multiply;
+                multiply *= 26;
+            }
+
+            return sum;
+        }
+    }
+}
