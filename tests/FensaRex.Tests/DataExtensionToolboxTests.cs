@@ -1,0 +1,43 @@
+using System;
+using DataExtensionToolbox;
+using Xunit;
+
+namespace FensaRex.Tests
+{
+    public class DataExtensionToolboxTests
+    {
+        [Fact]
+        public void ParamsReadsSwitchesAndValuesAsDaConfiguratorPassesThem()
+        {
+            var startUpParams = new Params(new[] { "-default", "-FullUrl", "-name=value", "-port:9001", "-url=http://host:1/" });
+
+            Assert.True(startUpParams.ValueExists("DEFAULT"));
+            Assert.True(startUpParams.ValueExists("fullurl"));
+            Assert.False(startUpParams.ValueExists("missing"));
+            Assert.Equal("value", startUpParams.Value("NAME"));
+            Assert.Equal("9001", startUpParams.Value("port"));
+            Assert.Equal("http://host:1/", startUpParams.Value("url"));
+            Assert.Equal("", startUpParams.Value("default"));
+            Assert.Equal("", startUpParams.Value("missing"));
+        }
+
+        [Fact]
+        public void ParamsRefusesAnEmptyArgument()
+        {
+            Assert.Throws<ArgumentOutOfRangeException>(() => new Params(new[] { "" }));
+        }
+
+        [Fact]
+        public void DistinctListRefusesADuplicate()
+        {
+            var list = new DistinctList<string>();
+
+            Assert.True(list.Add("a"));
+            Assert.False(list.Add("a"));
+            Assert.False(list.AddRange(new[] { "b", "a", "c" }));
+            Assert.True(list.Contains("b"));
+            Assert.False(list.Contains("c"));
+            Assert.Equal(2, list.Count);
+        }
+    }
+}
