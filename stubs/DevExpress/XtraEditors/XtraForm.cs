@@ -1,0 +1,9 @@
+// Stands in for DevExpress.XtraEditors.XtraForm: a skinned form; here a plain Windows Forms form.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public class XtraForm : Form
+    {
+    }
+}
