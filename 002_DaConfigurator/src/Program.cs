@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using DataExtensionToolbox;
 using IMelroRen;
 using PritaRen;
 using KonvUiToolbox;

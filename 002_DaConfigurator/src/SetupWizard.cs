@@ -4,11 +4,10 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.ServiceProcess;
 using System.Windows.Forms;
-using Configurator;
-using DaConfigurator.Properties;
+using DataExtensionToolbox;
 using IMelroRen;
-using DortalinToolbox;
-using DortalinUiToolbox;
+using PritaRen;
+using KonvUiToolbox;
 
 namespace DaConfigurator
 {
