@@ -110,9 +110,10 @@ namespace DevExpress.XtraWizard
             if (e.Control is BaseWizardPage) UpdatePageView();
         }
 
-        protected override void OnResize(System.EventArgs e)
+        // Laid out here rather than on resize, so the form's font scaling of the children comes first.
+        protected override void OnLayout(LayoutEventArgs levent)
         {
-            base.OnResize(e);
+            base.OnLayout(levent);
             UpdatePageView();
         }
 
@@ -142,7 +143,7 @@ namespace DevExpress.XtraWizard
                 page.Visible = page == _selectedPage;
                 if (page != _selectedPage) continue;
                 if (exterior)
-                    page.SetBounds(ImageWidth + 16, 16, width - ImageWidth - 32, bar - 32);
+                    page.SetBounds(ImageWidth, 0, width - ImageWidth, bar);
                 else
                     page.SetBounds(16, HeaderHeight + 12, width - 32, bar - HeaderHeight - 24);
             }

@@ -65,6 +65,7 @@ namespace DevExpress.XtraWizard
         public BaseWelcomeWizardPage()
         {
             BackColor = Color.White;
+            Padding = new Padding(16);
             // Docking runs from the last added control, so the title and proceed text take their
             // rows before the body fills the rest.
             Controls.Add(Body);
