@@ -1,4 +1,4 @@
-using PritaRen;
+using DataExtensionToolbox;
 
 namespace IMelroRen
 {

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Security;
 using PritaRen;
 using KonvBririZaToolbox.Db;
-using KonvBririZaToolbox.Excel;
 using System.Reflection;
 
 namespace IMelroRen

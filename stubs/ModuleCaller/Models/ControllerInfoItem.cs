@@ -1,0 +1,10 @@
+// Stands in for ControllerInfoItem of the maker's ModuleCaller client: one program module listed by
+// the module server (ModuleCaller.GetTechControllerInfo).
+namespace ModuleCaller.Models
+{
+    public class ControllerInfoItem
+    {
+        public int ProgramCode { get; set; }
+        public string Version { get; set; }
+    }
+}
