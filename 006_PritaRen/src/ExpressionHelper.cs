@@ -11,7 +11,7 @@ namespace PritaRen
         /// Get <see cref="MemberInfo"/> from generic class for a field, this is done according to this link
         /// http://stackoverflow.com/a/5137013/305862
         /// </summary>
-        public static MemberInfo GetMemberInfoFromExpression<TClass>(Expression<Func<TClass, object>> key) where TClass : class
+        public static MemberInfo GetMemberInfoFromExpression<TClass>(this Expression<Func<TClass, object>> key) where TClass : class
         {
             // Handles only bodies of the form x => x.Member; with an object result, value-type
             // members arrive wrapped in a Convert node.

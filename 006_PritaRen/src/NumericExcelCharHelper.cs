@@ -35,8 +35,8 @@ namespace PritaRen
                     inputNumber--;
                 }
             }
-            // The digits are collected lowest first, so 28 builds 'B','A' and the string comes out
-            // as "BA".
+            // The digits are collected lowest first, so 28 builds 'B','A' and is reversed to "AB".
+            excelChars.Reverse();
             return new string(excelChars.ToArray());
         }
 

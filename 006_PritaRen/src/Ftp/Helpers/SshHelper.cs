@@ -16,7 +16,7 @@ namespace PritaRen.Ftp.Helpers
                     connectionDetails.Credentials?.Password ?? string.Empty));
         }
 
-        public static FtpItem ToFtpItem(this SftpFile sftpFile)
+        public static FtpItem ToFtpItem(this ISftpFile sftpFile)
         {
             // LastAccessTime is used as Date here, while the FTP mapping uses the modified time.
             // Sizes of 2 GiB or more overflow Convert.ToInt32.

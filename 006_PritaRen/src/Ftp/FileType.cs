@@ -1,0 +1,10 @@
+namespace PritaRen.Ftp
+{
+    public enum FileType
+    {
+        File,
+        Directory,
+        CurrentDirectory,
+        UpstreamDirectory
+    }
+}
