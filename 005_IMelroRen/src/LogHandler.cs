@@ -1,10 +1,16 @@
 using KonvToolboxWin;
+using Microsoft.Extensions.Logging;
 using System;
 
 namespace IMelroRen
 {
     public class LogHandler
     {
+        /// <summary>
+        /// The service's logger; entries go to the console and the event log under FensaRexService.
+        /// </summary>
+        public static ILogger Logger { get; } = LoggerFactory.CreateLogger("FensaRexService");
+
         /// <summary>
         /// When run interactively, the message goes to the console only, whatever onlyConsole says.
         /// When run as a service, the message goes to the event log unless onlyConsole is set, in
