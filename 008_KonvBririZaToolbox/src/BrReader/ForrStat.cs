@@ -1,4 +1,4 @@
-using IocToolbox;
+using PritaRen;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -211,7 +211,7 @@ namespace KonvBririZaToolbox.BrReader
         /// A null lejemaalId becomes 0. If that id (or any id) has no row, GetLejemaal returns
         /// all-zero numbers, and those zeros are used as company, property and unit.
         /// </summary>
-        public Int32 CreateIndflytGuideCopy(Int32? lejemaalId, DateTime inflyt, String bruger, Int32? forrstatcopyfromid, Boolean onlyCreateGuide = false)
+        public Int32 CreateIndflytGuideCopy(Int32? lejemaalId, DateTime inflyt, String bruger, Int32? forrstatcopyfromid = null, Boolean onlyCreateGuide = false)
         {
             LejerData result = GetLejemaal(lejemaalId.GetValueOrDefault());
             return CreateIndflytGuideCopy(result.SelskabNr, result.EjendomNr, result.LejemaalNr, inflyt, bruger, forrstatcopyfromid, onlyCreateGuide);
@@ -275,7 +275,7 @@ namespace KonvBririZaToolbox.BrReader
         /// A null lejerId becomes 0. The resolved tenant number is passed on so the move-out path
         /// can check that it is the current occupant.
         /// </summary>
-        public Int32 CreateFraflytGuideCopy(Int32? lejerId, DateTime indflytDato, String bruger, Int32? forrstatcopyfromid, Boolean onlyCreateGuide = false)
+        public Int32 CreateFraflytGuideCopy(Int32? lejerId, DateTime indflytDato, String bruger, Int32? forrstatcopyfromid = null, Boolean onlyCreateGuide = false)
         {
             LejerData result = GetLejer(lejerId.GetValueOrDefault());
             return CreateFraflytGuideCopy(result.SelskabNr, result.EjendomNr, result.LejemaalNr, result.LejerNr, indflytDato, bruger, forrstatcopyfromid, onlyCreateGuide);
@@ -300,7 +300,7 @@ namespace KonvBririZaToolbox.BrReader
                 }
             }
         }
-        public Int32 CreateIndflytGuideCopy(Int32 selskabNr, Int32 ejendomNr, Int32 lejemaalNr, DateTime inflyt, String bruger, Int32? forrstatcopyfromid, Boolean onlyCreateGuide = false)
+        public Int32 CreateIndflytGuideCopy(Int32 selskabNr, Int32 ejendomNr, Int32 lejemaalNr, DateTime inflyt, String bruger, Int32? forrstatcopyfromid = null, Boolean onlyCreateGuide = false)
         {
             using (SqlConnection connection = _ioccontainer.Create<SqlConnection>())
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Data.SqlClient;
-using IocToolbox;
+using PritaRen;
 
 namespace KonvBririZaToolbox.BrReader
 {

@@ -224,8 +224,8 @@ namespace KonvBririZaToolbox.BrReader
 
                     case Brconsts.BrTypeDateTime:
                         {
-                            var preamble1 = ValdafenDelphiSysStream.StreamReadByte(objektStream, 10);
-                            // Only 4 of the 10 bytes are reversed, and just the low 16 bits of the
+                            var preamble1 = ValdafenDelphiSysStream.StreamReadByte(objektStream, 8);
+                            // Only 4 of the 8 bytes are reversed, and just the low 16 bits of the
                             // result are kept as the OLE day number. Any time of day is therefore
                             // lost.
                             var intdata = BitConverter.ToUInt16(ValdafenDelphiSysStream.ReverseBytes(new byte[4] { preamble1[0], preamble1[1], preamble1[2], preamble1[3] }), 0);
@@ -263,8 +263,8 @@ namespace KonvBririZaToolbox.BrReader
 
                     case Brconsts.BrTypeOaDate:
                         {
-                            var preamble1 = ValdafenDelphiSysStream.StreamReadByte(objektStream, 8);
-                            // Same day-number decoding as the DateTime case, but over an 8-byte
+                            var preamble1 = ValdafenDelphiSysStream.StreamReadByte(objektStream, 10);
+                            // Same day-number decoding as the DateTime case, but over a 10-byte
                             // field.
                             var intdata = BitConverter.ToUInt16(ValdafenDelphiSysStream.ReverseBytes(new byte[4] { preamble1[0], preamble1[1], preamble1[2], preamble1[3] }), 0);
                             var val = DateTime.FromOADate(intdata);
@@ -281,6 +281,7 @@ namespace KonvBririZaToolbox.BrReader
                         }
 
                     case Brconsts.BrTypeXml:
+                    case Brconsts.BrTypeString32:
                         {
                             var val = ValdafenDelphiSysStream.StreamReadStr32(objektStream);
                             idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
@@ -346,7 +347,7 @@ namespace KonvBririZaToolbox.BrReader
                             var val = Convert.ToDateTime(fld.PropValue);
                             // The OLE date is rounded to whole days, and only its low 2 bytes are
                             // stored. The constant bytes 0x0E and 0x40 complete the field. Eight
-                            // bytes are written here, while ten are read back for type 17.
+                            // bytes are written, as read back for type 17.
                             var x = BitConverter.GetBytes(Convert.ToInt32(val.ToOADate()));
 
                             var val1 = new byte[10];
@@ -366,8 +367,8 @@ namespace KonvBririZaToolbox.BrReader
                             break;
                         }
 
-                    // Ten bytes are written with the day number at offsets 6 and 7, while only
-                    // eight are read back for type 5.
+                    // Ten bytes are written with the day number at offsets 6 and 7, as read
+                    // back for type 5.
                     case 5: //BrTypeOaDate:
                         {
                             var val = Convert.ToDateTime(fld.PropValue);
@@ -422,12 +423,13 @@ namespace KonvBririZaToolbox.BrReader
                                 ValdafenDelphiSysStream.StreamWriteByte(objektStream, 0);
                             break;
                         }
-                    // A type-12 value that is empty is written with no length at all, so the
-                    // stream carries only the name and type.
-                    case 12:
+                    // An empty type-12 value is written as a zero length.
+                    case 12: //BrTypeString32
                         {
                             if (!string.IsNullOrEmpty(fld.PropValue.ToString()))
                                 ValdafenDelphiSysStream.StreamWriteStrAscii32(objektStream, fld.PropValue.ToString());
+                            else
+                                ValdafenDelphiSysStream.StreamWriteInteger32(objektStream, 0);
                             break;
                         }
                 }

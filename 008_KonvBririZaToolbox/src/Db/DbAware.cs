@@ -119,13 +119,9 @@ namespace KonvBririZaToolbox.Db
         {
             return BririZaDatabase.GetDatetimeValueFromInt(value);
         }
-        /// <summary>
-        /// defaultValue is never passed on, so this overload behaves exactly like
-        /// GetValue&lt;T&gt;(value).
-        /// </summary>
         protected T GetValue<T>(object value, T defaultValue)
         {
-            return BririZaDatabase.GetValue<T>(value);
+            return BririZaDatabase.GetValue<T>(value, defaultValue);
         }
 
         protected T GetValue<T>(object value)

@@ -77,9 +77,9 @@ namespace KonvBririZaToolbox.Db
 
         private static string DateTimeToSqlString(DateTime value)
         {
-            // Style 121 parses yyyy-mm-dd hh:mi:ss.mmm. The fields are not zero-padded, as in
-            // 2020-3-5 7:4:9.5, and SQL Server reads the last part as 500 ms, not 5 ms.
-            return string.Format("convert(DateTime, '{0}-{1}-{2} {3}:{4}:{5}.{6}', 121)",value.Year, value.Month, value.Day, value.Hour, value.Minute, value.Second, value.Millisecond);
+            // Style 121 parses yyyy-mm-dd hh:mi:ss.mmm; the milliseconds are padded to three
+            // digits, since SQL Server reads ".5" as 500 ms.
+            return string.Format("convert(DateTime, '{0}-{1}-{2} {3}:{4}:{5}.{6:000}', 121)",value.Year, value.Month, value.Day, value.Hour, value.Minute, value.Second, value.Millisecond);
         }
 
         #endregion

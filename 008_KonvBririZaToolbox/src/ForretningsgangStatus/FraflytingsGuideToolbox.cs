@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Text;
-using StackToolbox;
+using PritaRen;
 using KonvBririZaToolbox.Db;
 using KonvBririZaToolbox.BrReader;
 using UsdDato;

@@ -8,7 +8,7 @@ using KonvBririZaToolbox.BrReader;
 using KonvBririZaToolbox.Db;
 using KonvBririZaToolbox.Forretningsgang;
 using KonvBririZaToolbox.Kode;
-using StackToolbox;
+using PritaRen;
 using UsdDato;
 
 namespace KonvBririZaToolbox.ForretningsgangStatus
