@@ -60,9 +60,13 @@ namespace DaConfigurator
         private static void DefaultSetup()
         {
             // An existing ServerPort is kept. 9001 is added only when the key is absent.
-            if (Configuration.AppSettings.Settings.AllKeys.FirstOrDefault(k => k.Equals("ServerPort")) == null) Configuration.AppSettings.Settings.Add("ServerPort", "9001");
-
-            Configuration.Save();
+            if (Configuration.AppSettings.Settings.AllKeys.FirstOrDefault(k => k.Equals("ServerPort")) == null)
+            {
+                Configuration.AppSettings.Settings.Add("ServerPort", "9001");
+                // Saved only when changed: Mono's Save drops an appSettings section that was read
+                // but not modified.
+                Configuration.Save();
+            }
 
 
             if (FensaRexSettings.Setting == null)
