@@ -457,7 +457,7 @@ namespace KonvBririZaToolbox.BrReader
             StringBuilder sb = new StringBuilder("");
             foreach (var fld in ForrStatDataList)
             {
-                sb.AppendLine(fld.PropName + "=" + fld.PropValue?.ToString());
+                sb.Append(fld.PropName + "=" + fld.PropValue?.ToString() + "\r\n");
             }
             ValdafenDelphiSysStream.StreamWriteStrAsciiNoLength(objektStream, sb.ToString());
 

@@ -327,9 +327,8 @@ END";
         private void LoadDbId(string dbid)
         {
             Initializer.RegisterEncoding();
-            // KeyExists compares against null, and Registry.GetValue returns null only when the
-            // key itself is missing. An existing key without DBSERVER yields "" and passes this
-            // check.
+            // KeyExists opens the profile key itself (Mono's Registry.GetValue gives the default
+            // rather than null for a missing key), so an existing key without DBSERVER passes.
             if (!KeyExists(dbid))
             {
                 throw new Exception("DbId '" + dbid + "' findes ikke, prøv at starte BririZa med en anden DbId");
@@ -384,7 +383,10 @@ END";
 
         private static bool KeyExists(string dbid)
         {
-            return ReadString(dbid, "DBSERVER") != null;
+            using (var key = Registry.CurrentUser.OpenSubKey(@"Software\Valdafen System Design\" + dbid))
+            {
+                return key != null;
+            }
         }
 
         private static bool IsIntegrated(string dbid)
