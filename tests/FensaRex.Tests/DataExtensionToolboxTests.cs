@@ -35,8 +35,8 @@ namespace FensaRex.Tests
             Assert.True(list.Add("a"));
             Assert.False(list.Add("a"));
             Assert.False(list.AddRange(new[] { "b", "a", "c" }));
-            Assert.True(list.Contains("b"));
-            Assert.False(list.Contains("c"));
+            Assert.Contains("b", list);
+            Assert.DoesNotContain("c", list);
             Assert.Equal(2, list.Count);
         }
     }
