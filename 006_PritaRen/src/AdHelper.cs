@@ -13,7 +13,7 @@ namespace PritaRen
         {
             return IPGlobalProperties.GetIPGlobalProperties()
                 .DomainName.ToLower(CultureInfo.InvariantCulture)
-                .Equals("ad.corp.example");
+                .Equals("ad.valdafen.example");
         }
     }
 }
