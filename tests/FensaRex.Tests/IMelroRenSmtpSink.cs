@@ -10,7 +10,8 @@ namespace FensaRex.Tests
 {
     /// <summary>
     /// A minimal SMTP server on 127.0.0.1 and a free port for MailHandler tests: it accepts one
-    /// session at a time and keeps each message's envelope and DATA text.
+    /// session at a time and keeps each message's envelope and DATA text. With auth it offers
+    /// AUTH PLAIN and LOGIN and keeps the decoded credentials in the message.
     /// </summary>
     public sealed class IMelroRenSmtpSink : IDisposable
     {
@@ -19,8 +20,11 @@ namespace FensaRex.Tests
         public string Host => ((IPEndPoint)_listener.LocalEndpoint).Address.ToString();
         public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
 
-        public IMelroRenSmtpSink()
+        private readonly bool _auth;
+
+        public IMelroRenSmtpSink(bool auth = false)
         {
+            _auth = auth;
             _listener.Start();
             Task.Run(Serve);
         }
@@ -43,7 +47,24 @@ namespace FensaRex.Tests
                     while ((line = reader.ReadLine()) != null)
                     {
                         var command = line.ToUpperInvariant();
-                        if (command.StartsWith("DATA"))
+                        if (_auth && command.StartsWith("EHLO"))
+                        {
+                            writer.WriteLine("250-localhost");
+                            writer.WriteLine("250 AUTH PLAIN LOGIN");
+                        }
+                        else if (command.StartsWith("AUTH PLAIN"))
+                        {
+                            var credentials = line.Length > 11 ? line.Substring(11) : Prompt(reader, writer, "");
+                            message.AppendLine("AUTH " + Decode(credentials).Replace('\0', ' ').Trim());
+                            writer.WriteLine("235 OK");
+                        }
+                        else if (command.StartsWith("AUTH LOGIN"))
+                        {
+                            var user = Decode(Prompt(reader, writer, "VXNlcm5hbWU6"));
+                            message.AppendLine("AUTH " + user + " " + Decode(Prompt(reader, writer, "UGFzc3dvcmQ6")));
+                            writer.WriteLine("235 OK");
+                        }
+                        else if (command.StartsWith("DATA"))
                         {
                             writer.WriteLine("354 End data with <CR><LF>.<CR><LF>");
                             while ((line = reader.ReadLine()) != null && line != ".")
@@ -67,6 +88,14 @@ namespace FensaRex.Tests
                 }
             }
         }
+
+        private static string Prompt(StreamReader reader, StreamWriter writer, string challenge)
+        {
+            writer.WriteLine("334 " + challenge);
+            return reader.ReadLine();
+        }
+
+        private static string Decode(string base64) => Encoding.UTF8.GetString(Convert.FromBase64String(base64));
 
         public void Dispose() => _listener.Stop();
     }

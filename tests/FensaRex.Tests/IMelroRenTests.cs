@@ -242,6 +242,23 @@ public class Fejler : Eksport
         }
 
         [Fact]
+        public void SendMailLogsInWithTheDecryptedPassword()
+        {
+            using (var server = new IMelroRenSmtpSink(auth: true))
+            {
+                var result = MailHandler.SendMail(null, new MailSettings
+                {
+                    Server = server.Host, Port = server.Port, UserLogin = true,
+                    UserName = "smtpbruger", UserPassword = EncryptionSecurity.Encrypt("smtpkode"),
+                    From = "service@fensarex.test", To = "a@fensarex.test", Subject = "x", Body = "x"
+                });
+
+                Assert.Equal(InfoMessageType.Infomessage, result.InfoType);
+                Assert.Contains("AUTH smtpbruger smtpkode", Assert.Single(server.Messages));
+            }
+        }
+
+        [Fact]
         public void SendMailReturnsAnErrorForABadAddress()
         {
             using (var server = new IMelroRenSmtpSink())
