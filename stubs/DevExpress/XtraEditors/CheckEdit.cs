@@ -14,6 +14,8 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemCheckEdit Properties { get; }
 
+        public IStyleController StyleController { get; set; }
+
         public object EditValue
         {
             get => Checked;

@@ -13,5 +13,7 @@ namespace DevExpress.XtraEditors
         }
 
         public AppearanceObject Appearance { get; }
+
+        public ImageAlignToText ImageAlignToText { get; set; }
     }
 }

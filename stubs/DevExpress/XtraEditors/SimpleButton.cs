@@ -12,5 +12,7 @@ namespace DevExpress.XtraEditors
         }
 
         public AppearanceObject Appearance { get; }
+
+        public IStyleController StyleController { get; set; }
     }
 }

@@ -14,6 +14,8 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemTextEdit Properties { get; }
 
+        public IStyleController StyleController { get; set; }
+
         public object EditValue
         {
             get => Text;

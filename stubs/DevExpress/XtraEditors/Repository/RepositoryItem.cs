@@ -70,3 +70,74 @@ namespace DevExpress.XtraEditors.Repository
         }
     }
 }
+
+namespace DevExpress.XtraEditors.Repository
+{
+    using System;
+    using DevExpress.Utils;
+    using DevExpress.XtraEditors.Controls;
+
+    /// <summary>Settings of an editor with buttons beside its text.</summary>
+    public class RepositoryItemButtonEdit : RepositoryItem
+    {
+        public RepositoryItemButtonEdit(Control ownerEdit) : base(ownerEdit)
+        {
+        }
+
+        public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
+    }
+
+    public class RepositoryItemComboBox : RepositoryItemButtonEdit
+    {
+        public RepositoryItemComboBox(ComboBox ownerEdit) : base(ownerEdit)
+        {
+            Items = new ComboBoxItemCollection(ownerEdit);
+        }
+
+        public ComboBoxItemCollection Items { get; }
+    }
+
+    public class RepositoryItemCheckedComboBoxEdit : RepositoryItemButtonEdit
+    {
+        public RepositoryItemCheckedComboBoxEdit(Control ownerEdit) : base(ownerEdit)
+        {
+        }
+
+        public CheckedListBoxItemCollection Items { get; } = new CheckedListBoxItemCollection();
+
+        public CheckedListBoxItemCollection GetItems() => Items;
+    }
+
+    /// <summary>The mask an editor takes its input with; a date editor edits in this format.</summary>
+    public class MaskProperties
+    {
+        private string _editMask = string.Empty;
+
+        internal Action Changed;
+
+        public string EditMask { get => _editMask; set { _editMask = value ?? string.Empty; Changed?.Invoke(); } }
+    }
+
+    public class RepositoryItemDateEdit : RepositoryItemButtonEdit
+    {
+        public RepositoryItemDateEdit(DateTimePicker ownerEdit, Action formatChanged) : base(ownerEdit)
+        {
+            DisplayFormat.Changed = formatChanged;
+            EditFormat.Changed = formatChanged;
+            Mask.Changed = formatChanged;
+        }
+
+        public FormatInfo DisplayFormat { get; } = new FormatInfo();
+
+        public FormatInfo EditFormat { get; } = new FormatInfo();
+
+        public MaskProperties Mask { get; } = new MaskProperties();
+
+        /// <summary>Settings of the time part of the drop-down calendar.</summary>
+        public RepositoryItemButtonEdit CalendarTimeProperties { get; } = new RepositoryItemButtonEdit(null);
+
+        public VistaCalendarViewStyle VistaCalendarViewStyle { get; set; }
+
+        public VistaCalendarInitialViewStyle VistaCalendarInitialViewStyle { get; set; }
+    }
+}

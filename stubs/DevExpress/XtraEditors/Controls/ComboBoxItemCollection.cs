@@ -1,0 +1,34 @@
+// Stands in for DevExpress.XtraEditors.Controls.ComboBoxItemCollection: the items of a combo box
+// editor, kept in the Windows Forms ComboBox that shows them.
+using System.Collections;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public class ComboBoxItemCollection : IEnumerable
+    {
+        private readonly ComboBox _owner;
+
+        public ComboBoxItemCollection(ComboBox owner)
+        {
+            _owner = owner;
+        }
+
+        public int Count => _owner.Items.Count;
+
+        public object this[int index] => _owner.Items[index];
+
+        public int Add(object item) => _owner.Items.Add(item);
+
+        public void AddRange(ICollection items)
+        {
+            foreach (var item in items) _owner.Items.Add(item);
+        }
+
+        public void Clear() => _owner.Items.Clear();
+
+        public int IndexOf(object item) => _owner.Items.IndexOf(item);
+
+        public IEnumerator GetEnumerator() => _owner.Items.GetEnumerator();
+    }
+}
