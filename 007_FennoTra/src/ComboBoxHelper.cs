@@ -7,6 +7,6 @@ namespace FennoTra
         /// <summary>
         /// Converts the sequence so every item is added in one call.
         /// </summary>
-        public static void AddRange<T>(this ComboBoxItemCollection boxItemCollection, System.Collections.Generic.IEnumerable<T> list) => boxItemCollection.AddRange(DortalinToolbox.ListHelpers.ToCollection(list));
+        public static void AddRange<T>(this ComboBoxItemCollection boxItemCollection, System.Collections.Generic.IEnumerable<T> list) => boxItemCollection.AddRange(PritaRen.ListHelpers.ToCollection(list));
     }
 }

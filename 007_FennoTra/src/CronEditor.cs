@@ -9,9 +9,9 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTab;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
-using DortalinToolbox;
+using PritaRen;
 using FennoTra.Cron;
-using DortalinToolboxWin;
+using KonvToolboxWin;
 using DayOfWeek = FennoTra.Cron.DayOfWeek;
 
 namespace FennoTra
@@ -153,7 +153,7 @@ namespace FennoTra
             OutputTextBox.Text = CreateCronPiece();
         }
 
-        private void OutputTextBox_Pasted(object sender, ClipboardEventArgs e)
+        private void OutputTextBox_Pasted(object sender, DevExpressClipboardEventArgs e)
         {
             UserPasteCron(e.ClipboardText);
         }
@@ -770,7 +770,7 @@ namespace FennoTra
             this.ResetButton = new DevExpress.XtraEditors.SimpleButton();
             this.ClearButton = new DevExpress.XtraEditors.SimpleButton();
             this.SaveButton = new DevExpress.XtraEditors.SimpleButton();
-            this.OutputTextBox = new DortalinToolboxWin.ClipboardTextBox();
+            this.OutputTextBox = new ClipboardTextEdit();
             this.InputTextEdit = new DevExpress.XtraEditors.TextEdit();
             this.Root = new DevExpress.XtraLayout.LayoutControlGroup();
             this.InputItem = new DevExpress.XtraLayout.LayoutControlItem();
@@ -2001,7 +2001,7 @@ namespace FennoTra
             this.OutputTextBox.BackColor = System.Drawing.Color.WhiteSmoke;
             resources.ApplyResources(this.OutputTextBox, "OutputTextBox");
             this.OutputTextBox.Name = "OutputTextBox";
-            this.OutputTextBox.Pasted += new System.EventHandler<DortalinToolboxWin.ClipboardEventArgs>(this.OutputTextBox_Pasted);
+            this.OutputTextBox.Pasted += new System.EventHandler<DevExpressClipboardEventArgs>(this.OutputTextBox_Pasted);
             this.OutputTextBox.TextChanged += new System.EventHandler(this.OutputTextEdit_EditValueChanged);
             this.OutputTextBox.Leave += new System.EventHandler(this.OutputTextEdit_Leave);
             // 
@@ -2342,7 +2342,7 @@ namespace FennoTra
         private DevExpress.XtraEditors.PanelControl DisplayPanel;
         private DevExpress.XtraLayout.LayoutControl DisplayLayoutControl;
         private DevExpress.XtraLayout.LayoutControlGroup Root;
-        private DortalinToolboxWin.ClipboardTextBox OutputTextBox;
+        private ClipboardTextEdit OutputTextBox;
         private DevExpress.XtraEditors.TextEdit InputTextEdit;
         private DevExpress.XtraLayout.LayoutControlItem InputItem;
         private DevExpress.XtraLayout.LayoutControlItem OutputItem;

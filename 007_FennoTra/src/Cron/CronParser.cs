@@ -297,8 +297,9 @@ namespace FennoTra.Cron
             if (dayOfMonthString.Equals("L"))
                 return new List<DayOfWeekPeriodicity> { DayOfWeekPeriodicity.Day };
 
+            // The field numbers weekdays from Sunday = 1, the enum from Sunday = 0.
             if (dayOfWeekString.Contains("L") && int.TryParse(dayOfWeekString.FirstOrDefault().ToString(), out int weekDay))
-                return new List<DayOfWeekPeriodicity> { (DayOfWeekPeriodicity)weekDay };
+                return new List<DayOfWeekPeriodicity> { (DayOfWeekPeriodicity)(weekDay - 1) };
             
             if(Enum.TryParse(dayOfWeekString, true, out DayOfWeekPeriodicity weekDayPeriodicity))
                 return new List<DayOfWeekPeriodicity> { weekDayPeriodicity };

@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.Utils.Extensions;
 using DevExpress.XtraEditors;
-using DortalinToolbox;
+using PritaRen;
 
 namespace FennoTra.DynamicForm
 {
