@@ -20,16 +20,24 @@ namespace DevExpress.XtraEditors
 
         public IStyleController StyleController { get; set; }
 
+        private DateTime _date = DateTime.Today;
+
+        /// <summary>The value edited; only its time of day is shown and changed, so any date (even
+        /// one outside the picker's range) is kept as it is.</summary>
         public DateTime Time
         {
-            get => Value;
-            set => Value = value;
+            get => _date + Value.TimeOfDay;
+            set
+            {
+                _date = value.Date;
+                Value = DateTime.Today + value.TimeOfDay;
+            }
         }
 
         public object EditValue
         {
-            get => Value;
-            set => Value = value is DateTime time ? time : DateTime.Today;
+            get => Time;
+            set => Time = value is DateTime time ? time : DateTime.Today;
         }
 
         public event EventHandler EditValueChanged;
