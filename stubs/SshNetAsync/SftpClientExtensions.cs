@@ -20,13 +20,5 @@ namespace Renci.SshNet.Async
             return Task.Factory.FromAsync(
                 (callback, state) => client.BeginUploadFile(input, path, callback, state), client.EndUploadFile, null);
         }
-
-        public static Task<IEnumerable<FileInfo>> SynchronizeDirectoriesAsync(this SftpClient client,
-            string sourcePath, string destinationPath, string searchPattern)
-        {
-            return Task<IEnumerable<FileInfo>>.Factory.FromAsync(
-                (callback, state) => client.BeginSynchronizeDirectories(sourcePath, destinationPath, searchPattern, callback, state),
-                client.EndSynchronizeDirectories, null);
-        }
     }
 }

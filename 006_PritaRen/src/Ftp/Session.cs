@@ -36,7 +36,9 @@ namespace PritaRen.Ftp
                 using (var sftpClient = new SftpClient(_connectionDetails.ToConnectionInfo()))
                 {
                     sftpClient.Connect();
-                    sftpClient.SynchronizeDirectories(remotePath, localPath, searchPattern);
+                    // SftpClient.SynchronizeDirectories copies a local folder up to the server, so
+                    // the remote files are fetched with GetFiles, as in the FTP branch.
+                    GetFiles(remotePath, localPath, searchPattern);
                     if (move)
                         RemoveFiles(remotePath, searchPattern);
                 }
@@ -297,7 +299,7 @@ namespace PritaRen.Ftp
                 using (var sftpClient = new SftpClient(_connectionDetails.ToConnectionInfo()))
                 {
                     sftpClient.Connect();
-                    await sftpClient.SynchronizeDirectoriesAsync(remotePath, localPath, searchPattern);
+                    await GetFilesAsync(remotePath, localPath, searchPattern);
                     if (move)
                         await RemoveFilesAsync(remotePath, searchPattern);
                 }
