@@ -154,5 +154,31 @@ namespace FensaRex.Tests
             Assert.Equal("2024-05-06T07_08_09FensaRexSettings.xml", name);
             Assert.Equal("a_b_c_d", PathHelper.FixFileName("a/b\\c|d", '_'));
         }
+    
+
+        [Fact]
+        public void GetDbNameJoinsServerAndDatabaseOrGivesNull()
+        {
+            Assert.Equal("sql01_Sales", DbUtilityHelper.GetDbName("Data Source=sql01;Initial Catalog=Sales;Integrated Security=True"));
+            Assert.Null(DbUtilityHelper.GetDbName("not a connection string"));
+        }
+
+        public class PritaRenForm
+        {
+            public int Number { get; set; }
+
+            public string Text { get; set; }
+        }
+
+        [Fact]
+        public void MemberInfoComesFromAValueMemberExpressionOnly()
+        {
+            System.Linq.Expressions.Expression<Func<PritaRenForm, object>> number = f => f.Number;
+            System.Linq.Expressions.Expression<Func<PritaRenForm, object>> text = f => f.Text;
+
+            Assert.Equal("Number", number.GetMemberInfoFromExpression().Name);
+            Assert.Null(text.GetMemberInfoFromExpression());
+            Assert.Equal(5, ExpressionHelper.GetExpression<PritaRenForm, object>(typeof(PritaRenForm).GetProperty("Number")).Compile()(new PritaRenForm { Number = 5 }));
+        }
     }
 }
