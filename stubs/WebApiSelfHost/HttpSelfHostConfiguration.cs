@@ -1,0 +1,18 @@
+// Stands in for System.Web.Http.SelfHost.HttpSelfHostConfiguration (package Microsoft.AspNet.WebApi.SelfHost,
+// not served here): the Web API configuration of a self-hosted server and the address it listens at.
+namespace System.Web.Http.SelfHost
+{
+    public class HttpSelfHostConfiguration : HttpConfiguration
+    {
+        public HttpSelfHostConfiguration(string baseAddress) : this(new Uri(baseAddress))
+        {
+        }
+
+        public HttpSelfHostConfiguration(Uri baseAddress) : base(new HttpRouteCollection(baseAddress.AbsolutePath))
+        {
+            BaseAddress = baseAddress;
+        }
+
+        public Uri BaseAddress { get; }
+    }
+}
