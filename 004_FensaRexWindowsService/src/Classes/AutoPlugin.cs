@@ -1,5 +1,5 @@
 using IMelroRen;
-using PritaRen;
+using DataExtensionToolbox;
 
 namespace FensaRex.WindowsService.Classes
 {

@@ -5,7 +5,6 @@ using PritaRen;
 using KonvToolboxWin;
 using Microsoft.Extensions.Logging;
 using ModuleCaller;
-using ModuleCaller.Interfaces;
 using ModuleCaller.Models;
 using Newtonsoft.Json.Linq;
 using System;
@@ -78,8 +77,11 @@ namespace FensaRex.WindowsService.Controllers
             pluginData.Data = (CData)data;
 
             var index = item.Settings.IndexOf(setting => setting.Equals(pluginData));
-            item.Settings[index] = pluginData;
-
+            if (index < 0)
+                item.Settings = item.Settings.Concat(new[] { pluginData }).ToArray();
+            else
+                item.Settings[index] = pluginData;
+            SettingsLoader.SetServerSettings(settings, null);
         }
 
         [HttpGet]
@@ -242,7 +244,7 @@ namespace FensaRex.WindowsService.Controllers
         {
             var model = new FensaRexSettingUser
             {
-                UserType = (CData)UserType.NoUser.ToString()
+                UserType = (CData)UserType.Invalid.ToString()
             };
 
             var settings = SettingsLoader.GetServerSettings(null);
@@ -260,7 +262,7 @@ namespace FensaRex.WindowsService.Controllers
 
             switch (loginType)
             {
-                case UserLoginType.LocalUser:
+                case UserLoginType.Password:
                     if(user.Password!=null)                    
                     {
                         var pwdCompare = EncryptionSecurity.Decrypt(user.Password.ToString());
@@ -269,7 +271,7 @@ namespace FensaRex.WindowsService.Controllers
                             return user;
                     }
                     break;
-                case UserLoginType.Local:
+                case UserLoginType.Ad:
                     return user;
             }
 
@@ -282,7 +284,7 @@ namespace FensaRex.WindowsService.Controllers
         {
             var model = new FensaRexSettingUser
             {
-                UserType = (CData)UserType.NoUser.ToString()
+                UserType = (CData)UserType.Invalid.ToString()
             };
 
             var settings = SettingsLoader.GetServerSettings(null);
