@@ -6,5 +6,7 @@ namespace ModuleCaller.Models
     {
         public int ProgramCode { get; set; }
         public string Version { get; set; }
+        /// <summary>Where the module's assembly is fetched from (the service's Server/InstallPlugin).</summary>
+        public string DownloadLink { get; set; }
     }
 }
