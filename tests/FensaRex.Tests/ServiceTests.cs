@@ -8,7 +8,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using IMelroRen;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PritaRen;
 using Xunit;
@@ -141,13 +140,12 @@ namespace FensaRex.Tests
             var response = Get(url);
             var body = response.Content.ReadAsStringAsync().Result;
             Assert.True(response.IsSuccessStatusCode, $"{url}: {response.StatusCode} {body}\n{_host.Output}");
-            return JsonConvert.DeserializeObject<T>(body);
+            return response.Content.ReadAsAsync<T>().Result;
         }
 
         private void Post(string url, object value)
         {
-            var content = new StringContent(JsonConvert.SerializeObject(value), Encoding.UTF8, "application/json");
-            var response = _host.Client.PostAsync(url, content).Result;
+            var response = _host.Client.PostAsJsonAsync(url, value).Result;
             Assert.True(response.IsSuccessStatusCode, $"{url}: {response.StatusCode} {response.Content.ReadAsStringAsync().Result}");
         }
 
