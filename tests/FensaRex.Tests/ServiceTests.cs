@@ -108,6 +108,22 @@ namespace FensaRex.Tests
             };
         }
 
+        public HttpResponseMessage Get(string url) => Client.GetAsync(url).Result;
+
+        public T Get<T>(string url)
+        {
+            var response = Get(url);
+            var body = response.Content.ReadAsStringAsync().Result;
+            Assert.True(response.IsSuccessStatusCode, $"{url}: {response.StatusCode} {body}\n{Output}");
+            return response.Content.ReadAsAsync<T>().Result;
+        }
+
+        public void Post(string url, object value)
+        {
+            var response = Client.PostAsJsonAsync(url, value).Result;
+            Assert.True(response.IsSuccessStatusCode, $"{url}: {response.StatusCode} {response.Content.ReadAsStringAsync().Result}");
+        }
+
         public void Dispose()
         {
             if (!_process.HasExited)
@@ -133,21 +149,11 @@ namespace FensaRex.Tests
             _host = host;
         }
 
-        private HttpResponseMessage Get(string url) => _host.Client.GetAsync(url).Result;
+        private HttpResponseMessage Get(string url) => _host.Get(url);
 
-        private T Get<T>(string url)
-        {
-            var response = Get(url);
-            var body = response.Content.ReadAsStringAsync().Result;
-            Assert.True(response.IsSuccessStatusCode, $"{url}: {response.StatusCode} {body}\n{_host.Output}");
-            return response.Content.ReadAsAsync<T>().Result;
-        }
+        private T Get<T>(string url) => _host.Get<T>(url);
 
-        private void Post(string url, object value)
-        {
-            var response = _host.Client.PostAsJsonAsync(url, value).Result;
-            Assert.True(response.IsSuccessStatusCode, $"{url}: {response.StatusCode} {response.Content.ReadAsStringAsync().Result}");
-        }
+        private void Post(string url, object value) => _host.Post(url, value);
 
         private void ChangeSettings(Action<FensaRexSetting> change)
         {
@@ -280,6 +286,28 @@ namespace FensaRex.Tests
             Assert.True(File.Exists(runs), _host.Output);
             Assert.Contains("TestDb", File.ReadAllText(runs));
             Assert.DoesNotContain("StoreDb", File.ReadAllText(runs));
+        }
+    }
+
+    public class ServicePluginRemovalTests : IClassFixture<ServiceHostFixture>
+    {
+        private readonly ServiceHostFixture _host;
+
+        public ServicePluginRemovalTests(ServiceHostFixture host)
+        {
+            _host = host;
+        }
+
+        [Fact]
+        public void InstallPluginRemovesThePluginFile()
+        {
+            var code = ServiceHostFixture.ExampleCode;
+            Assert.True(_host.Get<bool>($"Server/InstallPlugin?programCode={code}&install=false"));
+
+            Assert.False(File.Exists(Path.Combine(_host.Folder, "ExamplePlugin.dll")));
+            Assert.DoesNotContain(_host.Get<ApiInfo[]>("Settings/PluginList"), p => p.ProgramCode == code);
+            Assert.Equal(HttpStatusCode.BadRequest, _host.Get($"Invoke/StartPluginFromProgramCodeOnDatabase?programCode={code}&databaseName=TestDb").StatusCode);
+            Assert.False(_host.Get<bool>($"Server/InstallPlugin?programCode={code}&install=false"));
         }
     }
 }
