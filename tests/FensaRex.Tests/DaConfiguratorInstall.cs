@@ -137,6 +137,7 @@ namespace FensaRex.Tests
                     EventHandler idle = null;
                     idle = (s, e) =>
                     {
+                        if (Application.OpenForms.Count == 0) return;
                         Application.Idle -= idle;
                         var form = Application.OpenForms[0];
                         try

@@ -117,11 +117,11 @@ namespace FensaRex.Tests
                     // database page (no SQL Server), so the pages are selected as Next would show them.
                     var wizard = Find<WizardControl>(form, "wizardControl1");
                     wizard.SelectedPage = Find<WizardPage>(form, "wizardPage2");
-                    Find<TextBox>(form, "brugertb").Text = "chef";
-                    Find<TextBox>(form, "passwordedt").Text = "ny kode";
+                    Find<Control>(form, "brugertb").Text = "chef";
+                    Find<Control>(form, "passwordedt").Text = "ny kode";
                     Find<RadioButton>(form, "pwchk").Checked = true;
                     wizard.SelectedPage = Find<WizardPage>(form, "serverpage");
-                    Find<TextBox>(form, "portedt").Text = "9200";
+                    Find<Control>(form, "portedt").Text = "9200";
                     wizard.SelectedPage = wizard.Pages.Last();
                     Click(form, "&Afslut");
                 });
