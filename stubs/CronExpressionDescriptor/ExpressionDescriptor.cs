@@ -136,10 +136,14 @@ namespace CronExpressionDescriptor
                 {
                     if (second == "0" || _options.Verbose) result.Add(P("everyMinute"));
                 }
-                else if (minute == "0" && hour == "*" && second == "0")
+                else if (minute == "0" && second == "0")
                 {
-                    result.Add(P("everyHour"));
-                    return result;
+                    // On the hour: the hour field alone tells when.
+                    if (hour == "*")
+                    {
+                        result.Add(P("everyHour"));
+                        return result;
+                    }
                 }
                 else result.Add(Field(minute, "everyNMinutes", "minuteSingle", "minuteRange", "minuteStart", v => v));
 

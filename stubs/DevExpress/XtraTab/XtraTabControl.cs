@@ -15,8 +15,15 @@ namespace DevExpress.XtraTab
             get => SelectedTab as XtraTabPage;
             set
             {
-                if (TabPages.Contains(value)) SelectedTab = value;
-                else _selectedPage = value;
+                if (!TabPages.Contains(value))
+                {
+                    _selectedPage = value;
+                    return;
+                }
+
+                SelectedTab = value;
+                // Mono's tab control tells of a new selection only once it has a window.
+                OnPageChanged();
             }
         }
 
@@ -25,6 +32,11 @@ namespace DevExpress.XtraTab
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
+            OnPageChanged();
+        }
+
+        private void OnPageChanged()
+        {
             var previous = _selectedPage;
             _selectedPage = SelectedTabPage;
             if (previous != _selectedPage) SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, _selectedPage));
@@ -40,6 +52,7 @@ namespace DevExpress.XtraTab
             if (_selectedPage != null && TabPages.Contains(_selectedPage) && SelectedTab != _selectedPage)
             {
                 SelectedTab = _selectedPage;
+                OnPageChanged();
             }
         }
     }
