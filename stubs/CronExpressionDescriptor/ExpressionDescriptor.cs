@@ -65,6 +65,8 @@ namespace CronExpressionDescriptor
             ["monthRange"] = new[] { "{0} through {1}", "{0} til {1}" },
             ["monthStart"] = new[] { "starting in {0}", "fra {0}" },
             ["everyNYears"] = new[] { "every {0} years", "hvert {0}. år" },
+            ["everyMonth"] = new[] { "every month", "hver måned" },
+            ["everyYear"] = new[] { "every year", "hvert år" },
             ["yearSingle"] = new[] { "only in {0}", "kun i {0}" },
             ["yearRange"] = new[] { "{0} through {1}", "{0} til {1}" },
             ["yearStart"] = new[] { "starting in {0}", "fra {0}" },
@@ -98,6 +100,12 @@ namespace CronExpressionDescriptor
             var text = string.Join(", ", segments.Where(s => !string.IsNullOrEmpty(s)));
             return text.Length == 0 ? text : char.ToUpper(text[0]) + text.Substring(1);
         }
+
+        private static readonly Dictionary<string, string> EveryOne = new Dictionary<string, string>
+        {
+            ["everyNSeconds"] = "everySecond", ["everyNMinutes"] = "everyMinute", ["everyNHours"] = "everyHour",
+            ["everyNDays"] = "everyDay", ["everyNDaysOfWeek"] = "everyDay", ["everyNMonths"] = "everyMonth", ["everyNYears"] = "everyYear"
+        };
 
         private static bool IsWild(string field) => field == "*" || field == "?";
 
@@ -227,7 +235,7 @@ namespace CronExpressionDescriptor
                 if (field.Contains("/"))
                 {
                     var pieces = field.Split('/');
-                    var step = P(everyN, pieces[1]);
+                    var step = pieces[1] == "1" ? P(EveryOne[everyN]) : P(everyN, pieces[1]);
                     if (pieces[0].Contains("-")) return step + ", " + Field(pieces[0], everyN, single, range, start, name);
                     if (IsWild(pieces[0]) || pieces[0] == "0" || pieces[0] == "1" && (everyN == "everyNDays" || everyN == "everyNMonths")) return step;
                     return step + ", " + P(start, name(pieces[0]));

@@ -42,6 +42,7 @@ namespace FensaRex.Tests
         [InlineData("en-US", "0 0 8 LW * ?", "At 08:00, on the last weekday of the month")]
         [InlineData("en-US", "0 0 8 15W 6,12 ? 2025-2030", "At 08:00, on the weekday nearest day 15 of the month, only in June and December, 2025 through 2030")]
         [InlineData("en-US", "0 30 9 24 12 ? 2030", "At 09:30, on day 24 of the month, only in December, only in 2030")]
+        [InlineData("en-US", "0 0 8 1 6,12 ? 2025-2030/1", "At 08:00, on day 1 of the month, only in June and December, every year, 2025 through 2030")]
         [InlineData("en-US", "0 0-30 8-17 * * ?", "Minutes 0 through 30 past the hour, between 08:00 and 17:59")]
         [InlineData("da-DK", "0 0 8 ? * MON-FRI", "Kl. 08:00, mandag til fredag")]
         public void GetDescription_DescribesValidExpressions(string culture, string cron, string expected)
