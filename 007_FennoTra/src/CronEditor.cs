@@ -178,9 +178,8 @@ namespace FennoTra
             var cronType = CronUtility.GetTypeFromCron(eClipboardText);
             var page = GetCronTabFromCron(cronType);
 
-            // This loads from the current output text, not from the pasted text, while the tab is
-            // chosen from the pasted text.
-            LoadExistingCron(OutputTextBox.Text, cronType);
+            // The controls are loaded from the pasted text, the same text the tab is chosen from.
+            LoadExistingCron(eClipboardText, cronType);
             FrequenceTabControl.SelectedTabPage = page;
             OutputTextBox.Text = eClipboardText;
             ChangeHumanReadable();

@@ -265,4 +265,36 @@ namespace FensaRex.Tests
             Assert.Equal(new object[] { 1, 2, 3 }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Amount"].Value));
         }
     }
+
+    public class FennoTraEditorHelperTests
+    {
+        public class Person
+        {
+            public string Name { get; set; }
+            public int Id { get; set; }
+        }
+
+        [Fact]
+        public void CustomDisplayText_FillsTheFormatFromTheValue()
+        {
+            var byName = new DevExpress.XtraEditors.Controls.CustomDisplayTextEventArgs(new Person { Name = "Anna", Id = 7 }, "");
+            LookupEditHelper.CustomDisplayText(null, byName, "{Name} ({Id}) {name}");
+            Assert.Equal("Anna (7) {name}", byName.DisplayText);
+
+            var byIndex = new DevExpress.XtraEditors.Controls.CustomDisplayTextEventArgs(new Person { Name = "Anna", Id = 7 }, "");
+            LookupEditHelper.CustomDisplayText(null, byIndex, "{1}: {0}", typeof(Person).GetProperty("Name"), typeof(Person).GetProperty("Id"));
+            Assert.Equal("7: Anna", byIndex.DisplayText);
+        }
+
+        [Fact]
+        public void DoActionDisableInput_DisablesTheItemsAndShowsTheMessageDuringTheAction()
+        {
+            var items = new[] { new DevExpress.XtraBars.BarItem(), new DevExpress.XtraBars.BarItem() };
+            var panel = new DevExpress.XtraWaitForm.ProgressPanel();
+            var seen = "";
+            ProgressHelper.DoActionDisableInput(() => seen = $"{items.Any(i => i.Enabled)} {panel.Caption}: {panel.Description}", panel, items, "Henter");
+            Assert.Equal("False Vent venligst: Henter", seen);
+            Assert.True(items.All(i => i.Enabled));
+        }
+    }
 }
