@@ -63,11 +63,11 @@ namespace FensaRex.Tests
         [Theory]
         [InlineData("ftp")]
         [InlineData("sftp")]
-        public void UploadFileCreatesTheFoldersAndListDirectoryShowsIt(string protocol)
+        public void UploadFileToAnAbsolutePathCreatesTheFoldersAndListDirectoryShowsIt(string protocol)
         {
             var session = NewSession(protocol);
 
-            session.UploadFile(_remote + "/in/a.txt", LocalFile("a.txt", "hello"));
+            session.UploadFile(Setting("PRITAREN_FTP_HOME") + "/" + _remote + "/in/a.txt", LocalFile("a.txt", "hello"));
 
             var listing = session.ListDirectory(_remote + "/in");
             var item = Assert.Single(listing.Items, i => i.ItemType == FileType.File);

@@ -3,7 +3,8 @@
 # FTP tests, with a local user whose home is a new temporary folder, and exports where they are.
 # Run as root after `apt-get install -y vsftpd openssh-server`, sourced so the settings reach the tests:
 #   source tests/FensaRex.Tests/Servers/start-ftp-servers.sh
-# Sets PRITAREN_FTP_HOST, PRITAREN_FTP_PORT, PRITAREN_SFTP_PORT, PRITAREN_FTP_USER, PRITAREN_FTP_PASSWORD.
+# Sets PRITAREN_FTP_HOST, PRITAREN_FTP_PORT, PRITAREN_SFTP_PORT, PRITAREN_FTP_USER, PRITAREN_FTP_PASSWORD
+# and PRITAREN_FTP_HOME (the user's folder on both servers).
 # Stop them with: kill $(cat "$PRITAREN_FTP_ROOT"/*.pid)
 PRITAREN_FTP_ROOT="$(mktemp -d /tmp/pritaren-ftp.XXXXXX)"
 export PRITAREN_FTP_HOST=127.0.0.1
@@ -12,6 +13,7 @@ export PRITAREN_SFTP_PORT="${PRITAREN_SFTP_PORT:-2222}"
 export PRITAREN_FTP_USER="${PRITAREN_FTP_USER:-pritarentest}"
 export PRITAREN_FTP_PASSWORD="$(head -c 12 /dev/urandom | od -An -tx1 | tr -d ' \n')"
 export PRITAREN_FTP_ROOT
+export PRITAREN_FTP_HOME="$PRITAREN_FTP_ROOT/home"
 
 id "$PRITAREN_FTP_USER" >/dev/null 2>&1 || useradd -M -s /bin/bash "$PRITAREN_FTP_USER"
 usermod -d "$PRITAREN_FTP_ROOT/home" "$PRITAREN_FTP_USER"

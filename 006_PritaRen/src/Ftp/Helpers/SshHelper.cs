@@ -42,10 +42,12 @@ namespace PritaRen.Ftp.Helpers
         {
             // Backslashes are turned into "/" so a Windows-style path splits into segments.
             path = path.Replace("\\", "/");
+            // An absolute path is walked from the root, a relative one from the current directory.
+            if (path.StartsWith("/"))
+                client.ChangeDirectory("/");
             foreach (var dir in path.Split('/'))
             {
-                // Empty segments from a leading, doubled or trailing slash are skipped. So "/a/b"
-                // is walked as "a" then "b", relative to the current directory, not the root.
+                // Empty segments from a leading, doubled or trailing slash are skipped.
                 if (string.IsNullOrWhiteSpace(dir))
                     continue;
                 // Each segment is checked and changed into relative to the previous one, so order
