@@ -1,3 +1,6 @@
+// Stand-in for the maker's UsdDato date library, which no registry serves: DateFunctions.RelativeDate,
+// as the move-in and move-out guides call it. The real date-code format is not at hand; the one
+// below is this stand-in's own.
 using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
