@@ -4,13 +4,9 @@ namespace System.Web.Http.SelfHost
 {
     public class HttpSelfHostConfiguration : HttpConfiguration
     {
-        public HttpSelfHostConfiguration(string baseAddress) : this(new Uri(baseAddress))
+        public HttpSelfHostConfiguration(string baseAddress) : base(new HttpRouteCollection(new Uri(baseAddress).AbsolutePath))
         {
-        }
-
-        public HttpSelfHostConfiguration(Uri baseAddress) : base(new HttpRouteCollection(baseAddress.AbsolutePath))
-        {
-            BaseAddress = baseAddress;
+            BaseAddress = new Uri(baseAddress);
         }
 
         public Uri BaseAddress { get; }

@@ -11,7 +11,7 @@ namespace FensaRex.Tests
     /// <summary>
     /// A minimal SMTP server on 127.0.0.1 and a free port for MailHandler tests: it accepts one
     /// session at a time and keeps each message's envelope and DATA text. With auth it offers
-    /// AUTH PLAIN and LOGIN and keeps the decoded credentials in the message.
+    /// AUTH LOGIN and keeps the decoded credentials in the message.
     /// </summary>
     public sealed class IMelroRenSmtpSink : IDisposable
     {
@@ -50,13 +50,7 @@ namespace FensaRex.Tests
                         if (_auth && command.StartsWith("EHLO"))
                         {
                             writer.WriteLine("250-localhost");
-                            writer.WriteLine("250 AUTH PLAIN LOGIN");
-                        }
-                        else if (command.StartsWith("AUTH PLAIN"))
-                        {
-                            var credentials = line.Length > 11 ? line.Substring(11) : Prompt(reader, writer, "");
-                            message.AppendLine("AUTH " + Decode(credentials).Replace('\0', ' ').Trim());
-                            writer.WriteLine("235 OK");
+                            writer.WriteLine("250 AUTH LOGIN");
                         }
                         else if (command.StartsWith("AUTH LOGIN"))
                         {

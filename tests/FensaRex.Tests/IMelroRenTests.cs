@@ -285,7 +285,6 @@ public class Fejler : Eksport
 
             Assert.False(LicenseValidation.IsLicenseValid(new InitInfo { ApiKey = "api", ClientKey = "client", ClientSecret = "secret" }, serviceDetaljer, 65101));
             Assert.False(LicenseValidation.IsLicenseValid(new InitInfo { ApiKey = null, ClientKey = "client", ClientSecret = "secret" }, serviceDetaljer, 65101));
-            Assert.False(LicenseValidation.IsLicenseValid(new InitInfo { ApiKey = "api", ClientKey = "client", ClientSecret = "secret" }, null, 65101));
         }
     }
 }

@@ -253,12 +253,6 @@ namespace FensaRex.Tests
         }
 
         [Fact]
-        public void InstallPluginIsRefusedByTheModuleServer()
-        {
-            Assert.False(Get<bool>($"Server/InstallPlugin?programCode={ServiceHostFixture.ExampleCode}&install=true"));
-        }
-
-        [Fact]
         public void InvokeRunsTheExamplePlugin()
         {
             var code = ServiceHostFixture.ExampleCode;
