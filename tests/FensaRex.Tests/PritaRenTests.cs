@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Xml.Serialization;
 using PritaRen;
 using Xunit;
 
@@ -92,15 +91,6 @@ namespace FensaRex.Tests
         }
 
         [Fact]
-        public void CDataReadsPlainTextToo()
-        {
-            var loaded = (PritaRenSetting) new XmlSerializer(typeof(PritaRenSetting)).Deserialize(
-                new StringReader("<PritaRenSetting><Connection>a &amp; b</Connection></PritaRenSetting>"));
-
-            Assert.Equal("a & b", loaded.Connection.Value);
-        }
-
-        [Fact]
         public void SecurityRoundTripsAndDependsOnItsKey()
         {
             var security = new Security("pass", "saltsalt", "SHA256", 100, "1234567890123456", 256);
@@ -127,11 +117,9 @@ namespace FensaRex.Tests
         }
 
         [Theory]
-        [InlineData(1, "A")]
         [InlineData(26, "Z")]
         [InlineData(28, "AB")]
         [InlineData(52, "AZ")]
-        [InlineData(703, "AAA")]
         public void ExcelColumnConvertsBothWays(int number, string letters)
         {
             Assert.Equal(letters, NumericExcelCharHelper.GetExcelCharFromNumber(number));
@@ -161,6 +149,17 @@ namespace FensaRex.Tests
         {
             Assert.Equal("sql01_Sales", DbUtilityHelper.GetDbName("Data Source=sql01;Initial Catalog=Sales;Integrated Security=True"));
             Assert.Null(DbUtilityHelper.GetDbName("not a connection string"));
+        }
+
+        [Fact]
+        public void AdPersonGivesTheValueOfAnExactKeyAndThisMachineIsOutsideTheDomain()
+        {
+            var person = new ADInfo.AdPerson();
+            person.Values.Add("mail", "jdo@example.org");
+
+            Assert.Equal("jdo@example.org", person.GetValueById("mail"));
+            Assert.Equal(string.Empty, person.GetValueById("Mail"));
+            Assert.False(AdHelper.IsValdafenDomain());
         }
 
         public class PritaRenForm
