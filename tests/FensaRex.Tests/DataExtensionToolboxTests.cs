@@ -1,3 +1,4 @@
+using System;
 using DataExtensionToolbox;
 using Xunit;
 
@@ -18,6 +19,12 @@ namespace FensaRex.Tests
             Assert.Equal("http://host:1/", startUpParams.Value("url"));
             Assert.Equal("", startUpParams.Value("default"));
             Assert.Equal("", startUpParams.Value("missing"));
+        }
+
+        [Fact]
+        public void ParamsRefusesAnEmptyArgument()
+        {
+            Assert.Throws<ArgumentOutOfRangeException>(() => new Params(new[] { "" }));
         }
 
         [Fact]
