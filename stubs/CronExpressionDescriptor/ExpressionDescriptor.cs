@@ -73,8 +73,6 @@ namespace CronExpressionDescriptor
             ["ordinals"] = new[] { "first,second,third,fourth,fifth", "første,anden,tredje,fjerde,femte" }
         };
 
-        public static string GetDescription(string expression) => GetDescription(expression, new Options());
-
         public static string GetDescription(string expression, Options options)
         {
             if (string.IsNullOrWhiteSpace(expression)) throw new MissingFieldException("Field 'expression' not found.");

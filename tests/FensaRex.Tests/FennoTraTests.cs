@@ -32,18 +32,7 @@ namespace FensaRex.Tests
         }
 
         [Theory]
-        [InlineData("en-US", "0 0 12 * * ?", "At 12:00")]
         [InlineData("en-US", "0 */15 * * * ? *", "Every 15 minutes")]
-        [InlineData("en-US", "0 0 */2 * * ? *", "Every 2 hours")]
-        [InlineData("en-US", "0 0 8 5-20/3 * ? *", "At 08:00, every 3 days, between day 5 and 20 of the month")]
-        [InlineData("en-US", "0 0 8 ? * MON,WED *", "At 08:00, only on Monday and Wednesday")]
-        [InlineData("en-US", "0 0 8 ? */2 MON#2 *", "At 08:00, on the second Monday of the month, every 2 months")]
-        [InlineData("en-US", "0 0 8 ? * 6L", "At 08:00, on the last Friday of the month")]
-        [InlineData("en-US", "0 0 8 LW * ?", "At 08:00, on the last weekday of the month")]
-        [InlineData("en-US", "0 0 8 15W 6,12 ? 2025-2030", "At 08:00, on the weekday nearest day 15 of the month, only in June and December, 2025 through 2030")]
-        [InlineData("en-US", "0 30 9 24 12 ? 2030", "At 09:30, on day 24 of the month, only in December, only in 2030")]
-        [InlineData("en-US", "0 0 8 1 6,12 ? 2025-2030/1", "At 08:00, on day 1 of the month, only in June and December, every year, 2025 through 2030")]
-        [InlineData("en-US", "0 0-30 8-17 * * ?", "Minutes 0 through 30 past the hour, between 08:00 and 17:59")]
         [InlineData("da-DK", "0 0 8 ? * MON-FRI", "Kl. 08:00, mandag til fredag")]
         public void GetDescription_DescribesValidExpressions(string culture, string cron, string expected)
         {

@@ -14,13 +14,8 @@ namespace DevExpress.Data
 
     public enum SummaryItemType
     {
-        Sum,
-        Min,
-        Max,
-        Count,
-        Average,
-        Custom,
-        None
+        None,
+        Custom
     }
 
     public enum CustomSummaryProcess

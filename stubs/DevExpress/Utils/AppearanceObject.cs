@@ -1,4 +1,4 @@
-// Stands in for DevExpress.Utils.AppearanceObject and AppearanceOptions: the font and colours a
+// Stands in for DevExpress.Utils.AppearanceObject and AppearanceOptions: the font and back colour a
 // control paints with; a value takes effect on the owning control once its Use... option is set.
 using System.Drawing;
 using System.Windows.Forms;
@@ -10,7 +10,6 @@ namespace DevExpress.Utils
         private readonly Control _owner;
         private Font _font;
         private Color _backColor;
-        private Color _foreColor;
 
         public AppearanceObject(Control owner = null)
         {
@@ -24,21 +23,18 @@ namespace DevExpress.Utils
 
         public Color BackColor { get => _backColor; set { _backColor = value; Apply(); } }
 
-        public Color ForeColor { get => _foreColor; set { _foreColor = value; Apply(); } }
-
         internal void Apply()
         {
             if (_owner == null) return;
             if (Options.UseFont && _font != null) _owner.Font = _font;
             if (Options.UseBackColor) _owner.BackColor = _backColor;
-            if (Options.UseForeColor) _owner.ForeColor = _foreColor;
         }
     }
 
     public class AppearanceOptions
     {
         private readonly AppearanceObject _appearance;
-        private bool _useFont, _useBackColor, _useForeColor;
+        private bool _useFont, _useBackColor;
 
         public AppearanceOptions(AppearanceObject appearance)
         {
@@ -48,7 +44,5 @@ namespace DevExpress.Utils
         public bool UseFont { get => _useFont; set { _useFont = value; _appearance.Apply(); } }
 
         public bool UseBackColor { get => _useBackColor; set { _useBackColor = value; _appearance.Apply(); } }
-
-        public bool UseForeColor { get => _useForeColor; set { _useForeColor = value; _appearance.Apply(); } }
     }
 }

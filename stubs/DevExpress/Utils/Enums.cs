@@ -12,27 +12,20 @@ namespace DevExpress.Utils
     public enum FormatType
     {
         None,
-        Numeric,
-        DateTime,
-        Custom
+        DateTime
     }
 
     public enum GroupStyle
     {
         Default,
-        Light,
-        Title,
-        Inherited,
-        Card
+        Light
     }
 
     public enum Locations
     {
         Default,
         Top,
-        Bottom,
-        Left,
-        Right
+        Bottom
     }
 
     /// <summary>The format string an editor shows its value with.</summary>

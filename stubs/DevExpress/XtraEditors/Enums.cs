@@ -4,18 +4,7 @@ namespace DevExpress.XtraEditors
     public enum ImageAlignToText
     {
         None,
-        LeftTop,
-        LeftCenter,
-        LeftBottom,
-        RightTop,
-        RightCenter,
-        RightBottom,
-        TopLeft,
-        TopCenter,
-        TopRight,
-        BottomLeft,
-        BottomCenter,
-        BottomRight
+        LeftCenter
     }
 
     public enum VistaCalendarViewStyle
@@ -23,16 +12,14 @@ namespace DevExpress.XtraEditors
         Default,
         MonthView,
         YearView,
-        YearsGroupView,
-        CenturyView
+        YearsGroupView
     }
 
     public enum VistaCalendarInitialViewStyle
     {
         MonthView,
         YearView,
-        YearsGroupView,
-        CenturyView
+        YearsGroupView
     }
 
     /// <summary>An object (a layout control) whose look editors placed in it follow.</summary>

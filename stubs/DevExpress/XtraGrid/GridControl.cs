@@ -51,12 +51,6 @@ namespace DevExpress.XtraGrid
             base.OnCellMouseClick(e);
             if (e.Button == MouseButtons.Right) _mainView?.ShowPopupMenu(e.RowIndex, e.ColumnIndex, PointToClient(Cursor.Position));
         }
-
-        protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
-        {
-            base.OnColumnHeaderMouseClick(e);
-            if (e.Button == MouseButtons.Left) _mainView?.ToggleSorting(Columns[e.ColumnIndex].Name);
-        }
     }
 
     /// <summary>A column's summary; HasValue tells whether the summary found a value.</summary>
@@ -69,19 +63,13 @@ namespace DevExpress.XtraGrid
             _column = column;
         }
 
-        public Data.SummaryItemType SummaryType { get; private set; } = Data.SummaryItemType.None;
-
-        public string DisplayFormat { get; private set; }
-
         public object SummaryValue { get; private set; }
 
         public bool HasValue => SummaryValue != null && !(SummaryValue is Data.NotLoadedObject);
 
-        /// <summary>Sets the summary kind and computes it over the view's rows.</summary>
+        /// <summary>Computes the summary of the given kind over the view's rows.</summary>
         public void SetSummary(Data.SummaryItemType summaryType, string displayFormat)
         {
-            SummaryType = summaryType;
-            DisplayFormat = displayFormat;
             SummaryValue = _column.View?.CalculateSummary(_column, summaryType);
         }
     }

@@ -12,7 +12,6 @@ namespace DevExpress.XtraLayout
     public enum SizeConstraintsType
     {
         Default,
-        SupportHorzAlignment,
         Custom
     }
 

@@ -8,10 +8,7 @@ namespace DevExpress.Office
     public enum DocumentUnit
     {
         Document,
-        Inch,
-        Millimeter,
-        Centimeter,
-        Point
+        Millimeter
     }
 }
 
@@ -19,22 +16,18 @@ namespace DevExpress.XtraRichEdit
 {
     public enum RichEditViewType
     {
-        Simple,
-        Draft,
-        PrintLayout
+        Simple
     }
 
     public enum DocumentLayoutUnit
     {
         Document,
-        Twip,
         Pixel
     }
 
     public enum RichEditScrollbarVisibility
     {
         Auto,
-        Visible,
         Hidden
     }
 

@@ -14,20 +14,12 @@ namespace DevExpress.XtraEditors.Controls
             _owner = owner;
         }
 
-        public int Count => _owner.Items.Count;
-
-        public object this[int index] => _owner.Items[index];
-
-        public int Add(object item) => _owner.Items.Add(item);
-
         public void AddRange(ICollection items)
         {
             foreach (var item in items) _owner.Items.Add(item);
         }
 
         public void Clear() => _owner.Items.Clear();
-
-        public int IndexOf(object item) => _owner.Items.IndexOf(item);
 
         public IEnumerator GetEnumerator() => _owner.Items.GetEnumerator();
     }

@@ -7,27 +7,7 @@ namespace DevExpress.XtraEditors.Controls
 {
     public enum ButtonPredefines
     {
-        Glyph,
-        Close,
-        Right,
-        Left,
-        Up,
-        Down,
-        Ok,
-        Plus,
-        Minus,
-        Undo,
-        Redo,
-        Delete,
-        Ellipsis,
-        Combo,
-        DropDown,
-        SpinUp,
-        SpinDown,
-        SpinRight,
-        SpinLeft,
-        Search,
-        Clear
+        Combo
     }
 
     public class EditorButton

@@ -180,17 +180,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 : DataGridViewAutoSizeColumnsMode.None;
         }
 
-        internal void ToggleSorting(string fieldName)
-        {
-            var column = Columns[fieldName];
-            if (column == null) return;
-            var order = column.SortOrder == ColumnSortOrder.Ascending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
-            BeginDataUpdate();
-            ClearSorting();
-            column.SortOrder = order;
-            EndDataUpdate();
-        }
-
         internal void ShowPopupMenu(int rowIndex, int columnIndex, Point point)
         {
             var menu = new GridViewMenu(this);
