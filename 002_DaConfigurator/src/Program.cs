@@ -6,7 +6,6 @@ using System.Linq;
 using DataExtensionToolbox;
 using IMelroRen;
 using PritaRen;
-using KonvUiToolbox;
 
 namespace DaConfigurator
 {
