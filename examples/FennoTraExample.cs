@@ -6,7 +6,7 @@ using FennoTra.Cron;
 namespace Examples
 {
     /// <summary>
-    /// mono bin/Examples.exe FennoTra ["cron expression"]: opens the CronEditor on the expression
+    /// mono bin/Examples/Examples.exe FennoTra ["cron expression"]: opens the CronEditor on the expression
     /// and, when it is closed, prints the expression it holds, its description and whether it was saved.
     /// </summary>
     public static class FennoTraExample

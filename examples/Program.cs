@@ -4,7 +4,7 @@ using System.Linq;
 namespace Examples
 {
     /// <summary>
-    /// Starts the example of one library: mono bin/Examples.exe &lt;library&gt; [arguments]. Each
+    /// Starts the example of one library: mono bin/Examples/Examples.exe &lt;library&gt; [arguments]. Each
     /// library's example is the class &lt;library&gt;Example with a static Run(string[] args).
     /// </summary>
     public static class Program
