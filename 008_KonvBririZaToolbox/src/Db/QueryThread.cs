@@ -47,13 +47,13 @@ namespace KonvBririZaToolbox.Db
 
         public void Stop()
         {
-            // Requires a prior DoWork. Thread.Abort throws PlatformNotSupportedException on .NET
-            // Core and later runtimes.
+            // Without a prior DoWork there is nothing to stop. Thread.Abort works on .NET Framework
+            // and Mono, for which this builds; it throws PlatformNotSupportedException on .NET Core.
+            if (_Thread == null)
+                return;
             _Thread.Abort();
 
-            // OnDone is raised without a null check, here and in ThreadMethod. With no subscriber
-            // this throws, and inside ThreadMethod the error path calls OnDone(1) again.
-            OnDone(2); // ikke rigtig klogt men status 2 er abort . . .
+            OnDone?.Invoke(2); // ikke rigtig klogt men status 2 er abort . . .
         }
 
         public void ThreadMethod(object transaction)
@@ -84,10 +84,14 @@ namespace KonvBririZaToolbox.Db
                     connection.Close();
                 }
 
-                OnDone(0);
+                OnDone?.Invoke(0);
 
                 if (OnDSDone != null)
                     OnDSDone(0, _dataSet);
+            }
+            catch (ThreadAbortException)
+            {
+                // Stop aborted the query and reports it as 2; it is no error.
             }
             catch (System.Exception e)
             { 
@@ -96,7 +100,7 @@ namespace KonvBririZaToolbox.Db
                 if( QtDebug != null )
                     QtDebug("ThreadMethod Exception: " + e.Message);
 
-                OnDone(1);
+                OnDone?.Invoke(1);
             }
         }
     }
