@@ -567,9 +567,8 @@ END";
 
         public static DateTime? GetDatetimeValueFromInt(object value)
         {
-            // Converts exactly the same way as GetDatetimeValue. Convert.ToDateTime on an int
-            // throws InvalidCastException.
-            return Convert.IsDBNull(value) ? (DateTime?)null : Convert.ToDateTime(value);
+            // The integer is an OLE day number, as the archives store dates (0 is 1899-12-30).
+            return Convert.IsDBNull(value) ? (DateTime?)null : DateTime.FromOADate(Convert.ToInt32(value));
         }
 
         public static T GetValue<T>(object value, T defaultValue)

@@ -17,7 +17,7 @@ namespace KonvBririZaToolbox.Db
                 return "NULL";
 
             // The match is on the exact type name, so double, int, bool and others fall back to
-            // ToString, which for double uses the current culture's decimal separator.
+            // the invariant culture's ToString, which writes a double's decimal separator as ".".
             switch (value.GetType().ToString())
             {
                 case "System.DateTime":
@@ -29,7 +29,7 @@ namespace KonvBririZaToolbox.Db
                 case "System.Single":
                    return FloatToSqlString(value);
                 default:
-                    return value.ToString();
+                    return Convert.ToString(value, CultureInfo.InvariantCulture);
             }
         }
 
