@@ -13,8 +13,8 @@ namespace KonvBririZaToolbox.Finans
     {
         /// <summary>
         /// Opening balance: entries strictly before fromDate, counted from the start of the fiscal
-        /// year that contains fromDate. Any error is swallowed and 0 is returned, so a failed query
-        /// looks the same as an empty ledger.
+        /// year that contains fromDate. A failed connection or query throws to the caller, so it is
+        /// never taken for an empty ledger.
         /// </summary>
         public static decimal FetchPrimoSaldo(string connectionString, int finSelskabNr, string art, DateTime fromDate)
         {
@@ -48,24 +48,20 @@ namespace KonvBririZaToolbox.Finans
             sb.AppendLine(string.Format("            where fa.FinSelskabNr = {0} and fa.Datofra <= {1} order by fa.Datofra desc)", finSelskabNr, SqlHelper.ConvertToSqlString(fromDate)));
             sb.AppendLine("                      end ");
 
-            try
+            using (SqlConnection connection = new SqlConnection(connectionString))
             {
-                using (SqlConnection connection = new SqlConnection(connectionString))
-                {
-                    System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
-                    // A null art is sent as DBNull. "P.Art = NULL" matches nothing, so the balance
-                    // comes out as 0.
-                    readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
+                System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
+                // A null art is sent as DBNull. "P.Art = NULL" matches nothing, so the balance
+                // comes out as 0.
+                readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
 
-                    connection.Open();
-                    using (var readsqldatareader = readcmd.ExecuteReader())
-                    {
-                        if (readsqldatareader.Read())
-                            saldo = readsqldatareader.GetDecimal(0);
-                    }
+                connection.Open();
+                using (var readsqldatareader = readcmd.ExecuteReader())
+                {
+                    if (readsqldatareader.Read())
+                        saldo = readsqldatareader.GetDecimal(0);
                 }
             }
-            catch (Exception) { }
 
 
 
@@ -101,22 +97,18 @@ namespace KonvBririZaToolbox.Finans
             sb.AppendLine(string.Format("            where fa.FinSelskabNr = {0} and fa.Datofra <= {1} order by fa.Datofra desc)", finSelskabNr, SqlHelper.ConvertToSqlString(fromdate)));
             sb.AppendLine("                      end ");
 
-            try
+            using (SqlConnection connection = new SqlConnection(connectionString))
             {
-                using (SqlConnection connection = new SqlConnection(connectionString))
-                {
-                    System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
-                    readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
+                System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
+                readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
 
-                    connection.Open();
-                    using (var readsqldatareader = readcmd.ExecuteReader())
-                    {
-                        if (readsqldatareader.Read())
-                            saldo = readsqldatareader.GetDecimal(0);
-                    }
+                connection.Open();
+                using (var readsqldatareader = readcmd.ExecuteReader())
+                {
+                    if (readsqldatareader.Read())
+                        saldo = readsqldatareader.GetDecimal(0);
                 }
             }
-            catch (Exception) { }
 
             return saldo;
         }
@@ -140,22 +132,18 @@ namespace KonvBririZaToolbox.Finans
             sb.AppendLine("  and P.Art = @art");
             sb.AppendLine("  and bogforingsdato < " + SqlHelper.ConvertToSqlString(fromDate));
 
-            try
+            using (SqlConnection connection = new SqlConnection(connectionString))
             {
-                using (SqlConnection connection = new SqlConnection(connectionString))
-                {
-                    System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
-                    readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
+                System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
+                readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
 
-                    connection.Open();
-                    using (var readsqldatareader = readcmd.ExecuteReader())
-                    {
-                        if (readsqldatareader.Read())
-                            saldo = readsqldatareader.GetDecimal(0);
-                    }
+                connection.Open();
+                using (var readsqldatareader = readcmd.ExecuteReader())
+                {
+                    if (readsqldatareader.Read())
+                        saldo = readsqldatareader.GetDecimal(0);
                 }
             }
-            catch (Exception) { }
 
             return saldo;
         }
@@ -176,22 +164,18 @@ namespace KonvBririZaToolbox.Finans
             sb.AppendLine("  and P.Art = @art");
             sb.AppendLine("  and bogforingsdato <= " + SqlHelper.ConvertToSqlString(todate));
 
-            try
+            using (SqlConnection connection = new SqlConnection(connectionString))
             {
-                using (SqlConnection connection = new SqlConnection(connectionString))
-                {
-                    System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
-                    readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
+                System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
+                readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
 
-                    connection.Open();
-                    using (var readsqldatareader = readcmd.ExecuteReader())
-                    {
-                        if (readsqldatareader.Read())
-                            saldo = readsqldatareader.GetDecimal(0);
-                    }
+                connection.Open();
+                using (var readsqldatareader = readcmd.ExecuteReader())
+                {
+                    if (readsqldatareader.Read())
+                        saldo = readsqldatareader.GetDecimal(0);
                 }
             }
-            catch (Exception) { }
 
             return saldo;
         }
