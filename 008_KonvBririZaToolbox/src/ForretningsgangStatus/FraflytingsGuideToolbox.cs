@@ -101,7 +101,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                     // Load fristat
                     forretningsgangStatus.LoadById(forrStatId);
                     // Update
-                    UpdateData(forretningsgangStatus, data, false);
+                    UpdateData(db, forretningsgangStatus, data, false);
                     // Save again
                     forretningsgangStatus.Save();
                     infomessages.AddSucces("Update fraflytningsguide", "", forrStatId);

@@ -474,10 +474,11 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
         /// </summary>
         private DateTime BeregnEngangsForfald(DateTime dato, bool rykForfaldTilLejerLobedage, string lobedageForEngangsPoster, string tidligsteForfaldEngangsPoster, int indflytLobedage)
         {
-            if (rykForfaldTilLejerLobedage && indflytLobedage > 0)
+            // A plain number of days with no code of that id moves nothing; the next rule applies.
+            var lejerKode = rykForfaldTilLejerLobedage && indflytLobedage > 0 ? GetKodeFromId(indflytLobedage) : null;
+            if (lejerKode != null)
             {
-                var rykKode = GetKodeFromId(indflytLobedage).TagTekst;
-                return new DateFunctions().RelativeDate(dato, rykKode);
+                return new DateFunctions().RelativeDate(dato, lejerKode.TagTekst);
             }
 
             if (!string.IsNullOrEmpty(lobedageForEngangsPoster))
