@@ -40,7 +40,8 @@ namespace KonvBririZaToolbox.Db
         }
 
         /// <summary>
-        /// The DataRow overloads also turn a bad column or cast error into default.
+        /// The DataRow overloads also turn a bad column or cast error into default, or into the
+        /// given defaultValue.
         /// </summary>
         public static T SafeGet<T>(this DataRow reader, int col)
         {
@@ -80,8 +81,7 @@ namespace KonvBririZaToolbox.Db
             }
             catch
             {
-                // On a caught error this returns default(T), not defaultValue.
-                return default;
+                return defaultValue;
             }
         }
 
@@ -95,7 +95,7 @@ namespace KonvBririZaToolbox.Db
             }
             catch
             {
-                return default;
+                return defaultValue;
 
             }
         }
