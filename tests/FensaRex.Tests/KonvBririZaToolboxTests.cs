@@ -7,6 +7,7 @@ using System.Threading;
 using KonvBririZaToolbox.BrReader;
 using KonvBririZaToolbox.Db;
 using KonvBririZaToolbox.Extensions;
+using KonvBririZaToolbox.Finans;
 using KonvBririZaToolbox.ForretningsgangStatus;
 using KonvBririZaToolbox.Generel;
 using Microsoft.Win32;
@@ -308,6 +309,79 @@ namespace FensaRex.Tests
         }
     }
 
+    public class KonvBririZaDbFaultTests
+    {
+        [Fact]
+        public void GetDatetimeValueFromIntReadsAnOleDayNumber()
+        {
+            Assert.Equal(new DateTime(2025, 1, 31), BririZaDatabase.GetDatetimeValueFromInt(45688));
+        }
+
+        [Fact]
+        public void SqlHelperWritesADoubleWithAPointInADanishCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("da-DK");
+            try
+            {
+                Assert.Equal("1.5", SqlHelper.ConvertToSqlString(1.5d));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void QueryThreadWithoutSubscribersNeitherThrowsOnErrorNorOnStop()
+        {
+            var thread = new QueryThread { SqlConnectionString = "no connection string", SqlString = "select 1" };
+
+            thread.Stop();
+            thread.ThreadMethod(null);
+
+            Assert.False(string.IsNullOrEmpty(thread.Message));
+        }
+
+        [Fact]
+        public void QueryThreadStoppedWhileConnectingReportsOnlyAnAbort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+                var thread = new QueryThread { SqlConnectionString = $"Data Source=127.0.0.1,{port};User ID=a;Password=b;Connect Timeout=30", SqlString = "select 1" };
+                var statuses = new System.Collections.Concurrent.ConcurrentQueue<int>();
+                thread.OnDone += s => statuses.Enqueue(s);
+
+                thread.DoWork("T", new DataSet());
+                Thread.Sleep(1000);
+                thread.Stop();
+                Thread.Sleep(1000);
+
+                Assert.Equal(new[] { 2 }, statuses.ToArray());
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void FinansCalcLetsAFailedConnectionThrowInsteadOfGivingZero()
+        {
+            const string noServer = "Data Source=127.0.0.1,1;User ID=a;Password=b;Connect Timeout=2";
+            var from = new DateTime(2025, 1, 1);
+            var to = new DateTime(2025, 12, 31);
+
+            Assert.ThrowsAny<Exception>(() => FinansCalc.FetchPrimoSaldo(noServer, 1, "K", from));
+            Assert.ThrowsAny<Exception>(() => FinansCalc.FetchUltimoSaldo(noServer, 1, "K", from, to));
+            Assert.ThrowsAny<Exception>(() => FinansCalc.FetchPrimoSaldoStatuskonto(noServer, 1, "K", from));
+            Assert.ThrowsAny<Exception>(() => FinansCalc.FetchUltimoSaldoStatuskonto(noServer, 1, "K", from, to));
+        }
+    }
+
     public class KonvBririZaHelperTests
     {
         [Fact]
@@ -361,7 +435,7 @@ namespace FensaRex.Tests
             Assert.Equal(9, row.SafeGet("Tal", 9));
             Assert.Equal(9, row.SafeGet(1, 9));
             Assert.Equal(0, row.SafeGet<int>("Mangler"));
-            Assert.Equal(0, row.SafeGet("Navn", 9));
+            Assert.Equal(9, row.SafeGet("Navn", 9));
         }
     }
 }
