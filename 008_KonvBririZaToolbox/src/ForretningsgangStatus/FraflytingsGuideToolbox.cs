@@ -39,7 +39,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                 try
                 {
                     BririZaDatabase db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
-                    ForrStat ff = new ForrStat(db.Server, db.Database, db.UserName, db.Password, false);
+                    ForrStat ff = new ForrStat(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
                     int forrStatId;
                     // Without a move-out date no guide is created. An error is returned instead of
                     // an exception.
@@ -54,7 +54,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                         // move-out date itself is what gets written to the tenant record.
                         forrStatId = ff.CreateFraflytGuideCopy(data.LejerId, (data.FraflytningDato?.AddDays(1)).Value, data.BrugerInit);
                         // Create Fristat object
-                        ForretningsgangStatus forretningsgangStatus = new ForretningsgangStatus(db.Server, db.Database, db.UserName, db.Password, false);
+                        ForretningsgangStatus forretningsgangStatus = new ForretningsgangStatus(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
                         forretningsgangStatus.LoadById(forrStatId);
 
                         // The order matters here. Fields are reset first, and the tenant update
@@ -97,7 +97,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                 try
                 {
                     BririZaDatabase db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
-                    ForretningsgangStatus forretningsgangStatus = new ForretningsgangStatus(db.Server, db.Database, db.UserName, db.Password, false);
+                    ForretningsgangStatus forretningsgangStatus = new ForretningsgangStatus(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
                     // Load fristat
                     forretningsgangStatus.LoadById(forrStatId);
                     // Update
@@ -138,7 +138,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                 }
                 // A missing date becomes the SQL literal null, which clears the sent date.
                 string dateString = !date.HasValue ? "null" : SqlHelper.ConvertToSqlString(date);
-                BririZaDatabase db = new BririZaDatabase();
+                BririZaDatabase db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
                 using (SqlConnection connection = db.DbConnection)
                 using (SqlCommand command = new SqlCommand(
                     string.Format(LejerUpdateDateSql, lejerid, dateString, letterno),
@@ -168,7 +168,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
 
         private void UpdateData(BririZaDatabase db, ForretningsgangStatus forretningsgangStatus, Fraflytningsdata data, bool reset)
         {
-            BrReader.BrReader brReader = new BrReader.BrReader(db.Server, db.Database, db.UserName, db.Password, false);
+            BrReader.BrReader brReader = new BrReader.BrReader(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
             BrData brData = brReader.LoadById(forretningsgangStatus.ForrDefId)[0];
             UpdateLejer(db, brData, forretningsgangStatus, data);
             if (reset)
@@ -209,7 +209,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
 
         private void UpdateForrStatFromforrDef(BririZaDatabase db, ForretningsgangStatus forretningsgangStatus, DateTime? fraflytDato)
         {
-            BrReader.BrReader brReader = new BrReader.BrReader(db.Server, db.Database, db.UserName, db.Password, false);
+            BrReader.BrReader brReader = new BrReader.BrReader(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
             BrData brData = brReader.LoadById(forretningsgangStatus.ForrDefId)[0];
 
             ChangeOrAddValue(forretningsgangStatus, brData, "LejerL", "Brev1Nr", "Brev1BrevNr", "0", Brconsts.BrTypeInteger);

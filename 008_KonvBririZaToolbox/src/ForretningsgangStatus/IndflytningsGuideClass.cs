@@ -59,8 +59,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
             "OpkrStdStartMd = @startMd, OpkrMetode = @metode, Lobedage = @lobedage, FraflytIstandPeriode=@istandPeriode, IndflytOpkrEngangDato = @engangDato where lejerid = {0} ";
 
         /// <summary>
-        /// Only StartGuide uses these credentials. The other methods open BririZaDatabase through
-        /// its parameterless constructor.
+        /// Every method opens the database through these credentials.
         /// </summary>
         public IndflytningsGuideClass(string server, string database, string username, string password, bool isIntegrated)
         {
@@ -81,7 +80,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
             try
             {
                 var db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
-                var forrstat = new BrReader.ForrStat(db.Server, db.Database, db.UserName, db.Password, false);
+                var forrstat = new BrReader.ForrStat(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
                 int id;
                 // A given LejemaalId wins over the SelskabNr/EjendomNr/LejemaalNr triple.
                 if (data.LejemaalId != null)
@@ -94,7 +93,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                         data.BogforFraflytterDato, data.BrugerInit);
                 }
                 
-                var forretningsgangStatus = new ForretningsgangStatus(db.Server, db.Database, db.UserName, db.Password, false);
+                var forretningsgangStatus = new ForretningsgangStatus(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
                 forretningsgangStatus.LoadById(id);
                 // Must run before the values below are set, or the reset would wipe the new
                 // tenant's LejerL values.
@@ -145,7 +144,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                 if (letterno < 1 || letterno > 20)
                     return false;
                 var datestr = date == null ? "null" : SqlHelper.ConvertToSqlString(date);
-                var db = new BririZaDatabase();
+                var db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
                 using (var connection = db.DbConnection)
                 {
                     using (var command = new SqlCommand(string.Format(LejerUpdateDateSql, lejerid, datestr, letterno), connection))
@@ -176,8 +175,8 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
         /// </summary>
         private void UpdateForrStatFromforrDef(ForretningsgangStatus forretningsgangStatus, DateTime? indflytDato)
         {
-            var db = new BririZaDatabase();
-            var reader = new BrReader.BrReader(db.Server, db.Database, db.UserName, db.Password, false);
+            var db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
+            var reader = new BrReader.BrReader(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
             var def = reader.LoadById(forretningsgangStatus.ForrDefId);
             var brData = def[0];
             UpdateLejer(brData, forretningsgangStatus, indflytDato);
@@ -345,7 +344,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
             var lobeDage = GetLoebeDage(brData, fraflytterLobeDage, ejendomLobeDage, Convert.ToInt32(lobeDageFromDef));
             // A missing move-in date falls back to today.
             var indflytEngangDato = BeregnEngangsForfald(indflytDato ?? DateTime.Today, rykForfaldTilLejerLobeDage.Equals("true", StringComparison.InvariantCultureIgnoreCase), lobedageForEngangsPoster ,tidligsteForfaldEngangsPoster, lobeDage);
-            var db = new BririZaDatabase();
+            var db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
             using (var connection = db.DbConnection)
             {
                 using (var command = new SqlCommand(string.Format(LjerUpdateSql, forretningsgangStatus.RecordId), connection))
@@ -404,7 +403,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
         private int GetValueFromSql(string sql)
         {
             int retval = 0;
-            var db = new BririZaDatabase();
+            var db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
             using (var connection = db.DbConnection)
             {
                 using (var command = new SqlCommand(sql, connection))
@@ -430,7 +429,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
 
         private Kode.Kode GetKodeFromId(int id)
         {
-            var db = new BririZaDatabase();
+            var db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
             var kode = new Koder(db.Connectionstring);
             return kode.GetKoderByKodeId(id);
         }
