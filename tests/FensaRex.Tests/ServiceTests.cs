@@ -229,8 +229,7 @@ namespace FensaRex.Tests
             Assert.True(_host.Client.PostAsync(url + "&data=first", content).Result.IsSuccessStatusCode);
             Assert.True(_host.Client.PostAsync(url + "&data=second", new StringContent("\"StoreDb\"", Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode);
 
-            var request = new HttpRequestMessage(HttpMethod.Get, url) { Content = new StringContent("\"StoreDb\"", Encoding.UTF8, "application/json") };
-            Assert.Equal("\"second\"", _host.Client.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
+            Assert.Equal("second", Get<string>(url + "&databaseName=StoreDb"));
             Assert.Equal("StoreDb: second", Get<string>($"Invoke/StartPluginFromProgramCodeOnDatabase?programCode={ServiceHostFixture.ExampleCode}&databaseName=StoreDb"));
         }
 

@@ -43,7 +43,7 @@ namespace FensaRex.WindowsService.Controllers
 
         [HttpGet]
         [Route("Settings/PluginSettings")]
-        public string PluginSettings([FromBody] string databaseName, int programCode)
+        public string PluginSettings(string databaseName, int programCode)
         {
             var settings = SettingsLoader.GetServerSettings(null);
             var data = settings
@@ -249,7 +249,7 @@ namespace FensaRex.WindowsService.Controllers
 
             var settings = SettingsLoader.GetServerSettings(null);
 
-            var loginType = (UserLoginType)Enum.Parse(typeof(UserLoginType), settings.Setting?.LoginType?.ToString()??string.Empty);
+            Enum.TryParse(settings.Setting?.LoginType?.ToString(), out UserLoginType loginType);
 
             if (settings.Users==null)
                 return model;
@@ -305,7 +305,7 @@ namespace FensaRex.WindowsService.Controllers
             var settings = SettingsLoader.GetServerSettings(null);
             var loginType = settings.Setting?.LoginType?.ToString();
 
-            var type = (UserLoginType)Enum.Parse(typeof(UserLoginType), loginType??string.Empty);
+            Enum.TryParse(loginType, out UserLoginType type);
 
             return type;
         }
