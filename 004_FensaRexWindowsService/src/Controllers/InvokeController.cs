@@ -86,7 +86,7 @@ namespace FensaRex.WindowsService.Controllers
                 EventLogHandler.WriteToEventLog("FensaRexServer", "Application", WinApiHelper.FlattenException(e), System.Diagnostics.EventLogEntryType.Error);
                 return InternalServerError(e);
             }
-            EventLogHandler.WriteToEventLog("FensaRexServer", "Application", $"Ingen installerede plugins. Der blev ikke kørt en request. Fejl: {WinApiHelper.FlattenException(new Exception(new System.Diagnostics.StackTrace().GetFrames()?.ToString()))}", System.Diagnostics.EventLogEntryType.Warning);
+            EventLogHandler.WriteToEventLog("FensaRexServer", "Application", $"Ingen installerede plugins. Der blev ikke kørt en request. Fejl: {WinApiHelper.FlattenException(new Exception(new System.Diagnostics.StackTrace().ToString()))}", System.Diagnostics.EventLogEntryType.Warning);
             return BadRequest("Ingen installerede plugins");
         }
 
