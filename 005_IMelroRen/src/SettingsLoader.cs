@@ -41,7 +41,7 @@ namespace IMelroRen
                 return fileName;
 
             if (installPath != null && !string.IsNullOrWhiteSpace(installPath))
-                return File.GetAttributes(installPath).HasFlag(FileAttributes.Directory) ? Path.Combine(installPath, Consts.DatabasefileName) : installPath;
+                return Directory.Exists(installPath) ? Path.Combine(installPath, Consts.DatabasefileName) : installPath;
             return fileName;
         }
     }
