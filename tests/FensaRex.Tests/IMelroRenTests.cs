@@ -96,6 +96,17 @@ namespace FensaRex.Tests
             Assert.Null(loaded.Users);
             Assert.Null(loaded.Databases);
         }
+
+        [Fact]
+        public void SettingsSavedToANewFilePathReadBack()
+        {
+            var file = Path.Combine(NewFolder(), "Ny.xml");
+
+            SettingsLoader.SetServerSettings(new FensaRexSetting { Setting = new FensaRexSettingSetting { LoginType = "Password" } }, file);
+
+            Assert.True(File.Exists(file));
+            Assert.Equal("Password", SettingsLoader.GetServerSettings(file).Setting.LoginType.Value);
+        }
     }
 
     public class IMelroRenEncryptionTests
@@ -266,11 +277,25 @@ public class Fejler : Eksport
                 var result = MailHandler.SendMail(null, new MailSettings
                 {
                     Server = server.Host, Port = server.Port,
-                    From = "service@fensarex.test", To = "a@fensarex.test;", Subject = "x", Body = "x"
+                    From = "service@fensarex.test", To = "ikke en adresse", Subject = "x", Body = "x"
                 });
 
                 Assert.Equal(InfoMessageType.Error, result.InfoType);
                 Assert.False(string.IsNullOrEmpty(result.Message));
+                Assert.Empty(server.Messages);
+            }
+        }
+
+        [Fact]
+        public void SendMailWithoutFromOrToReturnsAnError()
+        {
+            using (var server = new IMelroRenSmtpSink())
+            {
+                var noTo = MailHandler.SendMail(null, new MailSettings { Server = server.Host, Port = server.Port, From = "service@fensarex.test", Subject = "x", Body = "x" });
+                var noFrom = MailHandler.SendMail(null, new MailSettings { Server = server.Host, Port = server.Port, To = "a@fensarex.test", Subject = "x", Body = "x" });
+
+                Assert.Equal(InfoMessageType.Error, noTo.InfoType);
+                Assert.Equal(InfoMessageType.Error, noFrom.InfoType);
                 Assert.Empty(server.Messages);
             }
         }

@@ -23,10 +23,10 @@ namespace IMelroRen.Mail
 
         private static void MakeMailList(MailAddressCollection collection, string input)
         {
-            // Null or empty input adds no address; otherwise each semicolon-separated part becomes
-            // one address, so a trailing semicolon or an empty part makes MailAddress throw.
+            // Null or empty input adds no address; otherwise each non-empty semicolon-separated part
+            // becomes one address, so a trailing semicolon or an empty part is skipped.
             if(string.IsNullOrEmpty(input)) return;
-            var mails = input.Split(';');
+            var mails = input.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var m in mails)
             {
                 collection.Add(new MailAddress(m));
@@ -119,7 +119,7 @@ namespace IMelroRen.Mail
                     return new InfoMessage{InfoType = InfoMessageType.Error, Message = "Ingen SMTP opsætning fundet"};
                 }
 
-                // Without From or To nothing is sent, yet the result still reports success.
+                // Without From or To nothing is sent and an error is returned.
                 if (input.From != null && input.To != null)
                 {
                     var mail = new MailMessage { From = new MailAddress(input.From) };
@@ -141,14 +141,20 @@ namespace IMelroRen.Mail
                     {
                         foreach (var a in attachments)
                         {
-                            // The caller's attachments are added to the message as they are.
+                            // The caller's attachments are added to the message as they are and closed with it after the send.
                             mail.Attachments.Add(a);
                         }
                     }
                     smtp.DeliveryMethod = SmtpDeliveryMethod.Network;
                     smtp.Send(mail);
+                    mail.Dispose();
+                    smtp.Dispose();
                 }
-                // Reached only when no exception occurred, including when no mail was built.
+                else
+                {
+                    return new InfoMessage{InfoType = InfoMessageType.Error, Message = "Ingen afsender eller modtager angivet"};
+                }
+                // Reached only when the mail was sent without an exception.
                 res.InfoType = InfoMessageType.Infomessage;
             }
             catch (Exception ex)
