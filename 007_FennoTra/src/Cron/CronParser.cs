@@ -88,6 +88,14 @@ namespace FennoTra.Cron
                     }
                 }
 
+                // A field with a fixed value has no range, so it ends where it starts: "0 0-30 9"
+                // runs from 09:00 to 09:30.
+                if (cronObject.TimeStampTo != null)
+                    cronObject.TimeStampTo = cronObject.TimeStampTo.Value
+                        .AddSeconds(int.TryParse(match.Groups[SecondName].Value, out int second) ? second : 0)
+                        .AddMinutes(int.TryParse(match.Groups[MinuteName].Value, out int minute) ? minute : 0)
+                        .AddHours(int.TryParse(match.Groups[HourName].Value, out int hour) ? hour : 0);
+
                 // Set repeating day and -months
                 cronObject.RepeatingDay = GetDayOfMonthFromCronString(match.Groups[DayOfMonthName].Value);
 
@@ -375,19 +383,22 @@ namespace FennoTra.Cron
         }
 
         /// <summary>
-        /// Builds the single run date, starting from today. Each later part replaces only its own
-        /// component. A day that does not exist in the current month, such as 31 in February, makes
-        /// the DateTime constructor throw; the caller catches that.
+        /// Builds the single run date, starting from today. Each part replaces only its own
+        /// component, and the date is built once all three are known. A day taken from today is cut
+        /// to the length of the chosen month; a given day that does not exist in the chosen month,
+        /// such as 31 in April, makes the DateTime constructor throw; the caller catches that.
         /// </summary>
         private static DateTime GetOnceDateOfMonthFromCronString(string dayOfMonthString, string monthString,
             string yearString)
         {
             // EXP: initially setting the Day (created Date) to todays date.
             DateTime createdDate = DateTime.Today;
+            int? createdDay = null;
+            int createdMonth = createdDate.Month, createdYear = createdDate.Year;
 
             // Set day
             if (int.TryParse(dayOfMonthString, out int day) && 0 < day)
-                createdDate = new DateTime(createdDate.Year, createdDate.Month, day);
+                createdDay = day;
             else if (!dayOfMonthString.Contains("/") &&
                      !dayOfMonthString.Equals("*")
                      && !dayOfMonthString.Equals("?") &&
@@ -398,13 +409,13 @@ namespace FennoTra.Cron
 
             // Set month
             if (int.TryParse(monthString.Split('/').LastOrDefault(), out int monthNumber))
-                createdDate = new DateTime(createdDate.Year, monthNumber, createdDate.Day);
+                createdMonth = monthNumber;
             else if (DateTime.TryParseExact(monthString, "MMM", CultureInfo.InvariantCulture,
                 DateTimeStyles.None, out DateTime monthNameValue))
-                createdDate = new DateTime(createdDate.Year, monthNameValue.Month, createdDate.Day);
+                createdMonth = monthNameValue.Month;
             else if (DateTime.TryParseExact(monthString, "MMM", CultureInfo.CurrentCulture,
                 DateTimeStyles.None, out monthNameValue))
-                createdDate = new DateTime(createdDate.Year, monthNameValue.Month, createdDate.Day);
+                createdMonth = monthNameValue.Month;
             else if (!monthString.Equals("*") && !monthString.Equals("?") &&
                      !monthString.Contains(",") && !monthString.Equals("L") &&
                      !monthString.Equals("W") && !monthString.Equals("LW"))
@@ -415,10 +426,11 @@ namespace FennoTra.Cron
                 yearString = yearString.Split('/').FirstOrDefault() ?? "*";
             // "2024/2" is reduced to 2024 before this parse.
             if (int.TryParse(yearString, out int year) && 0 < year)
-                createdDate = new DateTime(year, createdDate.Month, createdDate.Day);
+                createdYear = year;
             else if (!yearString.Equals("*") && !yearString.Equals("?"))
                 SomethingFailed(CronType.Once, YearName, new[] { "yearString" });
-            return createdDate;
+            return new DateTime(createdYear, createdMonth,
+                createdDay ?? Math.Min(createdDate.Day, DateTime.DaysInMonth(createdYear, createdMonth)));
         }
         
         /// <summary>
