@@ -113,8 +113,9 @@ namespace FennoTra.Cron
                     return CronResult.OnlyDayInMonthOrWeek;
 
                 // Only the number after '#' is checked. For "MON#6" the value 6 is over the limit
-                // of 5 occurrences of a weekday in a month.
-                if (int.TryParse(match.Groups["DayOfWeek"].Value.Split('#').LastOrDefault(), out int result) && result > 5)
+                // of 5 occurrences of a weekday in a month; a plain weekday such as 6 has no '#'.
+                if (match.Groups["DayOfWeek"].Value.Contains("#") &&
+                    int.TryParse(match.Groups["DayOfWeek"].Value.Split('#').LastOrDefault(), out int result) && result > 5)
                     return CronResult.TooLargeWeekOffset;
 
                 CronScheduleBuilder.CronSchedule(cronString).Build();
@@ -135,7 +136,7 @@ namespace FennoTra.Cron
         /// anchors, so it can also match part of a longer string.
         /// </summary>
         public static readonly Regex Regex = new Regex(
-            @"(?<Second>[\d\*\/\,\-]+)? ?(?<Minute>[\d\*\/\,\-]+) +(?<Hour>[\d\*\/\,\-]+) +(?<DayOfMonth>[\dWL\*\?\/\,\-]+) +(?<Month>[\d\w\*\?\/\,\-]+) +(?<DayOfWeek>[0-7\w\#\*\?\/\,\-]+) ?(?<Year>[\d\*\?\/\,\-]+)?");
+            @"(?<Second>[\d\*\/\,\-]+)? *(?<Minute>[\d\*\/\,\-]+) +(?<Hour>[\d\*\/\,\-]+) +(?<DayOfMonth>[\dWL\*\?\/\,\-]+) +(?<Month>[\d\w\*\?\/\,\-]+) +(?<DayOfWeek>[0-7\w\#\*\?\/\,\-]+) ?(?<Year>[\d\*\?\/\,\-]+)?");
 
         /// <summary>
         /// The CronType helps the programmer encapsule the cron into one word instead of an entire expression.
