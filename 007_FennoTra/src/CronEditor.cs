@@ -200,14 +200,18 @@ namespace FennoTra
                 return;
             }
 
-            // The parsed From time is always applied, while the To time and its checkbox are only
-            // set when the expression has an end time; a missing end leaves the box as it was.
+            // The parsed From time is always applied, while the To time is only set when the
+            // expression has an end time; a missing end clears the box.
             FromTimeStampTimeEdit.Time = cronObject.TimeStampFrom;
 
             if (cronObject.TimeStampTo != null)
             {
                 ToTimeStampTimeEdit.Time = cronObject.TimeStampTo.Value;
                 ToCheckEdit.CheckState = CheckState.Checked;
+            }
+            else
+            {
+                ToCheckEdit.CheckState = CheckState.Unchecked;
             }
 
             OnceDateEdit.EditValue = cronObject.Date;
@@ -243,14 +247,15 @@ namespace FennoTra
 
             if (int.TryParse(cronObject.DayFrom, out var dayFrom))
             {
-                // Day, month and year ranges are stored as full dates built around today, so an
-                // out-of-range part throws, e.g. day 31 in a 30-day month.
-                StartDayDateEdit.DateTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, dayFrom);
+                // Day, month and year ranges are stored as full dates of which only that part is
+                // read, so the other parts are ones that every day, month and year has: January
+                // for a day, the 1st for a month, January 1st for a year.
+                StartDayDateEdit.DateTime = new DateTime(DateTime.Today.Year, 1, dayFrom);
             }
 
             if (int.TryParse(cronObject.DayTo, out var dayTo))
             {
-                EndDayDateEdit.DateTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, dayTo);
+                EndDayDateEdit.DateTime = new DateTime(DateTime.Today.Year, 1, dayTo);
             }
 
             if (int.TryParse(cronObject.RepeatingMonth, out var monthlyMonthInterval))
@@ -265,21 +270,20 @@ namespace FennoTra
                         int.TryParse(s, out var i) ? (MonthOfYearPeriodicity)i : (MonthOfYearPeriodicity)(-1));
                 foreach (var item in MonthsOfYearComboBox.Properties.Items.ToList())
                 {
-                    if (numbers.Contains((MonthOfYearPeriodicity)item.Value))
-                    {
-                        item.CheckState = CheckState.Checked;
-                    }
+                    item.CheckState = numbers.Contains((MonthOfYearPeriodicity)item.Value)
+                        ? CheckState.Checked
+                        : CheckState.Unchecked;
                 }
             }
 
             if (int.TryParse(cronObject.MonthFrom, out var monthFrom))
             {
-                StartMonthDateEdit.DateTime = new DateTime(DateTime.Today.Year, monthFrom, DateTime.Today.Day);
+                StartMonthDateEdit.DateTime = new DateTime(DateTime.Today.Year, monthFrom, 1);
             }
 
             if (int.TryParse(cronObject.MonthTo, out var monthTo))
             {
-                EndMonthDateEdit.DateTime = new DateTime(DateTime.Today.Year, monthTo, DateTime.Today.Day);
+                EndMonthDateEdit.DateTime = new DateTime(DateTime.Today.Year, monthTo, 1);
             }
 
             if (int.TryParse(cronObject.YearPeriodicity, out var yearInterval))
@@ -289,18 +293,18 @@ namespace FennoTra
 
             if (int.TryParse(cronObject.YearFrom, out var yearFrom))
             {
-                StartYearDateEdit.DateTime = new DateTime(yearFrom, DateTime.Today.Month, DateTime.Today.Day);
+                StartYearDateEdit.DateTime = new DateTime(yearFrom, 1, 1);
             }
 
             if (int.TryParse(cronObject.YearTo, out var yearTo))
             {
-                EndYearDateEdit.DateTime = new DateTime(yearTo, DateTime.Today.Month, DateTime.Today.Day);
+                EndYearDateEdit.DateTime = new DateTime(yearTo, 1, 1);
             }
 
             if (cronObject.DayOfWeeks != null)
             {
                 // Monthly and Yearly use only the first day in the list; Weekly checks every
-                // matching day.
+                // matching day and unchecks the rest.
                 var dayNames = cronObject.DayOfWeeks.ToList();
 
                 switch (cronType)
@@ -308,10 +312,9 @@ namespace FennoTra
                     case CronType.Weekly:
                         foreach (var item in WeeksCheckedListBox.Items.ToList())
                         {
-                            if (dayNames.Contains((DayOfWeekPeriodicity)item.Value))
-                            {
-                                item.CheckState = CheckState.Checked;
-                            }
+                            item.CheckState = dayNames.Contains((DayOfWeekPeriodicity)item.Value)
+                                ? CheckState.Checked
+                                : CheckState.Unchecked;
                         }
 
                         break;

@@ -1,6 +1,6 @@
 // Stands in for DevExpress.XtraEditors.CheckedListBoxControl: a checked list of CheckedListBoxItem
 // whose check states stay in step with the Windows Forms CheckedListBox that shows them; ItemCheck
-// is raised after the state has changed.
+// is raised after the state has changed, by a click or in code (an item's CheckState).
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -18,6 +18,10 @@ namespace DevExpress.XtraEditors
             Appearance = new AppearanceObject(this);
             Items = new CheckedListBoxItemCollection();
             Items.ListChanged += (sender, args) => ShowItems();
+            Items.ItemChanged += item =>
+            {
+                if (!_syncing) ItemCheck?.Invoke(this, new Controls.ItemCheckEventArgs(Items.IndexOf(item), item.CheckState));
+            };
         }
 
         public AppearanceObject Appearance { get; }

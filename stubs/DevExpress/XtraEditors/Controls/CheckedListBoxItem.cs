@@ -54,9 +54,13 @@ namespace DevExpress.XtraEditors.Controls
         public List<object> GetCheckedValues() =>
             this.Where(item => item.CheckState == CheckState.Checked).Select(item => item.Value).ToList();
 
+        /// <summary>Raised after an item's check state has changed, following ListChanged.</summary>
+        internal event Action<CheckedListBoxItem> ItemChanged;
+
         private void OnItemChanged(CheckedListBoxItem item)
         {
             ListChanged?.Invoke(this, EventArgs.Empty);
+            ItemChanged?.Invoke(item);
         }
 
         protected override void InsertItem(int index, CheckedListBoxItem item)
