@@ -84,12 +84,11 @@ namespace FennoTra.DynamicForm
         {
             // The Convert wrapper appears when a value-type property is boxed to object. A body
             // that is neither a member access nor unary throws InvalidCastException. An unknown
-            // member throws KeyNotFoundException.
+            // member gives false.
             var memberExpression = key.Body as MemberExpression ?? ((UnaryExpression)key.Body).Operand as MemberExpression;
             if (memberExpression != null)
             {
-                value = _controls[memberExpression.Member];
-                return true;
+                return _controls.TryGetValue(memberExpression.Member, out value);
             }
 
             value = null;
@@ -124,7 +123,7 @@ namespace FennoTra.DynamicForm
 
         public bool ContainsKey(Expression<Func<TClass, object>> key)
         {
-            return Keys.Contains(key);
+            return TryGetValue(key, out _);
         }
 
         public void Add(Expression<Func<TClass, object>> key, Control value)
@@ -189,8 +188,8 @@ namespace FennoTra.DynamicForm
         {
             var memberExpression = item.Key.Body as MemberExpression ?? ((UnaryExpression)item.Key.Body).Operand as MemberExpression;
 
-            return memberExpression != null && Keys.Contains(item.Key) && Values.Contains(item.Value) &&
-                   _controls.ContainsKey(memberExpression.Member);
+            return memberExpression != null && _controls.TryGetValue(memberExpression.Member, out var control) &&
+                   control == item.Value;
         }
 
         public void CopyTo(KeyValuePair<Expression<Func<TClass, object>>, Control>[] array, int index)
@@ -304,14 +303,13 @@ namespace FennoTra.DynamicForm
 
         public void Reset()
         {
-            _position = 0;
+            _position = -1;
         }
 
-        public KeyValuePair<Expression<Func<TClass, object>>, Control> Current =>
-            (KeyValuePair<Expression<Func<TClass, object>>, Control>)ResultDict[Keys.ElementAt(_position)];
+        public KeyValuePair<Expression<Func<TClass, object>>, Control> Current => this.ElementAt(_position);
 
         object IEnumerator.Current => Current;
-        private int _position;
+        private int _position = -1;
     }
 
     public class DynamicFormAttribute : Attribute
