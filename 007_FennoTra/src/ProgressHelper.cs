@@ -10,23 +10,34 @@ namespace FennoTra
     public class ProgressHelper
     {
         /// <summary>
-        /// Items are disabled before the action and re-enabled after it. If the action throws, the
-        /// enable loop never runs, so the items stay disabled.
+        /// Items are disabled before the action and re-enabled after it, also when the action throws.
         /// </summary>
         public static void DoActionDisableInput(Action action, ProgressPanel progressPanel, BarItem[] barItems, string message = null)
         {
             barItems.ForEach(b => b.Enabled = false);
             // Runs synchronously on the calling thread. The panel is shown and hidden around the
             // call on that same thread.
-            DoActionDisableInput(action, progressPanel, message);
-            barItems.ForEach(b => b.Enabled = true);
+            try
+            {
+                DoActionDisableInput(action, progressPanel, message);
+            }
+            finally
+            {
+                barItems.ForEach(b => b.Enabled = true);
+            }
         }
 
         public static void DoActionDisableInput(Action action, ProgressPanel progressPanel, Control[] controls, string message = null)
         {
             controls.ForEach(b => b.Enabled = false);
-            DoActionDisableInput(action, progressPanel, message);
-            controls.ForEach(b => b.Enabled = true);
+            try
+            {
+                DoActionDisableInput(action, progressPanel, message);
+            }
+            finally
+            {
+                controls.ForEach(b => b.Enabled = true);
+            }
         }
 
         public static void DoActionDisableInput(Action action, ProgressPanel progressPanel, string message = null)
@@ -36,9 +47,14 @@ namespace FennoTra
             progressPanel.Description = message ?? "Data opdateres...";
             progressPanel.Visible = true;
 
-            action.Invoke();
-
-            progressPanel.Visible = false;
+            try
+            {
+                action.Invoke();
+            }
+            finally
+            {
+                progressPanel.Visible = false;
+            }
         }
 
         /// <summary>
@@ -52,9 +68,14 @@ namespace FennoTra
             progressPanel.Description = message ?? "Data opdateres...";
             progressPanel.Visible = true;
             
-            await action.Invoke();
-
-            progressPanel.Visible = false;
+            try
+            {
+                await action.Invoke();
+            }
+            finally
+            {
+                progressPanel.Visible = false;
+            }
         }
 
         /// <summary>
