@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.Data;
@@ -26,6 +28,8 @@ namespace FensaRex.Tests
         [InlineData("0 0 12 ? * MON#6", CronResult.TooLargeWeekOffset)]
         [InlineData("0 0 25 * * ?", CronResult.UnknownError)]
         [InlineData("0 0 12 * * ?", CronResult.CronOk)]
+        [InlineData("0 0 12 ? * 6", CronResult.CronOk)]
+        [InlineData("0 0 12 ? * 7", CronResult.CronOk)]
         public void CronStringValid_GivesTheProblem(string cron, CronResult expected)
         {
             Assert.Equal(expected, CronUtility.CronStringValid(cron));
@@ -95,6 +99,16 @@ namespace FensaRex.Tests
         }
 
         [Fact]
+        public void GetCronObjectFromString_KeepsFixedPartsOfTimesAndDates()
+        {
+            var range = CronParser.GetCronObjectFromString("0 0-30 9 ? * MON *");
+            Assert.Equal((new TimeSpan(9, 0, 0), new TimeSpan(9, 30, 0)), (range.TimeStampFrom.TimeOfDay, range.TimeStampTo?.TimeOfDay));
+
+            // Fails unmended in any year that is not a leap year.
+            Assert.Equal(new DateTime(2028, 2, 29), CronParser.GetCronObjectFromString("0 0 8 29 2 ? 2028").Date);
+        }
+
+        [Fact]
         public void GetCronObjectFromString_NullWhenNoCron()
         {
             Assert.Null(CronParser.GetCronObjectFromString("no cron"));
@@ -121,8 +135,10 @@ namespace FensaRex.Tests
         [InlineData("0 */15 * * * ? *", "MinutesXtraTabPage")]
         [InlineData("0 0 */2 * * ? *", "HoursXtraTabPage")]
         [InlineData("0 0 8 */3 * ? *", "DaysXtraTabPage")]
+        [InlineData("0 0 8 5-31/3 * ? *", "DaysXtraTabPage")]
         [InlineData("0 0 8 ? * MON,WED *", "WeeksXtraTabPage")]
         [InlineData("0 0 8 ? */2 MON#2 *", "MonthsXtraTabPage")]
+        [InlineData("0 0 8 ? 2-4/1 MON#2 *", "MonthsXtraTabPage")]
         [InlineData("0 0 8 L */1 ? *", "MonthsXtraTabPage")]
         [InlineData("0 0 8 ? */1 6L *", "MonthsXtraTabPage")]
         [InlineData("0 0 8 1 6,12 ? */1", "YearsXtraTabPage")]
@@ -179,6 +195,26 @@ namespace FensaRex.Tests
             }
         }
 
+        [Fact]
+        public void ResetAndPaste_LoadTheWholeExpression()
+        {
+            using (var editor = new CronEditor("0 0 8 ? * MON,FRI *"))
+            {
+                var weeks = Find<CheckedListBoxControl>(editor, "WeeksCheckedListBox");
+                weeks.SetItemChecked(3, true);
+                Find<CheckEdit>(editor, "ToCheckEdit").Checked = true;
+                Call(editor, "ResetButton_Click", null, EventArgs.Empty);
+                Assert.Equal("0 0 8 ? * MON,FRI *", editor.CronString);
+
+                Call(editor, "UserPasteCron", "0 0 9 ? * TUE *");
+                Assert.Equal(new[] { (int)DayOfWeekPeriodicity.Tuesday }, weeks.Items.GetCheckedValues().Cast<int>());
+                Assert.Equal(9, Find<TimeEdit>(editor, "FromTimeStampTimeEdit").Time.Hour);
+            }
+        }
+
+        private static void Call(CronEditor editor, string method, params object[] args) =>
+            typeof(CronEditor).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, args);
+
         private static XtraTabControl TabControl(Form editor) => editor.Controls.OfType<XtraTabControl>().Single();
 
         private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
@@ -216,6 +252,24 @@ namespace FensaRex.Tests
             ((ComboBoxEdit)form[o => o.Second]).EditValue = "1";
             var order = form.Result;
             Assert.Equal(("3", "1", null), (order.First, order.Second, order.Note));
+        }
+
+        [Fact]
+        public void LooksUpAndEnumeratesTheControlsByProperty()
+        {
+            var form = DynamicForm<Order>.RenderDynamicForm(new FlowLayoutPanel());
+            var first = form[o => o.First];
+
+            Assert.True(form.ContainsKey(o => o.First));
+            var stored = form.Contains(new KeyValuePair<Expression<Func<Order, object>>, Control>(o => o.First, first));
+            Assert.True(stored);
+            Assert.False(form.TryGetValue(o => o.Note, out var none));
+            Assert.Null(none);
+
+            var seen = new List<Control>();
+            while (form.MoveNext())
+                seen.Add(form.Current.Value);
+            Assert.Equal(new[] { first, form[o => o.Second] }, seen);
         }
     }
 
@@ -284,6 +338,18 @@ namespace FensaRex.Tests
             ProgressHelper.DoActionDisableInput(() => seen = $"{items.Any(i => i.Enabled)} {panel.Caption}: {panel.Description}", panel, items, "Henter");
             Assert.Equal("False Vent venligst: Henter", seen);
             Assert.True(items.All(i => i.Enabled));
+        }
+
+        [Fact]
+        public void DoActionDisableInput_EnablesTheInputAndHidesThePanelWhenTheActionThrows()
+        {
+            var items = new[] { new DevExpress.XtraBars.BarItem() };
+            var controls = new Control[] { new TextBox() };
+            var panel = new DevExpress.XtraWaitForm.ProgressPanel();
+            var fail = new Action(() => throw new InvalidOperationException());
+            Assert.Throws<InvalidOperationException>(() => ProgressHelper.DoActionDisableInput(fail, panel, items));
+            Assert.Throws<InvalidOperationException>(() => ProgressHelper.DoActionDisableInput(fail, panel, controls));
+            Assert.Equal((true, true, false), (items[0].Enabled, controls[0].Enabled, panel.Visible));
         }
     }
 }
