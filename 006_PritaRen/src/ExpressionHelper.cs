@@ -16,10 +16,10 @@ namespace PritaRen
             // Handles only bodies of the form x => x.Member; with an object result, value-type
             // members arrive wrapped in a Convert node.
             var returnValue = key.Body as UnaryExpression;
-            // A reference-type member is not wrapped, so it gives null here.
+            // A reference-type member is not wrapped, so the body is the member itself.
             if (returnValue == null)
             {
-                return null;
+                return (key.Body as MemberExpression)?.Member;
             }
 
             var operand = returnValue.Operand as MemberExpression;
@@ -37,15 +37,14 @@ namespace PritaRen
         }
 
         /// <summary>
-        /// Builds the lambda through reflection so the member's real type can be used as TMember.
+        /// Builds the lambda through reflection with object as TMember, so the member is boxed or
+        /// cast to object as the return type asks.
         /// </summary>
         public static Expression<Func<TClass, object>> GetExpressionFromMemberName<TClass>(string memberName) where TClass : class
         {
             var property = typeof(TClass).GetProperty(memberName);
-            var instanceType = property?.PropertyType;
-            // Null when the property is missing; instanceType is then null and MakeGenericMethod
-            // throws.
-            return typeof(ExpressionHelper).GetMethod("GetExpression", new[] { typeof(PropertyInfo) })?.MakeGenericMethod(typeof(TClass), instanceType).Invoke(null, new object[] { property }) as Expression<Func<TClass, object>>;
+            // Null when the property is missing; GetExpression then throws on the null property.
+            return typeof(ExpressionHelper).GetMethod("GetExpression", new[] { typeof(PropertyInfo) })?.MakeGenericMethod(typeof(TClass), typeof(object)).Invoke(null, new object[] { property }) as Expression<Func<TClass, object>>;
         }
 
         public static Expression<Func<TClass, TMember>> GetExpression<TClass, TMember> (this PropertyInfo propertyInfo ) where TClass : class

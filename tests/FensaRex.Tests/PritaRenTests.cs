@@ -170,14 +170,23 @@ namespace FensaRex.Tests
         }
 
         [Fact]
-        public void MemberInfoComesFromAValueMemberExpressionOnly()
+        public void MemberInfoComesFromValueAndReferenceMemberExpressions()
         {
             System.Linq.Expressions.Expression<Func<PritaRenForm, object>> number = f => f.Number;
             System.Linq.Expressions.Expression<Func<PritaRenForm, object>> text = f => f.Text;
 
             Assert.Equal("Number", number.GetMemberInfoFromExpression().Name);
-            Assert.Null(text.GetMemberInfoFromExpression());
+            Assert.Equal("Text", text.GetMemberInfoFromExpression().Name);
             Assert.Equal(5, ExpressionHelper.GetExpression<PritaRenForm, object>(typeof(PritaRenForm).GetProperty("Number")).Compile()(new PritaRenForm { Number = 5 }));
+        }
+
+        [Fact]
+        public void ExpressionFromMemberNameReadsIntAndStringProperties()
+        {
+            var form = new PritaRenForm { Number = 5, Text = "five" };
+
+            Assert.Equal(5, ExpressionHelper.GetExpressionFromMemberName<PritaRenForm>("Number").Compile()(form));
+            Assert.Equal("five", ExpressionHelper.GetExpressionFromMemberName<PritaRenForm>("Text").Compile()(form));
         }
     }
 }
