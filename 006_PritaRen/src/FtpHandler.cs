@@ -50,9 +50,9 @@ namespace PritaRen
             if (!File.Exists(originFile))
                 return;
 
-            // The upload starts and the method returns at once, and this stream is never closed.
+            // The upload starts and the method returns at once; the stream is closed when it ends.
             var fs = new FileStream(originFile, FileMode.Open, FileAccess.Read);
-            _ftpClient.UploadStreamAsync(destination, fs);
+            _ftpClient.UploadStreamAsync(destination, fs).ContinueWith(upload => fs.Dispose());
         }
 
         public void UpLoadFile(string destination, Stream originStream)

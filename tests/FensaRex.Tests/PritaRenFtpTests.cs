@@ -142,6 +142,40 @@ namespace FensaRex.Tests
             Assert.Empty(Files(await session.ListDirectoryAsync(_remote)));
         }
 
+        [Theory]
+        [InlineData("ftp")]
+        [InlineData("sftp")]
+        public async Task APatternAlsoFiltersTheFilesOfAMatchedSubdirectory(string protocol)
+        {
+            var session = NewSession(protocol);
+            session.UploadFile(_remote + "/data/dx.txt", LocalFile("dx.txt", "X"));
+            session.UploadFile(_remote + "/data/keep.log", LocalFile("keep.log", "K"));
+
+            var got = Path.Combine(_local, "got");
+            session.GetFiles(_remote, got, "d*");
+            Assert.Equal(new[] { "dx.txt" }, Directory.GetFiles(Path.Combine(got, "data")).Select(Path.GetFileName).ToArray());
+
+            var sync = Path.Combine(_local, "sync");
+            Directory.CreateDirectory(sync);
+            await session.SynchronizeDirectoriesAsync(_remote, sync, true, "d*");
+            Assert.Equal(new[] { "dx.txt" }, Directory.GetFiles(Path.Combine(sync, "data")).Select(Path.GetFileName).ToArray());
+            Assert.Equal(new[] { "keep.log" }, Files(session.ListDirectory(_remote + "/data")));
+        }
+
+        [Theory]
+        [InlineData("ftp")]
+        [InlineData("sftp")]
+        public async Task UploadsLeaveTheLocalFileFree(string protocol)
+        {
+            var session = NewSession(protocol);
+            var file = LocalFile("a.txt", "A");
+
+            session.UploadFile(_remote + "/a.txt", file);
+            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+            await session.UploadFileAsync(_remote + "/b.txt", file);
+            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+        }
+
         [Fact]
         public void WrongPasswordGivesTheLibrariesAuthenticationErrors()
         {
@@ -157,8 +191,10 @@ namespace FensaRex.Tests
             var session = NewSession("ftp");
             var remoteFile = _remote + "/up/a.txt";
 
-            handler.UpLoadFile(remoteFile, LocalFile("a.txt", "from handler"));
+            var localFile = LocalFile("a.txt", "from handler");
+            handler.UpLoadFile(remoteFile, localFile);
             WaitFor(() => Files(session.ListDirectory(_remote + "/up")).Length == 1);
+            WaitFor(() => { try { File.Open(localFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose(); return true; } catch (IOException) { return false; } });
 
             using (var reader = new StreamReader(handler.DownloadFile(remoteFile)))
                 Assert.Equal("from handler", reader.ReadToEnd());

@@ -120,10 +120,10 @@ namespace PritaRen.Ftp
                 using (var sftpClient = new SftpClient(_connectionDetails.ToConnectionInfo()))
                 {
                     sftpClient.Connect();
-                    // This stream is not disposed by the using block, which only covers the
-                    // client.
-                    var fileStream = File.OpenRead(localPath);
-                    sftpClient.UploadFile(fileStream, remotePath);
+                    using (var fileStream = File.OpenRead(localPath))
+                    {
+                        sftpClient.UploadFile(fileStream, remotePath);
+                    }
                 }
             else
                 using (var ftpClient = new FtpClient(_connectionDetails.Host, _connectionDetails.Port,
@@ -190,7 +190,7 @@ namespace PritaRen.Ftp
                             continue;
 
                         if (item.IsDirectory)
-                            GetFiles(remoteSubDirectoryPath, localSubDirectoryPath);
+                            GetFiles(remoteSubDirectoryPath, localSubDirectoryPath, searchPattern);
                         else
                             using (var fileStream = File.Create(localSubDirectoryPath))
                             {
@@ -279,7 +279,7 @@ namespace PritaRen.Ftp
                 foreach (var itemInfo in remoteDirectoryInfo)
                 {
                     // Only files are deleted over FTP; matched directories are left alone, unlike
-                    // RemoveFilesAsync, which deletes them.
+                    // RemoveFilesAsync, which empties them by the pattern.
                     switch (itemInfo.ItemType)
                     {
                         case FileType.File:
@@ -374,9 +374,10 @@ namespace PritaRen.Ftp
                 using (var sftpClient = new SftpClient(_connectionDetails.ToConnectionInfo()))
                 {
                     sftpClient.Connect();
-                    // As in UploadFile, the stream outlives the method undisposed.
-                    var fileStream = File.OpenRead(localPath);
-                    await sftpClient.UploadAsync(fileStream, remotePath);
+                    using (var fileStream = File.OpenRead(localPath))
+                    {
+                        await sftpClient.UploadAsync(fileStream, remotePath);
+                    }
                 }
             else
                 using (var ftpClient = new FtpClient(_connectionDetails.Host, _connectionDetails.Port,
@@ -386,8 +387,10 @@ namespace PritaRen.Ftp
                 })
                 {
                     await ftpClient.ConnectAsync();
-                    var fileStream = File.OpenRead(localPath);
-                    await ftpClient.UploadAsync(fileStream, remotePath, FtpRemoteExists.Overwrite);
+                    using (var fileStream = File.OpenRead(localPath))
+                    {
+                        await ftpClient.UploadAsync(fileStream, remotePath, FtpRemoteExists.Overwrite);
+                    }
                 }
         }
 
@@ -416,7 +419,7 @@ namespace PritaRen.Ftp
                             continue;
 
                         if (item.IsDirectory)
-                            GetFiles(remoteSubDirectoryPath, localSubDirectoryPath);
+                            GetFiles(remoteSubDirectoryPath, localSubDirectoryPath, searchPattern);
                         else
                             using (var fileStream = File.Create(localSubDirectoryPath))
                             {
@@ -487,8 +490,8 @@ namespace PritaRen.Ftp
                     {
                         if (item.Name == "." || item.Name == "..")
                             continue;
-                        // The SFTP branch recurses synchronously and keeps directories, while the
-                        // FTP branch below deletes matched directories outright.
+                        // The SFTP branch recurses synchronously; both branches keep directories
+                        // and empty them by the pattern.
                         if (item.IsDirectory)
                             RemoveFiles(item.FullName, searchPattern);
                         else
@@ -519,7 +522,7 @@ namespace PritaRen.Ftp
                             await ftpClient.DeleteFileAsync(Path.Combine(path, item.ItemName));
                             break;
                         case FileType.Directory:
-                            await ftpClient.DeleteDirectoryAsync(Path.Combine(path, item.ItemName));
+                            await RemoveFilesAsync(Path.Combine(path, item.ItemName), searchPattern);
                             break;
                     }
                 }
