@@ -10,11 +10,11 @@ namespace KonvBririZaToolbox.BrReader
     /// <summary>
     /// Creates move-in and move-out inspection workflows (ForrStat rows) for rental units, and
     /// reads and writes their stored archives. Every public method opens its own SqlConnection from
-    /// the "DB" container and closes it before returning.
+    /// the instance's own "DB" container and closes it before returning.
     /// </summary>
     public class ForrStat
     {
-        private static String _connectionString = String.Empty;
+        private String _connectionString = String.Empty;
         private readonly IoC _ioccontainer;
 
         private void DoconnectionString(String server, String database, String user, String psw, Boolean integrated = false)
@@ -42,9 +42,9 @@ namespace KonvBririZaToolbox.BrReader
         {
             DoconnectionString(server, database, user, psw, integrated);
 
-            _ioccontainer = IocHandler.Instance.GetIoC("DB");
-            // The factory reads _connectionString each time it runs, so every Create call builds a
-            // new, unopened SqlConnection from the string current at that moment.
+            // Each instance has its own container, so the factory reads this instance's
+            // _connectionString and every Create call builds a new, unopened SqlConnection from it.
+            _ioccontainer = new IoC { Name = "DB" };
             _ioccontainer.Register<SqlConnection>(b => new SqlConnection(_connectionString), false);
         }
 
@@ -52,7 +52,7 @@ namespace KonvBririZaToolbox.BrReader
         {
             _connectionString = connectionstring;
 
-            _ioccontainer = IocHandler.Instance.GetIoC("DB");
+            _ioccontainer = new IoC { Name = "DB" };
             _ioccontainer.Register<SqlConnection>(b => new SqlConnection(_connectionString), false);
         }
 
@@ -155,15 +155,15 @@ namespace KonvBririZaToolbox.BrReader
             }
         }
         /// <summary>
-        /// The definition is resolved through the tenant (the lejerNr overload). The archive search
-        /// still matches only on company, property and unit.
+        /// The definition is resolved through the tenant (the lejerNr overload), and the archive
+        /// search takes group 2 to match it. It still matches only on company, property and unit.
         /// </summary>
         public Byte[]? GetTemplate(Int32 selskabNr, Int32 ejendomNr, Int32 lejemaalNr, Int32 lejerNr)
         {
             using (SqlConnection connection = _ioccontainer.Create<SqlConnection>())
             {
                 connection.Open();
-                Byte[]? result = GetLatestArchive(connection, GetForrDefId(connection, selskabNr, ejendomNr, lejemaalNr, lejerNr), selskabNr, ejendomNr, lejemaalNr);
+                Byte[]? result = GetLatestArchive(connection, GetForrDefId(connection, selskabNr, ejendomNr, lejemaalNr, lejerNr), selskabNr, ejendomNr, lejemaalNr, 2);
                 connection.Close();
                 return result;
             }
@@ -527,14 +527,14 @@ namespace KonvBririZaToolbox.BrReader
                 }
                 // Local server-side time, used for both the created and changed timestamps.
                 forrCommand.Parameters.AddWithValue("Dato", DateTime.Now);
-                forrCommand.Parameters.AddWithValue("forrstatcopyfromid", forrstatcopyfromid);
+                forrCommand.Parameters.AddWithValue("forrstatcopyfromid", (object)forrstatcopyfromid ?? DBNull.Value);
                 // Both ForretningsGang and ForrStatArkiv are read from the source workflow. If
                 // that id has no row, both columns are inserted as NULL. The definition id is also
                 // taken from the source row, not from the @forrDef table.
-                forrCommand.CommandText = string.Format(@"
+                forrCommand.CommandText = @"
                             DECLARE @ForrStatId ForrStatId;
                             EXEC sp_GetNextId 'FORRSTAT', 1, @ForrStatId OUT;
-                            DECLARE @ForrDefID int = (select forrdefid from forrstat (NOLOCK) where forrstatid = {0});
+                            DECLARE @ForrDefID int = (select forrdefid from forrstat (NOLOCK) where forrstatid = @forrstatcopyfromid);
 
                             -- This might break in the future, since the sp_AktForrDef uses SELECT *
                             DECLARE @forrDef TABLE (
@@ -578,7 +578,7 @@ namespace KonvBririZaToolbox.BrReader
                             );
 
                             SELECT @ForrStatId;
-                        ", forrstatcopyfromid);
+                        ";
                 // The final SELECT returns the new id. The cast requires that sp_GetNextId yields
                 // an int-compatible value.
                 Int32 result = (Int32)forrCommand.ExecuteScalar();
@@ -644,6 +644,11 @@ namespace KonvBririZaToolbox.BrReader
                             throw new Exception(string.Format("Aktuelle Lejer '{0}-{1}-{2}-{3}{4}'skal være boende, aktuelt '{5}'", selskabNr, ejendomNr, lejemaalNr, receivedLejerNr, Environment.NewLine, foundBoende.KodeTekst));
                         }
                     }
+                    else
+                    {
+                        // An odd highest number is a vacancy, so there is no one to move out.
+                        throw new Exception(string.Format("Aktuelle Lejer har ikke et boende lejernr.: '{0}-{1}-{2}-{3}'", selskabNr, ejendomNr, lejemaalNr, receivedLejerNr));
+                    }
                 }
                 else
                 {
@@ -671,11 +676,11 @@ namespace KonvBririZaToolbox.BrReader
                     forrCommand.Parameters.AddWithValue("LejerId", lejerId);
                 }
                 forrCommand.Parameters.AddWithValue("Dato", DateTime.Now);
-                forrCommand.Parameters.AddWithValue("forrstatcopyfromid", forrstatcopyfromid);
-                forrCommand.CommandText = string.Format(@"
+                forrCommand.Parameters.AddWithValue("forrstatcopyfromid", (object)forrstatcopyfromid ?? DBNull.Value);
+                forrCommand.CommandText = @"
                             DECLARE @ForrStatId ForrStatId;
                             EXEC sp_GetNextId 'FORRSTAT', 1, @ForrStatId OUT;
-                            DECLARE @ForrDefID int = (select forrdefid from forrstat (NOLOCK) where forrstatid = {0});
+                            DECLARE @ForrDefID int = (select forrdefid from forrstat (NOLOCK) where forrstatid = @forrstatcopyfromid);
 
                             -- This might break in the future, since the sp_AktForrDef uses SELECT *
                             DECLARE @forrDef TABLE (
@@ -719,7 +724,7 @@ namespace KonvBririZaToolbox.BrReader
                             );
 
                             SELECT @ForrStatId;
-                        ", forrstatcopyfromid);
+                        ";
                 Int32 result = (Int32)forrCommand.ExecuteScalar();
                 transaction.Commit();
                 return result;
@@ -756,6 +761,12 @@ namespace KonvBririZaToolbox.BrReader
                         lejerCommand.Parameters.AddWithValue("LejemaalNr", lejemaalNr);
                         lejerCommand.Parameters.AddWithValue("IndflytDato", indflytDato);
 
+                        // As in CopyGuide, an even highest number means someone still lives in the
+                        // unit, and MAX(LejerNr) + 1 would give the new tenant a vacancy number.
+                        lejerCommand.CommandText = "SELECT MAX(LejerNr) FROM Lejer (NOLOCK) WHERE SelskabNr = @SelskabNr AND EjendomNr = @EjendomNr AND LejemaalNr = @LejemaalNr";
+                        if (lejerCommand.ExecuteScalar() is Int32 foundLejerNr && foundLejerNr % 2 == 0)
+                            throw new Exception(string.Format("Aktuelle Lejer har ikke et tomgangslejernr.: '{0}-{1}-{2}-{3}'", selskabNr, ejendomNr, lejemaalNr, foundLejerNr));
+
                         lejerCommand.CommandText = @"
                             INSERT INTO Lejer (SelskabNr, EjendomNr, LejemaalNr, IndflytDato, LejerNr, LejerStatus, OpkrMomsJN)
                             SELECT
@@ -769,7 +780,7 @@ namespace KonvBririZaToolbox.BrReader
                                     WHERE SelskabNr = @SelskabNr AND EjendomNr = @EjendomNr AND LejemaalNr = @LejemaalNr
 	                            ) LejerNr,
 	                            (
-                                    SELECT KodeId
+                                    SELECT top 1 KodeId
                                     FROM Kode (NOLOCK)
                                     WHERE KodeTabel = 'LejerStatus' AND KodeTabelGruppe = 2
 	                            ) LejerStatus,
@@ -791,8 +802,8 @@ namespace KonvBririZaToolbox.BrReader
                         forrCommand.Parameters.AddWithValue("Bruger", bruger);
                         forrCommand.Parameters.AddWithValue("LejerId", lejerId);
                         forrCommand.Parameters.AddWithValue("Dato", DateTime.Now);
-                        // The archive bytes are stored exactly as given.
-                        forrCommand.Parameters.AddWithValue("Arkiv", arkiv);
+                        // The archive bytes are stored exactly as given, and a missing archive as NULL.
+                        forrCommand.Parameters.Add("Arkiv", SqlDbType.VarBinary).Value = (object)arkiv ?? DBNull.Value;
                         forrCommand.CommandText = @"
                             DECLARE @ForrStatId ForrStatId;
                             EXEC sp_GetNextId 'FORRSTAT', 1, @ForrStatId OUT;
@@ -1175,10 +1186,10 @@ select top 1 * from
             }
         }
         /// <summary>
-        /// Newest group-1 archive for the definition on the exact unit. Returns null when nothing
-        /// matches or the connection is not open.
+        /// Newest archive of the group (1 unless given) for the definition on the exact unit.
+        /// Returns null when nothing matches or the connection is not open.
         /// </summary>
-        private Byte[]? GetLatestArchive(SqlConnection connection, Int32 forrDefId, Int32 selskabNr, Int32 ejendomNr, Int32 lejemaalNr)
+        private Byte[]? GetLatestArchive(SqlConnection connection, Int32 forrDefId, Int32 selskabNr, Int32 ejendomNr, Int32 lejemaalNr, Int32 kodetabelgruppe = 1)
         {
             if (connection.State != ConnectionState.Open)
                 return null;
@@ -1189,13 +1200,14 @@ select top 1 * from
                 command.Parameters.AddWithValue("SelskabNr", selskabNr);
                 command.Parameters.AddWithValue("EjendomNr", ejendomNr);
                 command.Parameters.AddWithValue("LejemaalNr", lejemaalNr);
+                command.Parameters.AddWithValue("KodeTabelGruppe", kodetabelgruppe);
                 command.CommandText = @"
                     SELECT TOP 1 fs.ForrStatArkiv
                     FROM Lejer l (NOLOCK)
                     JOIN ForrStat fs (NOLOCK) ON fs.RecordId = l.LejerID
                     WHERE fs.ForrDefId = @ForrDefId
                       AND fs.ForretningsGang in ( select kodeid from Kode (NOLOCK)
-                                                where KodeTabelGruppe = 1
+                                                where KodeTabelGruppe = @KodeTabelGruppe
                                                 and kodetabel = 'FORRETNINGSGANG')
                       AND l.SelskabNr = @SelskabNr
                       AND l.EjendomNr = @EjendomNr
