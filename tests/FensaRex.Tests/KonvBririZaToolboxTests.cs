@@ -144,6 +144,50 @@ namespace FensaRex.Tests
             var cut = Assert.Throws<Exception>(() => KonvBririZaArchive.Read(bytes.Take(bytes.Length - 3).ToArray()));
             Assert.StartsWith("Skulle læse", cut.Message);
         }
+
+        [Fact]
+        public void AnEmptyXmlValueKeepsTheFollowingRecordsInPlace()
+        {
+            var list = new DataList { ClassName = "TLejerL", Name = "LejerL" };
+            list.Add(new DataItem { PropName = "Xml", PropType = (byte)Brconsts.BrTypeXml, PropValue = "" });
+            list.Add(new DataItem { PropName = "Z", PropType = (byte)Brconsts.BrTypeNull, PropValue = null });
+            list.Add(new DataItem { PropName = "Slut", PropType = (byte)Brconsts.BrTypeInteger, PropValue = 5 });
+
+            var read = new TuObjektMappe().ReadForrStream(new TuObjektMappe { ForrStatDataList = list }.CreateStreamData());
+
+            Assert.Equal(new object[] { "", null, 5 }, read.Select(i => i.PropValue));
+        }
+
+        [Fact]
+        public void ChangeValueChangesTheWholeNameAtALineStart()
+        {
+            var mappe = new TuObjektMappe { Data = "AB=1\r\nC=xA=\r\nA=2\r\n" };
+
+            mappe.ChangeValue("A", "7");
+
+            Assert.Equal("AB=1\r\nC=xA=\r\nA=7\r\n", mappe.Data);
+        }
+
+        [Fact]
+        public void StringListKeepsEqualsSignsInValuesAndLinesWithoutOne()
+        {
+            var data = "Url=a=b\r\nFri tekst\r\n";
+            var mappe = new TuObjektMappe { Id = "Status", ObjektStream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(data)), Data = data };
+
+            var list = mappe.ForrStatDataList;
+
+            Assert.Equal(new[] { "Url", "Fri tekst" }, list.Select(i => i.PropName));
+            Assert.Equal(new object[] { "a=b", "" }, list.Select(i => i.PropValue));
+        }
+
+        [Fact]
+        public void ReadLineWithoutCrLfEndsBeforeTheTerminator()
+        {
+            var stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes("abc\r\ndef"));
+
+            Assert.Equal("abc", ValdafenDelphiSysStream.StreamReadLine(stream, true));
+            Assert.Equal("def", ValdafenDelphiSysStream.StreamReadLine(stream, true));
+        }
     }
 
     public class KonvBririZaForretningsgangStatusTests

@@ -81,18 +81,18 @@ namespace KonvBririZaToolbox.BrReader
                         };
 
 
-                        // Lines are split on CRLF, so a bare LF stays inside a value. A line
-                        // without "=" throws on data[1]. A value that itself contains "=" is cut
-                        // at the second "=".
+                        // Lines are split on CRLF, so a bare LF stays inside a value. Only the first
+                        // "=" splits a line, and a line without "=" is kept as a name with an empty
+                        // value.
                         string[] lines = _forrStatDataList.StringData.Replace("\r\n", "|").Split('|');
 
                         foreach (string line in lines)
                         {
                             if (!String.IsNullOrEmpty(line))
                             {
-                                var data = line.Split('=');
+                                var data = line.Split(new[] { '=' }, 2);
 
-                                _forrStatDataList.Add(new DataItem() { PropName = data[0], PropType = 0, PropValue = data[1] });
+                                _forrStatDataList.Add(new DataItem() { PropName = data[0], PropType = 0, PropValue = data.Length > 1 ? data[1] : "" });
 
                             }
                         }
@@ -414,11 +414,15 @@ namespace KonvBririZaToolbox.BrReader
                             break;
                         }
 
+                    // An empty type-18 value is a zero length byte, an empty type-20 value a zero
+                    // 4-byte length, as read back for each type.
                     case 18: //BrTypeString8Encoding:
                     case 20: //BrTypeXml:
                         {
                             if (!string.IsNullOrEmpty(fld.PropValue.ToString()))
                                 ValdafenDelphiSysStream.StreamWriteStrUTF8(objektStream, fld.PropValue.ToString());
+                            else if (fld.PropType == 20)
+                                ValdafenDelphiSysStream.StreamWriteInteger32(objektStream, 0);
                             else
                                 ValdafenDelphiSysStream.StreamWriteByte(objektStream, 0);
                             break;
@@ -484,15 +488,13 @@ namespace KonvBririZaToolbox.BrReader
         public ObjektTyper ObjektType { get; set; } = ObjektTyper.OtKomponent;
 
         /// <summary>
-        /// Replaces the value after the first ordinal occurrence of property in Data. That
-        /// occurrence can be a prefix of a longer name or sit inside a value. Property is expected
-        /// to be followed by one separator character, such as "=". The value ends at the first
-        /// character at or below 0x20.
+        /// Replaces the value of the first line in Data that starts with property and "=". The
+        /// value ends at the first character at or below 0x20.
         /// </summary>
         public void ChangeValue(string property, string value)
         {
 
-            int propind =  Data.IndexOf(property, StringComparison.Ordinal);
+            int propind =  ("\n" + Data).IndexOf("\n" + property + "=", StringComparison.Ordinal);
 
             if (propind == -1)
                 throw new Exception("Unable to set property '" + property + "' as it wasn't present in the existing data");

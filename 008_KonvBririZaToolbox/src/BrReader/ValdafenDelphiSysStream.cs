@@ -247,6 +247,7 @@ namespace KonvBririZaToolbox.BrReader
                         if (prevChar == 13 && nextChar[0] == 10)
                         {
                             numBytes = 0; //Stop when encountering our line terminator
+                            resultString = resultString.Remove(resultString.Length - 1); //and drop the space the CR added
                         }
                         else
                         {
