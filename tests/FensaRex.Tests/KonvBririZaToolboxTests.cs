@@ -181,6 +181,22 @@ namespace FensaRex.Tests
         }
 
         [Fact]
+        public void DanishLettersInEightBitStringsAndStringListsAreWrittenBack()
+        {
+            var list = new DataList { ClassName = "TLejerL", Name = "LejerL" };
+            list.Add(new DataItem { PropName = "Navn", PropType = (byte)Brconsts.BrTypeString8, PropValue = "Søren Æblegård" });
+            var strenge = new TuObjektMappe { Id = "Status", Caption = "Status", ObjektType = ObjektTyper.OtStrenge, ObjektStream = new MemoryStream(), Data = "By=Århus\r\n" };
+            strenge.ObjektStream = strenge.CreateStreamData();
+            var komponent = new TuObjektMappe { Id = "LejerL", Caption = "Lejer", ForrStatDataList = list };
+            komponent.ObjektStream = komponent.CreateStreamData();
+
+            var data = KonvBririZaArchive.Read(new BrData { komponent, strenge }.ToBytes());
+
+            Assert.Equal("Søren Æblegård", data[0].ForrStatDataList.Single().PropValue);
+            Assert.Equal("Århus", data.GetValue("By", ""));
+        }
+
+        [Fact]
         public void ReadLineWithoutCrLfEndsBeforeTheTerminator()
         {
             var stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes("abc\r\ndef"));

@@ -444,7 +444,7 @@ namespace KonvBririZaToolbox.BrReader
 
             var aLength = aStr.Length;
 
-            var temp = Encoding.ASCII.GetBytes(aStr);
+            var temp = Encoding.GetEncoding(1252).GetBytes(aStr);
 
             var packedbytes = new byte[aLength * 2];
 
@@ -467,8 +467,9 @@ namespace KonvBririZaToolbox.BrReader
 
 
         /// <summary>
-        /// Writes a one-byte length and then the ASCII bytes. Strings longer than 255 characters
-        /// get a truncated length, and non-ASCII characters become "?".
+        /// Writes a one-byte length and then the code page 1252 bytes, as StreamReadStr8 reads them.
+        /// Strings longer than 255 characters get a truncated length, and characters outside code
+        /// page 1252 become "?".
         /// </summary>
         public static void StreamWriteStrAscii(Stream aStream, string aStr)
         {
@@ -479,7 +480,7 @@ namespace KonvBririZaToolbox.BrReader
             ValdafenDelphiSysStream.StreamWriteByte(aStream, aLength);
 
 
-            var temp = Encoding.ASCII.GetBytes(aStr);
+            var temp = Encoding.GetEncoding(1252).GetBytes(aStr);
 
             var packedbytes = new byte[aLength * 2];
 
