@@ -247,6 +247,7 @@ namespace KonvBririZaToolbox.BrReader
                         if (prevChar == 13 && nextChar[0] == 10)
                         {
                             numBytes = 0; //Stop when encountering our line terminator
+                            resultString = resultString.Remove(resultString.Length - 1); //and drop the space the CR added
                         }
                         else
                         {
@@ -443,7 +444,7 @@ namespace KonvBririZaToolbox.BrReader
 
             var aLength = aStr.Length;
 
-            var temp = Encoding.ASCII.GetBytes(aStr);
+            var temp = Encoding.GetEncoding(1252).GetBytes(aStr);
 
             var packedbytes = new byte[aLength * 2];
 
@@ -466,8 +467,9 @@ namespace KonvBririZaToolbox.BrReader
 
 
         /// <summary>
-        /// Writes a one-byte length and then the ASCII bytes. Strings longer than 255 characters
-        /// get a truncated length, and non-ASCII characters become "?".
+        /// Writes a one-byte length and then the code page 1252 bytes, as StreamReadStr8 reads them.
+        /// Strings longer than 255 characters get a truncated length, and characters outside code
+        /// page 1252 become "?".
         /// </summary>
         public static void StreamWriteStrAscii(Stream aStream, string aStr)
         {
@@ -478,7 +480,7 @@ namespace KonvBririZaToolbox.BrReader
             ValdafenDelphiSysStream.StreamWriteByte(aStream, aLength);
 
 
-            var temp = Encoding.ASCII.GetBytes(aStr);
+            var temp = Encoding.GetEncoding(1252).GetBytes(aStr);
 
             var packedbytes = new byte[aLength * 2];
 
