@@ -102,10 +102,10 @@ namespace KonvBririZaToolbox.BrReader
             sb.Append(GetValue("AdresseFunktionAfsnit2", "0"));
             sb.Append(GetValue("AdresseFunktionAfsnit3", "0"));
             sb.Append(GetValue("DigitalSignaturBenyttes", "0"));
-            sb.Append(GetValue("AdresseFunktionAfsnit4", "0"));
-            sb.Append(GetValue("AdresseFunktionAfsnit5", "0"));
-            sb.Append(GetValue("AdresseFunktionAfsnit6", "0"));
-            sb.Append(GetValue("AdresseFunktionAfsnit7", "0"));
+            sb.Append(GetValue("AdresseFunktionAfsnit3", "0"));
+            sb.Append(GetValue("AdresseFunktionAfsnit3", "0"));
+            sb.Append(GetValue("AdresseFunktionAfsnit3", "0"));
+            sb.Append(GetValue("AdresseFunktionAfsnit3", "0"));
 
             return sb.ToString();
 
