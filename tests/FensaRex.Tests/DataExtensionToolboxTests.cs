@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using DataExtensionToolbox;
 using Xunit;
 
@@ -22,6 +23,15 @@ namespace FensaRex.Tests
         }
 
         [Fact]
+        public void ParamsGetNextGivesTheArgumentsInTurn()
+        {
+            var startUpParams = new Params(new[] { "-default", "-port=9001" });
+
+            Assert.Equal("-default", startUpParams.GetNext());
+            Assert.Equal("-port=9001", startUpParams.GetNext());
+        }
+
+        [Fact]
         public void ParamsRefusesAnEmptyArgument()
         {
             Assert.Throws<ArgumentOutOfRangeException>(() => new Params(new[] { "" }));
@@ -36,8 +46,17 @@ namespace FensaRex.Tests
             Assert.False(list.Add("a"));
             Assert.False(list.AddRange(new[] { "b", "a", "c" }));
             Assert.Contains("b", list);
-            Assert.DoesNotContain("c", list);
-            Assert.Equal(2, list.Count);
+            Assert.Contains("c", list);
+            Assert.Equal(3, list.Count);
+        }
+
+        [Fact]
+        public void DistinctListKeepsTheItemsAfterADuplicate()
+        {
+            var list = new DistinctList<string>(new[] { "a", "a", "b" });
+            list.UnionWith(new[] { "a", "c" });
+
+            Assert.Equal(new[] { "a", "b", "c" }, list.OrderBy(i => i));
         }
     }
 }

@@ -20,11 +20,10 @@ namespace DataExtensionToolbox
         public DistinctList(IEnumerable<T> collection) : this() => AddRange(collection);
 
         /// <summary>
-        /// Returns true only if every item was new. Because of the short-circuit, after the first
-        /// duplicate the rest are not added at all.
+        /// Adds every new item; returns true only if every item was new.
         /// </summary>
         public bool AddRange(IEnumerable<T> collection) =>
-            collection.Aggregate(true, (current, item) => current && Add(item));
+            collection.Aggregate(true, (current, item) => Add(item) && current);
 
         public bool Remove(T item) => _items.Remove(item);
 
@@ -35,7 +34,7 @@ namespace DataExtensionToolbox
         void ICollection<T>.Add(T item) => Add(item);
 
         /// <summary>
-        /// Unlike HashSet.UnionWith, this stops adding at the first duplicate.
+        /// Like HashSet.UnionWith, every item not yet held is added.
         /// </summary>
         public void UnionWith(IEnumerable<T> other) => AddRange(other);
 

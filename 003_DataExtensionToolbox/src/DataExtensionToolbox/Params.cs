@@ -14,7 +14,7 @@ namespace DataExtensionToolbox
         }
 
         /// <summary>
-        /// Name and value are written with no separator between them.
+        /// Each is written as "-name=value", as Load reads it back.
         /// </summary>
         public override string ToString()
         {
@@ -23,7 +23,7 @@ namespace DataExtensionToolbox
             {
                 parameters.Append("-");
                 parameters.Append(param.Name);
-                parameters.Append("");
+                parameters.Append("=");
                 parameters.Append(param.Value);
                 parameters.Append(" ");
             }
@@ -58,6 +58,8 @@ namespace DataExtensionToolbox
         {
             foreach (var s in vParams)
             {
+                // Each argument, ended by '|', is kept for GetNext.
+                _rest += s + "|";
                 var equalSplit = GetSplitIndex(s);
                 if (equalSplit > 0)
                 {
@@ -97,7 +99,7 @@ namespace DataExtensionToolbox
 
         public string GetNext()
         {
-            // Expects a '|' in _rest. Without one, Substring(0, -1) throws.
+            // Gives the next argument given to Load. With none left, Substring(0, -1) throws.
             var pipeIndex = _rest.IndexOf("|", StringComparison.Ordinal);
             var selection = _rest.Substring(0, pipeIndex);
             _rest = _rest.Substring(pipeIndex + 1, _rest.Length - pipeIndex - 1);
