@@ -43,7 +43,7 @@ namespace DaConfigurator
         {
             // The service's registered ImagePath points to its exe, and the config file sits
             // beside it as "<exe>.config".
-            var registryKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\services\\FensaRexServer");
+            using var registryKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\services\\FensaRexServer");
             if (registryKey != null)
             {
                 //remove the quotes from the string

@@ -58,8 +58,9 @@ namespace DaConfigurator
 
         private static void DefaultSetup()
         {
-            // An existing ServerPort is kept. 9001 is added only when the key is absent.
-            if (Configuration.AppSettings.Settings.AllKeys.FirstOrDefault(k => k.Equals("ServerPort")) == null)
+            // An existing ServerPort is kept. 9001 is added only when the key is absent, and
+            // nothing is added when the config file could not be opened.
+            if (Configuration != null && Configuration.AppSettings.Settings.AllKeys.FirstOrDefault(k => k.Equals("ServerPort")) == null)
             {
                 Configuration.AppSettings.Settings.Add("ServerPort", "9001");
                 // Saved only when changed: Mono's Save drops an appSettings section that was read

@@ -17,7 +17,7 @@ namespace DaConfigurator
         /// </summary>
         public static string GetSettingsFileName()
         {
-            var registryKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\services\\FensaRexServer");
+            using var registryKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\services\\FensaRexServer");
             if (registryKey != null)
             {
                 //remove the quotes from the string

@@ -95,13 +95,13 @@ namespace DaConfigurator
             var connectionstringArr = decryptedConnectionstring.Split(';');
             foreach (var con in connectionstringArr)
             {
-                if (con.StartsWith("Initial Catalog")) dbedt.Text = con.Split('=')[1];
+                if (con.StartsWith("Initial Catalog")) dbedt.Text = con.Split(new[] { '=' }, 2)[1];
                 // GetConnectionString only ever writes "Integrated Security=true", so the key's
                 // presence alone checks the box.
                 if (con.StartsWith("Integrated Security")) intchk.Checked = true;
-                if (con.StartsWith("Data Source")) serverte.Text = con.Split('=')[1];
-                if (con.StartsWith("User ID")) useredt.Text = con.Split('=')[1];
-                if (con.StartsWith("Password")) pwedt.Text = con.Split('=')[1];
+                if (con.StartsWith("Data Source")) serverte.Text = con.Split(new[] { '=' }, 2)[1];
+                if (con.StartsWith("User ID")) useredt.Text = con.Split(new[] { '=' }, 2)[1];
+                if (con.StartsWith("Password")) pwedt.Text = con.Split(new[] { '=' }, 2)[1];
             }
         }
 
@@ -185,9 +185,10 @@ namespace DaConfigurator
                 if (user.Password != null) passwordedt.Text = EncryptionSecurity.Decrypt(user.Password.ToString());
             }
 
-            if (Program.FensaRexSettings.Setting != null)
+            if (!string.IsNullOrWhiteSpace(Program.FensaRexSettings.Setting?.LoginType?.ToString()))
             {
-                // Any stored login type other than Password selects the automatic option.
+                // Any stored login type other than Password selects the automatic option. With none
+                // stored, the designer's Password choice stays.
                 pwchk.Checked = (UserLoginType)Enum.Parse(typeof(UserLoginType), Program.FensaRexSettings.Setting.LoginType?.ToString() ?? string.Empty) == UserLoginType.Password;
                 adchk.Checked = !pwchk.Checked;
             }
@@ -198,8 +199,8 @@ namespace DaConfigurator
                 portlbl.Text = "Server Url";
             else
                 portlbl.Text = "Port";
-            var serverAdress = Program.Configuration.AppSettings?.Settings["ServerAdress"].Value;
-            var serverPort = Program.Configuration.AppSettings?.Settings["ServerPort"].Value;
+            var serverAdress = Program.Configuration?.AppSettings?.Settings["ServerAdress"].Value;
+            var serverPort = Program.Configuration?.AppSettings?.Settings["ServerPort"].Value;
             if (!string.IsNullOrEmpty(serverAdress) && !string.IsNullOrEmpty(serverPort))
             {
                 var url = serverAdress + ":" + serverPort + "/";
@@ -248,21 +249,25 @@ namespace DaConfigurator
         {
             // Created here so ValueExists can be called even if no start-up parameters were given.
             Program.StartUpParams ??= new Params();
-            if (Program.StartUpParams.ValueExists("fullurl"))
+            // With no config file opened at start, only the settings file is written.
+            if (Program.Configuration != null)
             {
-                var url = portedt.Text;
-                var urlSplit = url.Split(':');
-                var portSeparator = url.LastIndexOf(':');
-                // With no ':' the separator is -1, so the whole text becomes the address.
-                Program.Configuration.AppSettings.Settings["ServerAdress"].Value = portSeparator > 0 ? url.Substring(0, portSeparator) : urlSplit[0];
-                // Only digits are kept, so the trailing '/' is dropped; with no ':' the port is
-                // the digits of the whole text.
-                Program.Configuration.AppSettings.Settings["ServerPort"].Value = new string(url.Substring(portSeparator + 1).Where(char.IsDigit).ToArray());
+                if (Program.StartUpParams.ValueExists("fullurl"))
+                {
+                    var url = portedt.Text;
+                    var urlSplit = url.Split(':');
+                    var portSeparator = url.LastIndexOf(':');
+                    // With no ':' the separator is -1, so the whole text becomes the address.
+                    Program.Configuration.AppSettings.Settings["ServerAdress"].Value = portSeparator > 0 ? url.Substring(0, portSeparator) : urlSplit[0];
+                    // Only digits are kept, so the trailing '/' is dropped; with no ':' the port is
+                    // the digits of the whole text.
+                    Program.Configuration.AppSettings.Settings["ServerPort"].Value = new string(url.Substring(portSeparator + 1).Where(char.IsDigit).ToArray());
+                }
+                else
+                    Program.Configuration.AppSettings.Settings["ServerPort"].Value = portedt.Text;
+                // App config is saved before the settings file is written.
+                Program.Configuration.Save();
             }
-            else
-                Program.Configuration.AppSettings.Settings["ServerPort"].Value = portedt.Text;
-            // App config is saved before the settings file is written.
-            Program.Configuration.Save();
             SettingsLoader.SetServerSettings(Program.FensaRexSettings, SettingsHandler.GetSettingsFileName());
         }
 
@@ -339,9 +344,16 @@ namespace DaConfigurator
         {
             return intchk.Checked 
                 ? string.Format(ConnectionstringIntegrated, serverte.Text, dbedt.Text) 
-                : string.Format(ConnectionstringUserPassword, serverte.Text, dbedt.Text, useredt.Text, pwedt.Text);
+                : string.Format(ConnectionstringUserPassword, serverte.Text, dbedt.Text, QuoteValue(useredt.Text), QuoteValue(pwedt.Text));
             
         }
+
+        /// <summary>
+        /// A value holding ';' or starting with a quote is written in double quotes, inner ones
+        /// doubled, as connection strings read it; any other value is written as it is.
+        /// </summary>
+        private static string QuoteValue(string value) =>
+            value.IndexOf(';') < 0 && !value.StartsWith("\"") && !value.StartsWith("'") ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
 
         private bool ConnectionIsOk()
         {

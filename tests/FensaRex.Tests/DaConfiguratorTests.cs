@@ -87,6 +87,57 @@ namespace FensaRex.Tests
         }
 
         [Fact]
+        public void DaConfiguratorRunsWhenTheConfigCannotBeOpened()
+        {
+            using (var install = new DaConfiguratorInstall())
+            {
+                install.SetDriftProfile();
+                File.WriteAllText(install.ServiceExe + ".config", "<configuration><appSettings>");
+
+                install.Start("-default");
+                Assert.Equal("admin", install.ReadSettings().Users.Single().Name.Value);
+                Assert.Equal("sqlhost_Ejendom", install.ReadSettings().Databases.Single().Name.Value);
+
+                var shown = install.Window(new string[0], (form, values) =>
+                {
+                    values["port"] = Find<Control>(form, "portedt").Text;
+                    Find<Control>(form, "brugertb").Text = "chef";
+                    var wizard = Find<WizardControl>(form, "wizardControl1");
+                    wizard.SelectedPage = wizard.Pages.Last();
+                    Click(form, "&Afslut");
+                });
+                Assert.Equal("9000", shown["port"]);
+                Assert.Equal("chef", install.ReadSettings().Users.Single().Name.Value);
+            }
+        }
+
+        [Fact]
+        public void DaConfiguratorOpensWithoutLoginTypeAndKeepsPasswordsWithEqualsOrSemicolon()
+        {
+            using (var install = new DaConfiguratorInstall())
+            {
+                install.WriteConfig(("ServerAdress", "http://localhost"), ("ServerPort", "9000"));
+                install.WriteSettings(new FensaRexSetting { Setting = new FensaRexSettingSetting { Database = EncryptionSecurity.Encrypt(StoredConnection.Replace("p1", "p=1")) } });
+
+                var shown = install.Window(new string[0], (form, values) =>
+                {
+                    var wizard = (DaConfigurator.SetupWizard)form;
+                    values["shown"] = Find<Control>(form, "pwedt").Text;
+                    Find<Control>(form, "pwedt").Text = "p1";
+                    values["plain"] = wizard.GetConnectionString();
+                    Find<Control>(form, "useredt").Text = "u;1";
+                    Find<Control>(form, "pwedt").Text = "a;b=\"c";
+                    values["quoted"] = wizard.GetConnectionString();
+                });
+
+                Assert.Equal(("True", "p=1"), (shown["pwchk.Checked"], shown["shown"]));
+                Assert.Equal(StoredConnection, shown["plain"]);
+                var quoted = new System.Data.SqlClient.SqlConnectionStringBuilder(shown["quoted"]);
+                Assert.Equal(new[] { "u;1", "a;b=\"c", "Db1", "Srv1" }, new[] { quoted.UserID, quoted.Password, quoted.InitialCatalog, quoted.DataSource });
+            }
+        }
+
+        [Fact]
         public void DaConfiguratorOpensShowingStoredUserPortAndConnectionAndBacksUpSettings()
         {
             using (var install = InstalledService())
