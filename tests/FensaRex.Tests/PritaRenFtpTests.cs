@@ -55,6 +55,13 @@ namespace FensaRex.Tests
             return path;
         }
 
+        // True when no stream holds the local file open any more.
+        private static bool IsFree(string file)
+        {
+            try { File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose(); return true; }
+            catch (IOException) { return false; }
+        }
+
         private static string[] Files(RemoteDirectoryInfo info)
         {
             return info.Items.Where(i => i.ItemType == FileType.File).Select(i => i.ItemName).OrderBy(n => n).ToArray();
@@ -171,9 +178,9 @@ namespace FensaRex.Tests
             var file = LocalFile("a.txt", "A");
 
             session.UploadFile(_remote + "/a.txt", file);
-            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+            Assert.True(IsFree(file));
             await session.UploadFileAsync(_remote + "/b.txt", file);
-            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+            Assert.True(IsFree(file));
         }
 
         [Fact]
@@ -194,7 +201,7 @@ namespace FensaRex.Tests
             var localFile = LocalFile("a.txt", "from handler");
             handler.UpLoadFile(remoteFile, localFile);
             WaitFor(() => Files(session.ListDirectory(_remote + "/up")).Length == 1);
-            WaitFor(() => { try { File.Open(localFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose(); return true; } catch (IOException) { return false; } });
+            WaitFor(() => IsFree(localFile));
 
             using (var reader = new StreamReader(handler.DownloadFile(remoteFile)))
                 Assert.Equal("from handler", reader.ReadToEnd());
