@@ -92,17 +92,14 @@ namespace DaConfigurator
             if (Program.FensaRexSettings.Setting?.Database == null || string.IsNullOrEmpty(Program.FensaRexSettings.Setting?.Database)) return;
             var decryptedConnectionstring = EncryptionSecurity.Decrypt(Program.FensaRexSettings.Setting?.Database);
             if (string.IsNullOrEmpty(decryptedConnectionstring)) return;
-            var connectionstringArr = decryptedConnectionstring.Split(';');
-            foreach (var con in connectionstringArr)
-            {
-                if (con.StartsWith("Initial Catalog")) dbedt.Text = con.Split(new[] { '=' }, 2)[1];
-                // GetConnectionString only ever writes "Integrated Security=true", so the key's
-                // presence alone checks the box.
-                if (con.StartsWith("Integrated Security")) intchk.Checked = true;
-                if (con.StartsWith("Data Source")) serverte.Text = con.Split(new[] { '=' }, 2)[1];
-                if (con.StartsWith("User ID")) useredt.Text = con.Split(new[] { '=' }, 2)[1];
-                if (con.StartsWith("Password")) pwedt.Text = con.Split(new[] { '=' }, 2)[1];
-            }
+            // Read as SqlConnection reads it, so quoted values keep their ';' and lose their quotes,
+            // and "Integrated Security=False" (as -default stores it) leaves the box unchecked.
+            var connectionstring = new SqlConnectionStringBuilder(decryptedConnectionstring);
+            dbedt.Text = connectionstring.InitialCatalog;
+            intchk.Checked = connectionstring.IntegratedSecurity;
+            serverte.Text = connectionstring.DataSource;
+            useredt.Text = connectionstring.UserID;
+            pwedt.Text = connectionstring.Password;
         }
 
         private void HandleInstallStatus()
@@ -349,11 +346,11 @@ namespace DaConfigurator
         }
 
         /// <summary>
-        /// A value holding ';' or starting with a quote is written in double quotes, inner ones
-        /// doubled, as connection strings read it; any other value is written as it is.
+        /// A value holding ';' or starting with '=' or a quote is written in double quotes, inner
+        /// ones doubled, as connection strings read it; any other value is written as it is.
         /// </summary>
         private static string QuoteValue(string value) =>
-            value.IndexOf(';') < 0 && !value.StartsWith("\"") && !value.StartsWith("'") ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
+            value.IndexOf(';') < 0 && !value.StartsWith("=") && !value.StartsWith("\"") && !value.StartsWith("'") ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
 
         private bool ConnectionIsOk()
         {

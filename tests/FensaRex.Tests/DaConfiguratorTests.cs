@@ -117,7 +117,8 @@ namespace FensaRex.Tests
             using (var install = new DaConfiguratorInstall())
             {
                 install.WriteConfig(("ServerAdress", "http://localhost"), ("ServerPort", "9000"));
-                install.WriteSettings(new FensaRexSetting { Setting = new FensaRexSettingSetting { Database = EncryptionSecurity.Encrypt(StoredConnection.Replace("p1", "p=1")) } });
+                install.WriteSettings(new FensaRexSetting { Setting = new FensaRexSettingSetting { Database = EncryptionSecurity.Encrypt(
+                    "Integrated Security=False;User ID=u1;Password=\"p=;1\";Initial Catalog=Db1;Data Source=Srv1") } });
 
                 var shown = install.Window(new string[0], (form, values) =>
                 {
@@ -125,15 +126,15 @@ namespace FensaRex.Tests
                     values["shown"] = Find<Control>(form, "pwedt").Text;
                     Find<Control>(form, "pwedt").Text = "p1";
                     values["plain"] = wizard.GetConnectionString();
-                    Find<Control>(form, "useredt").Text = "u;1";
+                    Find<Control>(form, "useredt").Text = "=u1";
                     Find<Control>(form, "pwedt").Text = "a;b=\"c";
                     values["quoted"] = wizard.GetConnectionString();
                 });
 
-                Assert.Equal(("True", "p=1"), (shown["pwchk.Checked"], shown["shown"]));
+                Assert.Equal(("True", "p=;1"), (shown["pwchk.Checked"], shown["shown"]));
                 Assert.Equal(StoredConnection, shown["plain"]);
                 var quoted = new System.Data.SqlClient.SqlConnectionStringBuilder(shown["quoted"]);
-                Assert.Equal(new[] { "u;1", "a;b=\"c", "Db1", "Srv1" }, new[] { quoted.UserID, quoted.Password, quoted.InitialCatalog, quoted.DataSource });
+                Assert.Equal(new[] { "=u1", "a;b=\"c", "Db1", "Srv1" }, new[] { quoted.UserID, quoted.Password, quoted.InitialCatalog, quoted.DataSource });
             }
         }
 
