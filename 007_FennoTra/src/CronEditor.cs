@@ -200,6 +200,13 @@ namespace FennoTra
                 return;
             }
 
+            // Only a weekly day list and a ',' or yearly month list check items below, so checks
+            // left from before are cleared first.
+            foreach (var item in WeeksCheckedListBox.Items.Concat(MonthsOfYearComboBox.Properties.Items).ToList())
+            {
+                item.CheckState = CheckState.Unchecked;
+            }
+
             // The parsed From time is always applied, while the To time is only set when the
             // expression has an end time; a missing end clears the box.
             FromTimeStampTimeEdit.Time = cronObject.TimeStampFrom;
@@ -262,7 +269,8 @@ namespace FennoTra
             {
                 MonthlyIntervalMonthNumericUpDown.Value = monthlyMonthInterval;
             }
-            else if (cronObject.RepeatingMonth?.Contains(",") ?? false)
+            // A yearly expression names its months, also when it names only one.
+            if ((cronObject.RepeatingMonth?.Contains(",") ?? false) || cronType == CronType.Yearly)
             {
                 // Entries that are not numbers map to -1, which matches no month item.
                 var numbers =

@@ -142,6 +142,7 @@ namespace FensaRex.Tests
         [InlineData("0 0 8 L */1 ? *", "MonthsXtraTabPage")]
         [InlineData("0 0 8 ? */1 6L *", "MonthsXtraTabPage")]
         [InlineData("0 0 8 1 6,12 ? */1", "YearsXtraTabPage")]
+        [InlineData("0 0 8 1 6 ? */1", "YearsXtraTabPage")]
         [InlineData("0 30 9 24 12 ? 2030", "OnceXtraTabPage")]
         public void OpensOnTheTabOfTheExpression_AndBuildsItBack(string cron, string tab)
         {
@@ -209,6 +210,30 @@ namespace FensaRex.Tests
                 Call(editor, "UserPasteCron", "0 0 9 ? * TUE *");
                 Assert.Equal(new[] { (int)DayOfWeekPeriodicity.Tuesday }, weeks.Items.GetCheckedValues().Cast<int>());
                 Assert.Equal(9, Find<TimeEdit>(editor, "FromTimeStampTimeEdit").Time.Hour);
+            }
+        }
+
+        [Fact]
+        public void ResetAndPaste_UncheckWeekdaysAndMonthsTheExpressionLacks()
+        {
+            using (var editor = new CronEditor("0 0 0 ? * * *"))
+            {
+                var weeks = Find<CheckedListBoxControl>(editor, "WeeksCheckedListBox");
+                weeks.SetItemChecked(1, true);
+                Call(editor, "ResetButton_Click", null, EventArgs.Empty);
+                Assert.Empty(weeks.Items.GetCheckedValues());
+                Assert.Equal("0 0 0 ? * * *", editor.CronString);
+            }
+
+            using (var editor = new CronEditor("0 0 8 1 * ? */1"))
+            {
+                var months = Find<CheckedComboBoxEdit>(editor, "MonthsOfYearComboBox").Properties.Items;
+                months[5].CheckState = CheckState.Checked;
+                Call(editor, "UserPasteCron", "0 0 9 ? */2 MON#2 *");
+                Assert.Empty(months.GetCheckedValues());
+                months[5].CheckState = CheckState.Checked;
+                Call(editor, "UserPasteCron", "0 0 9 1 3 ? */1");
+                Assert.Equal(new object[] { 3 }, months.GetCheckedValues());
             }
         }
 
