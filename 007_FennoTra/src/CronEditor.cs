@@ -278,9 +278,10 @@ namespace FennoTra
                         int.TryParse(s, out var i) ? (MonthOfYearPeriodicity)i : (MonthOfYearPeriodicity)(-1));
                 foreach (var item in MonthsOfYearComboBox.Properties.Items.ToList())
                 {
-                    item.CheckState = numbers.Contains((MonthOfYearPeriodicity)item.Value)
-                        ? CheckState.Checked
-                        : CheckState.Unchecked;
+                    if (numbers.Contains((MonthOfYearPeriodicity)item.Value))
+                    {
+                        item.CheckState = CheckState.Checked;
+                    }
                 }
             }
 
@@ -312,7 +313,7 @@ namespace FennoTra
             if (cronObject.DayOfWeeks != null)
             {
                 // Monthly and Yearly use only the first day in the list; Weekly checks every
-                // matching day and unchecks the rest.
+                // matching day.
                 var dayNames = cronObject.DayOfWeeks.ToList();
 
                 switch (cronType)
@@ -320,9 +321,10 @@ namespace FennoTra
                     case CronType.Weekly:
                         foreach (var item in WeeksCheckedListBox.Items.ToList())
                         {
-                            item.CheckState = dayNames.Contains((DayOfWeekPeriodicity)item.Value)
-                                ? CheckState.Checked
-                                : CheckState.Unchecked;
+                            if (dayNames.Contains((DayOfWeekPeriodicity)item.Value))
+                            {
+                                item.CheckState = CheckState.Checked;
+                            }
                         }
 
                         break;
