@@ -10,10 +10,10 @@ namespace ActiveDirectoryToolbox
     {
         public static bool IsValdafenDomain()
         {
-            var domain = IPGlobalProperties.GetIPGlobalProperties();
+            var properties = IPGlobalProperties.GetIPGlobalProperties();
             // The comparison is case-insensitive via invariant lowercasing, so any casing of the
             // domain name matches.
-            return domain.DomainName.ToLower(CultureInfo.InvariantCulture).Equals("ad.valdafen.example");
+            return properties.DomainName.ToLower(CultureInfo.InvariantCulture).Equals("ad.valdafen.example");
         }
     }
 }

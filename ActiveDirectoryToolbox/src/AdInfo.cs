@@ -85,7 +85,7 @@ namespace ActiveDirectoryToolbox
                                     list = all.ToList();
                                 }
 
-                                var val = de.Properties;
+                                var properties = de.Properties;
                                 foreach (var name in list)
                                 {
                                     if (name.Equals(keyname))
@@ -93,13 +93,13 @@ namespace ActiveDirectoryToolbox
                                         // For a multi-valued attribute, the Value property yields
                                         // an array, so ToString gives its type name rather than
                                         // the individual values.
-                                        adp.Id = val[name].Value.ToString();
+                                        adp.Id = properties[name].Value.ToString();
                                     }
                                     else
                                     {
                                         // A duplicate name in the list would make Add throw, which
                                         // the surrounding catch turns into a truncated result.
-                                        adp.Values.Add(name, val[name].Value.ToString());
+                                        adp.Values.Add(name, properties[name].Value.ToString());
                                     }
                                 }
 
@@ -118,7 +118,7 @@ namespace ActiveDirectoryToolbox
             {
                 // Only failures outside the per-user loop reach here, such as resolving the
                 // current domain; they are logged and rethrown.
-                System.Console.WriteLine(e);
+                Console.WriteLine(e);
                 throw;
             }
         }
