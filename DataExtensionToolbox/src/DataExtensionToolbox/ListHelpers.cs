@@ -14,10 +14,10 @@ namespace DataExtensionToolbox
         /// </summary>
         public static List<T> CollectionToList<T>(this ICollection other)
         {
-            var local = new List<T>(other.Count);
-            local.AddRange(other.Cast<T>());
+            var list = new List<T>(other.Count);
+            list.AddRange(other.Cast<T>());
 
-            return local;
+            return list;
         }
 
         public static IDictionary<TKey, TValue> ToDictionary<TKey, TValue>(this IList<KeyValuePair<TKey, TValue>> valuePairs)

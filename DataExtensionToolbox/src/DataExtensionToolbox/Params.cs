@@ -6,7 +6,7 @@ namespace DataExtensionToolbox
 {
     public class Params
     {
-        private readonly List<Param> _fParams = new List<Param>();
+        private readonly List<Param> _params = new List<Param>();
         private string _rest = string.Empty;
 
         public Params()
@@ -19,7 +19,7 @@ namespace DataExtensionToolbox
         public override string ToString()
         {
             var parameters = new StringBuilder();
-            foreach (var param in _fParams)
+            foreach (var param in _params)
             {
                 parameters.Append("-");
                 parameters.Append(param.Name);
@@ -67,14 +67,14 @@ namespace DataExtensionToolbox
                     // "-name=x" gives key "name" and value "x".
                     var key = s.Substring(1, equalSplit - 1);
                     var value = s.Substring(equalSplit + 1, s.Length - equalSplit - 1);
-                    _fParams.Add(new Param(key, value));
+                    _params.Add(new Param(key, value));
                 }
                 else
                 {
                     // An empty string throws here, since Substring(1) needs at least one
                     // character.
                     var key = s.Substring(1, s.Length - 1);
-                    _fParams.Add(new Param(key, ""));
+                    _params.Add(new Param(key, ""));
                 }
             }
         }
@@ -86,7 +86,7 @@ namespace DataExtensionToolbox
         /// </summary>
         public string Value(string aParam)
         {
-            foreach (var param in _fParams)
+            foreach (var param in _params)
             {
                 if (param.Name.ToUpper().Equals(aParam.ToUpper()))
                 {
@@ -121,7 +121,7 @@ namespace DataExtensionToolbox
 
         public bool ValueExists(string aParam)
         {
-            foreach (var param in _fParams)
+            foreach (var param in _params)
             {
                 if (param.Name.ToUpper().Equals(aParam.ToUpper()))
                 {
