@@ -26,12 +26,12 @@ namespace PritaRen
                     {
                         // Loads all users in the domain before filtering, so the cost grows with
                         // the size of the directory.
-                        List<System.DirectoryServices.AccountManagement.Principal> result = searcher.FindAll().ToList();
+                        List<Principal> result = searcher.FindAll().ToList();
                         // Any failure while reading entries ends the loop silently, and the
                         // persons gathered so far are still returned.
                         try
                         {
-                            foreach (System.DirectoryServices.AccountManagement.Principal p in result)
+                            foreach (Principal p in result)
                             {
                                     DirectoryEntry de = p.GetUnderlyingObject() as DirectoryEntry;
                                     if (de != null)

@@ -41,19 +41,19 @@ namespace PritaRen
             return cdata.Value;
         }
 
-        public System.Xml.Schema.XmlSchema GetSchema()
+        public XmlSchema GetSchema()
         {
             return (null);
         }
 
-        public void ReadXml(System.Xml.XmlReader reader)
+        public void ReadXml(XmlReader reader)
         {
             // Reads the whole text of the element, so CDATA and plain text both load back the same
             // way.
             Value = reader.ReadElementString();
         }
 
-        public void WriteXml(System.Xml.XmlWriter writer)
+        public void WriteXml(XmlWriter writer)
         {
             writer.WriteCData(Value);
         }

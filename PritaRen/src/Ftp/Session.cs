@@ -1,14 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using FluentFTP;
 using PritaRen.Ftp.Helpers;
 using Renci.SshNet;
 using Renci.SshNet.Async;
-using Renci.SshNet.Sftp;
 
 namespace PritaRen.Ftp
 {
