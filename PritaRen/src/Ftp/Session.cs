@@ -59,14 +59,14 @@ namespace PritaRen.Ftp
 
         public RemoteDirectoryInfo ListDirectory(string path)
         {
-            // Both branches assign item before it is returned, so the nullable declaration never
-            // yields null here.
-            RemoteDirectoryInfo? item;
+            // Both branches assign directoryInfo before it is returned, so the nullable declaration
+            // never yields null here.
+            RemoteDirectoryInfo? directoryInfo;
             if (_connectionDetails.Protocol == Protocol.Sftp)
                 using (var sftpClient = new SftpClient(_connectionDetails.ToConnectionInfo()))
                 {
                     sftpClient.Connect();
-                    item = new RemoteDirectoryInfo(sftpClient.ListDirectory(path).Select(file => file.ToFtpItem()));
+                    directoryInfo = new RemoteDirectoryInfo(sftpClient.ListDirectory(path).Select(file => file.ToFtpItem()));
                 }
             else
                 using (var ftpClient = new FtpClient(_connectionDetails.Host, _connectionDetails.Port,
@@ -78,10 +78,10 @@ namespace PritaRen.Ftp
                     ftpClient.Connect();
                     // GetListing may give null, which passes a null sequence to
                     // RemoteDirectoryInfo; the SFTP branch always passes a sequence.
-                    item = new RemoteDirectoryInfo(ftpClient.GetListing(path)?.Select(item => item.ToFtpItem()));
+                    directoryInfo = new RemoteDirectoryInfo(ftpClient.GetListing(path)?.Select(item => item.ToFtpItem()));
                 }
 
-            return item;
+            return directoryInfo;
         }
 
         public void CreateDirectory(string path)
@@ -170,10 +170,10 @@ namespace PritaRen.Ftp
                     if (!Directory.Exists(localPath))
                         Directory.CreateDirectory(localPath);
 
-                    var remoteDirectoryInfo = sftpClient
+                    var matchingItems = sftpClient
                         .ListDirectory(remotePath).Where(item => searchRegex.IsMatch(item.Name));
 
-                    foreach (var item in remoteDirectoryInfo)
+                    foreach (var item in matchingItems)
                     {
                         // SFTP listings include "." and ".."; recursing into them would loop or
                         // climb above remotePath.
@@ -209,10 +209,10 @@ namespace PritaRen.Ftp
 
                 // ListDirectory opens a second connection for the listing; ftpClient is used only
                 // for the downloads.
-                var remoteDirectoryInfo = ListDirectory(remotePath)
+                var matchingItems = ListDirectory(remotePath)
                     .Items.Where(item => searchRegex.IsMatch(item.ItemName));
 
-                foreach (var item in remoteDirectoryInfo)
+                foreach (var item in matchingItems)
                 {
                     var localItemPath = GetLocalItemPath(localPath, item.ItemName);
                     if (localItemPath == null)
@@ -246,10 +246,10 @@ namespace PritaRen.Ftp
                 {
                     sftpClient.Connect();
 
-                    var remoteDirectoryInfo = sftpClient.ListDirectory(path)
+                    var matchingItems = sftpClient.ListDirectory(path)
                         .Where(item => searchRegex.IsMatch(item.Name));
 
-                    foreach (var item in remoteDirectoryInfo)
+                    foreach (var item in matchingItems)
                     {
                         if (item.Name == "." || item.Name == "..")
                             continue;
@@ -271,10 +271,10 @@ namespace PritaRen.Ftp
             {
                 ftpClient.Connect();
 
-                var remoteDirectoryInfo = ListDirectory(path)
+                var matchingItems = ListDirectory(path)
                     .Items.Where(item => searchRegex.IsMatch(item.ItemName));
 
-                foreach (var itemInfo in remoteDirectoryInfo)
+                foreach (var itemInfo in matchingItems)
                 {
                     // Only files are deleted over FTP; matched directories are left alone, unlike
                     // RemoveFilesAsync, which empties them by the pattern.
@@ -317,13 +317,13 @@ namespace PritaRen.Ftp
 
         public async Task<RemoteDirectoryInfo> ListDirectoryAsync(string path)
         {
-            RemoteDirectoryInfo? item;
+            RemoteDirectoryInfo? directoryInfo;
             if (_connectionDetails.Protocol == Protocol.Sftp)
                 using (var sftpClient = new SftpClient(_connectionDetails.ToConnectionInfo()))
                 {
                     sftpClient.Connect();
                     // Connect stays blocking; only the listing is awaited.
-                    item = new RemoteDirectoryInfo((await sftpClient.ListDirectoryAsync(path)).Select(file =>
+                    directoryInfo = new RemoteDirectoryInfo((await sftpClient.ListDirectoryAsync(path)).Select(file =>
                         file.ToFtpItem()));
                 }
             else
@@ -335,10 +335,10 @@ namespace PritaRen.Ftp
                 {
                     await ftpClient.ConnectAsync();
                     var listings = await ftpClient.GetListingAsync(path);
-                    item = new RemoteDirectoryInfo(listings?.Select(item => item.ToFtpItem()));
+                    directoryInfo = new RemoteDirectoryInfo(listings?.Select(item => item.ToFtpItem()));
                 }
 
-            return item;
+            return directoryInfo;
         }
 
         public async Task CreateDirectoryAsync(string path)
@@ -403,10 +403,10 @@ namespace PritaRen.Ftp
                     if (!Directory.Exists(localPath))
                         Directory.CreateDirectory(localPath);
 
-                    var remoteDirectoryInfo = sftpClient
+                    var matchingItems = sftpClient
                         .ListDirectory(remotePath).Where(item => searchRegex.IsMatch(item.Name));
 
-                    foreach (var item in remoteDirectoryInfo)
+                    foreach (var item in matchingItems)
                     {
                         if (item.Name == "." || item.Name == "..")
                             continue;
@@ -438,10 +438,10 @@ namespace PritaRen.Ftp
 
                 var remoteDirectoryInfo = await ListDirectoryAsync(remotePath);
 
-                var directory = remoteDirectoryInfo
+                var matchingItems = remoteDirectoryInfo
                     .Items.Where(item => searchRegex.IsMatch(item.ItemName));
 
-                foreach (var item in directory)
+                foreach (var item in matchingItems)
                 {
                     var localItemPath = GetLocalItemPath(localPath, item.ItemName);
                     if (localItemPath == null)
@@ -481,10 +481,10 @@ namespace PritaRen.Ftp
                 {
                     sftpClient.Connect();
 
-                    var remoteDirectoryInfo = sftpClient.ListDirectory(path)
+                    var matchingItems = sftpClient.ListDirectory(path)
                         .Where(item => searchRegex.IsMatch(item.Name));
 
-                    foreach (var item in remoteDirectoryInfo)
+                    foreach (var item in matchingItems)
                     {
                         if (item.Name == "." || item.Name == "..")
                             continue;
