@@ -31,16 +31,16 @@ namespace PritaRen
                         // persons gathered so far are still returned.
                         try
                         {
-                            foreach (Principal p in result)
+                            foreach (Principal principal in result)
                             {
-                                    DirectoryEntry de = p.GetUnderlyingObject() as DirectoryEntry;
-                                    if (de != null)
+                                    DirectoryEntry entry = principal.GetUnderlyingObject() as DirectoryEntry;
+                                    if (entry != null)
                                     {
-                                        List<string> de2 =
-                                            ListHelpers.CollectionToList<string>(de.Properties
+                                        List<string> propertyNames =
+                                            ListHelpers.CollectionToList<string>(entry.Properties
                                                 .PropertyNames);
 
-                                        if (de2.Contains(keyname))
+                                        if (propertyNames.Contains(keyname))
                                         {
                                             var adPerson = new AdPerson();
                                             List<string> adpersonNames;
@@ -49,29 +49,29 @@ namespace PritaRen
                                             // so Id is always set.
                                             if (adnames != null && adnames.Any())
                                             {
-                                                adpersonNames = de2.Where(adnames.Contains).ToList();
+                                                adpersonNames = propertyNames.Where(adnames.Contains).ToList();
                                                 adpersonNames.Add(keyname);
                                             }
                                             else
                                             {
                                                 // Without a filter, every property on the entry is
                                                 // copied, keyname included.
-                                                adpersonNames = de2.ToList();
+                                                adpersonNames = propertyNames.ToList();
                                             }
 
-                                            PropertyCollection pc = de.Properties;
+                                            PropertyCollection properties = entry.Properties;
                                             foreach (var name in adpersonNames)
                                             {
                                                 if (name.Equals(keyname))
                                                 {
-                                                    adPerson.Id = pc[name].Value.ToString();
+                                                    adPerson.Id = properties[name].Value.ToString();
                                                 }
                                                 else
                                                 {
                                                     // Only the first value of a multi-valued property is
                                                     // kept; a duplicate name would throw from
                                                     // Dictionary.Add.
-                                                    adPerson.Values.Add(name, pc[name].Value.ToString());
+                                                    adPerson.Values.Add(name, properties[name].Value.ToString());
                                                 }
                                             }
 
@@ -106,11 +106,11 @@ namespace PritaRen
 
             using (PrincipalContext context = new PrincipalContext(ContextType.Domain))
             {
-                DirectoryEntry de = UserPrincipal.Current.GetUnderlyingObject() as DirectoryEntry;
+                DirectoryEntry entry = UserPrincipal.Current.GetUnderlyingObject() as DirectoryEntry;
 
-                if (de?.Properties.PropertyNames != null)
+                if (entry?.Properties.PropertyNames != null)
                 {
-                    foreach (var item in de.Properties.PropertyNames)
+                    foreach (var item in entry.Properties.PropertyNames)
                     {
                         res.Add(item.ToString());
                     }

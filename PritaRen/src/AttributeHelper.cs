@@ -42,9 +42,9 @@ namespace PritaRen
         /// </summary>
         public static string GetDisplayValue<T>(this T value)
         {
-            var theType = value.GetType();
-            MemberInfo fi = ((MemberInfo)theType.GetField(value.ToString()) ?? theType.GetField("Name")) ?? theType.GetProperty("Name");
-            var attributes = fi?.GetCustomAttributes(typeof(DisplayAttribute), false) as DisplayAttribute[];
+            var type = value.GetType();
+            MemberInfo member = ((MemberInfo)type.GetField(value.ToString()) ?? type.GetField("Name")) ?? type.GetProperty("Name");
+            var attributes = member?.GetCustomAttributes(typeof(DisplayAttribute), false) as DisplayAttribute[];
 
             if (attributes != null && attributes.Any())
             {

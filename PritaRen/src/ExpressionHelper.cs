@@ -14,14 +14,14 @@ namespace PritaRen
         {
             // Handles only bodies of the form x => x.Member; with an object result, value-type
             // members arrive wrapped in a Convert node.
-            var returnValue = key.Body as UnaryExpression;
+            var unaryExpression = key.Body as UnaryExpression;
             // A reference-type member is not wrapped, so the body is the member itself.
-            if (returnValue == null)
+            if (unaryExpression == null)
             {
                 return (key.Body as MemberExpression)?.Member;
             }
 
-            var operand = returnValue.Operand as MemberExpression;
+            var operand = unaryExpression.Operand as MemberExpression;
             if (operand == null)
             {
                 return null;

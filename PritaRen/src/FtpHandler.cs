@@ -51,8 +51,8 @@ namespace PritaRen
                 return;
 
             // The upload starts and the method returns at once; the stream is closed when it ends.
-            var fs = new FileStream(originFile, FileMode.Open, FileAccess.Read);
-            _ftpClient.UploadStreamAsync(destination, fs).ContinueWith(upload => fs.Dispose());
+            var fileStream = new FileStream(originFile, FileMode.Open, FileAccess.Read);
+            _ftpClient.UploadStreamAsync(destination, fileStream).ContinueWith(upload => fileStream.Dispose());
         }
 
         public void UpLoadFile(string destination, Stream originStream)

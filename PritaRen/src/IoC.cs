@@ -24,10 +24,10 @@ namespace PritaRen
             {
                 // Validation runs the creator once and throws away the result; it passes only if
                 // the created type implements an interface with T's simple name.
-                var constructor = creator.Invoke(this);
-                if (constructor.GetType().GetInterface(typeof(T).Name) == null)
+                var instance = creator.Invoke(this);
+                if (instance.GetType().GetInterface(typeof(T).Name) == null)
                 {
-                    (constructor as IDisposable)?.Dispose();
+                    (instance as IDisposable)?.Dispose();
                     throw new Exception("Constructor is not of type " + typeof(T).Name);
                 }
             }

@@ -12,9 +12,9 @@ namespace PritaRen
         /// </summary>
         public static List<T> CollectionToList<T>(this ICollection other)
         {
-            var newL = new List<T>(other.Count);
-            newL.AddRange(other.Cast<T>());
-            return newL;
+            var list = new List<T>(other.Count);
+            list.AddRange(other.Cast<T>());
+            return list;
         }
 
 
@@ -54,10 +54,10 @@ namespace PritaRen
         public static bool IsEqualTo<T>(this IEnumerable<T> searchFor, IEnumerable<T> searchIn)
         {
             // Each input is materialized once, so it is not enumerated again by the two checks.
-            var searchFor2 = searchFor.ToList();
-            var searchIn2 = searchIn.ToList();
+            var searchForList = searchFor.ToList();
+            var searchInList = searchIn.ToList();
 
-            return ContainsTheSameItemsAs(searchFor2, searchIn2) && ContainsTheSameItemsAs(searchIn2, searchFor2);
+            return ContainsTheSameItemsAs(searchForList, searchInList) && ContainsTheSameItemsAs(searchInList, searchForList);
         }
     }
 }

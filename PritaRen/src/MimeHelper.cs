@@ -12,12 +12,12 @@ namespace PritaRen
         {
             const string DEFAULT_MIMETYPE = "text/richtext";
             var provider = new FileExtensionContentTypeProvider();
-            if (!provider.TryGetContentType(filnavn, out string response) || string.IsNullOrWhiteSpace(response))
+            if (!provider.TryGetContentType(filnavn, out string mimeType) || string.IsNullOrWhiteSpace(mimeType))
             {
-                response = DEFAULT_MIMETYPE;
+                mimeType = DEFAULT_MIMETYPE;
             }
 
-            return response;
+            return mimeType;
         }
     }
 }

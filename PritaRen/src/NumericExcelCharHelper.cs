@@ -20,15 +20,15 @@ namespace PritaRen
             // one is borrowed from the rest.
             while (inputNumber != 0)
             {
-                int tmp = (inputNumber%26);
-                if (tmp == 0)
+                int digit = (inputNumber%26);
+                if (digit == 0)
                 {
-                    tmp = 26;
+                    digit = 26;
                 }
 
-                excelChars.Add((char)(tmp + 64));
+                excelChars.Add((char)(digit + 64));
                 inputNumber /= 26;
-                if (tmp == 26)
+                if (digit == 26)
                 {
                     inputNumber--;
                 }
@@ -45,13 +45,13 @@ namespace PritaRen
         public static int GetNumberFromExcelChar(string input)
         {
 
-            string tmpinput = input.ToUpper();
+            string upperInput = input.ToUpper();
             int sum = 0;
             int multiply = 1;
-            for (int i = tmpinput.Length-1; i >= 0; i--)
+            for (int i = upperInput.Length-1; i >= 0; i--)
             {
 
-                sum += (tmpinput[i] - 'A' + 1)*multiply;
+                sum += (upperInput[i] - 'A' + 1)*multiply;
                 multiply *= 26;
             }
 
