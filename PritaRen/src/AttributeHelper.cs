@@ -26,7 +26,7 @@ namespace PritaRen
 
         public static TAttribute GetAttribute<TAttribute>(this MemberInfo memberInfo) where TAttribute : Attribute
         {
-            var attribute = ((memberInfo?.GetCustomAttribute(typeof(TAttribute)))) as TAttribute;
+            var attribute = (memberInfo?.GetCustomAttribute(typeof(TAttribute))) as TAttribute;
 
             if (attribute == null)
             {

@@ -43,7 +43,7 @@ namespace PritaRen
 
         public XmlSchema GetSchema()
         {
-            return (null);
+            return null;
         }
 
         public void ReadXml(XmlReader reader)

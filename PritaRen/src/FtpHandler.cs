@@ -12,7 +12,7 @@ namespace PritaRen
 
         public FtpHandler(string address, string username, string password)
         {
-            _ftpClient = new Ftp.FtpClient(address, username, password, null );
+            _ftpClient = new FtpClient(address, username, password, null);
         }
 
         public FtpHandler(IFtpClient ftpClient)

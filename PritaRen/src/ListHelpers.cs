@@ -30,7 +30,7 @@ namespace PritaRen
 
         public static IEnumerable<T> TakeNotNull<T>(this IEnumerable<T> list) where T : class
         {
-            return list.Where(s => s != null).Cast<T>();
+            return list.Where(s => s != null);
         }
 
         public static ICollection ToCollection<T>(this IEnumerable<T> list)

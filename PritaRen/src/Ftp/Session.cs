@@ -232,8 +232,6 @@ namespace PritaRen.Ftp
                             break;
                     }
                 }
-
-                return;
             }
         }
 
@@ -285,8 +283,6 @@ namespace PritaRen.Ftp
                             break;
                     }
                 }
-
-                return;
             }
         }
 
@@ -464,8 +460,6 @@ namespace PritaRen.Ftp
                             break;
                     }
                 }
-
-                return;
             }
         }
 
@@ -524,8 +518,6 @@ namespace PritaRen.Ftp
                             break;
                     }
                 }
-
-                return;
             }
         }
     }

@@ -10,7 +10,7 @@ namespace PritaRen.Ftp.Helpers
             // Convert.ToInt32 throws OverflowException for entries of 2 GiB or more. Any object
             // type other than file, directory or link throws, so one odd entry fails the whole
             // listing.
-            var item = new FtpItem("")
+            return new FtpItem("")
             {
                 ItemName = ftpListItem.Name,
                 Date = ftpListItem.Modified,
@@ -23,8 +23,6 @@ namespace PritaRen.Ftp.Helpers
                     _ => throw new ArgumentOutOfRangeException()
                 }
             };
-
-            return item;
         }
     }
 }

@@ -20,7 +20,7 @@ namespace PritaRen.Ftp.Helpers
         {
             // LastAccessTime is used as Date here, while the FTP mapping uses the modified time.
             // Sizes of 2 GiB or more overflow Convert.ToInt32.
-            var item = new FtpItem("")
+            return new FtpItem("")
             {
                 ItemName = sftpFile.Name,
                 Date = sftpFile.LastAccessTime,
@@ -34,8 +34,6 @@ namespace PritaRen.Ftp.Helpers
                     }
                     : FileType.File
             };
-
-            return item;
         }
 
         internal static void CreateAllDirectories(this SftpClient client, string path)
