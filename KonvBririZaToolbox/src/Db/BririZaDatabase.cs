@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
-using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading.Tasks;
@@ -205,41 +204,41 @@ END";
             // Splits on ';' and then on '=' with index [1], so a value that itself contains ';' or
             // '=' is cut short. A segment that has the key but no '=' throws
             // IndexOutOfRangeException.
-            var s = connectionString.Split(new[] { ';' });
+            var segments = connectionString.Split(new[] { ';' });
             string datsource = string.Empty;
             string catalog = string.Empty;
             string uid= string.Empty;
             string pwd = string.Empty;
             bool integrated = false;
-            foreach (var a in s)
+            foreach (var segment in segments)
             {
                 // StartsWith is case-sensitive and does not trim, so " Data Source" or "data
                 // source" is not recognised and that field stays empty.
-                if (a.StartsWith("Initial Catalog"))
+                if (segment.StartsWith("Initial Catalog"))
                 {
-                    catalog = a.Split(new[] { '=' })[1];
+                    catalog = segment.Split(new[] { '=' })[1];
                 }
 
-                if (a.StartsWith("Integrated Security"))
+                if (segment.StartsWith("Integrated Security"))
                 {
                     // Only the exact text "true" in any case counts as integrated; "SSPI" or "yes"
                     // falls through to the user/password format.
-                    integrated = a.Split(new[] { '=' })[1].ToLower().Equals("true");
+                    integrated = segment.Split(new[] { '=' })[1].ToLower().Equals("true");
                 }
 
-                if (a.StartsWith("Data Source"))
+                if (segment.StartsWith("Data Source"))
                 {
-                    datsource = a.Split(new[] { '=' })[1];
+                    datsource = segment.Split(new[] { '=' })[1];
                 }
 
-                if (a.StartsWith("User ID"))
+                if (segment.StartsWith("User ID"))
                 {
-                    uid = a.Split(new[] { '=' })[1];
+                    uid = segment.Split(new[] { '=' })[1];
                 }
 
-                if (a.StartsWith("Password"))
+                if (segment.StartsWith("Password"))
                 {
-                    pwd = a.Split(new[] { '=' })[1];
+                    pwd = segment.Split(new[] { '=' })[1];
                 }
             }
 
@@ -345,7 +344,7 @@ END";
             if (IsIntegrated(dbid))
             {
                 Integrated = true;
-                DelphiConnectionString = string.Format(DelphiConnectionstringIntegrated, server, database); ;
+                DelphiConnectionString = string.Format(DelphiConnectionstringIntegrated, server, database);
                 Connectionstring = string.Format(ConnectionstringIntegrated, server, database);
             }
             else
@@ -362,17 +361,17 @@ END";
         public static List<string> LoadDbIds()
         {
             List<string> res = new List<string>();
-            var rk = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Valdafen System Design");
-            var keys = rk?.GetSubKeyNames();
-            if (keys != null)
+            var vendorKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Valdafen System Design");
+            var dbids = vendorKey?.GetSubKeyNames();
+            if (dbids != null)
             {
-                foreach (var s in keys)
+                foreach (var dbid in dbids)
                 {
-                    var rkk = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Valdafen System Design\" + s);
-                    var key = rkk?.GetValue("DBUSERID")?.ToString();
-                    if (!string.IsNullOrEmpty(key))
+                    var profileKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Valdafen System Design\" + dbid);
+                    var userId = profileKey?.GetValue("DBUSERID")?.ToString();
+                    if (!string.IsNullOrEmpty(userId))
                     {
-                        res.Add(s);
+                        res.Add(dbid);
                     }
                 }
             }
@@ -419,7 +418,7 @@ END";
                 return string.Empty;
             }
 
-            var encoding = System.Text.Encoding.GetEncoding(1252);
+            var encoding = Encoding.GetEncoding(1252);
             var decoder = encoding.GetDecoder();
 
             var crypt = crypted;
@@ -865,12 +864,12 @@ END";
                     // The adapter runs sql on the connection itself, so the command built above is
                     // never executed. Fill leaves an already open connection open.
                     var adapter = new SqlDataAdapter(sql, connection);
-                    var d = new DataSet();
+                    var dataSet = new DataSet();
 
-                    adapter.Fill(d, "SqlData");
+                    adapter.Fill(dataSet, "SqlData");
                     var xmldoc = new XmlDocument();
 
-                    xmldoc.LoadXml(d.GetXml());
+                    xmldoc.LoadXml(dataSet.GetXml());
 
                     return xmldoc;
                 }
@@ -922,8 +921,7 @@ END";
                     // Returns the number of rows affected. Statements such as DDL give -1.
                     cmd.CommandTimeout = 480;                 //480 sek. = 8 minuter timeout
                     cmd.CommandType = CommandType.Text;
-                    int recordsAffected = cmd.ExecuteNonQuery();
-                    return recordsAffected;
+                    return cmd.ExecuteNonQuery();
                 }
                 finally
                 {
