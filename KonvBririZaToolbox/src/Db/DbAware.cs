@@ -5,7 +5,6 @@ using System.Xml;
 using System.Data;
 using System.IO;
 using System.Threading.Tasks;
-using KonvBririZaToolbox.Db;
 
 namespace KonvBririZaToolbox.Db
 {
@@ -92,13 +91,13 @@ namespace KonvBririZaToolbox.Db
 
             var returnDataset = new DataSet();
 
-            XmlDocument reader = new XmlDocument();
+            XmlDocument document = new XmlDocument();
             // With no resolver, external DTDs and entities are not fetched while loading.
-            reader.XmlResolver = null;
+            document.XmlResolver = null;
             
-            reader.Load(fileName);
+            document.Load(fileName);
 
-            returnDataset.ReadXml(new StringReader(reader.OuterXml));
+            returnDataset.ReadXml(new StringReader(document.OuterXml));
 
             return returnDataset;
         }

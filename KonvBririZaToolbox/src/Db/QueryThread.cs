@@ -56,7 +56,7 @@ namespace KonvBririZaToolbox.Db
             OnDone?.Invoke(2); // ikke rigtig klogt men status 2 er abort . . .
         }
 
-        public void ThreadMethod(object transaction)
+        public void ThreadMethod(object state)
         {
             try
             {
@@ -93,7 +93,7 @@ namespace KonvBririZaToolbox.Db
             {
                 // Stop aborted the query and reports it as 2; it is no error.
             }
-            catch (System.Exception e)
+            catch (Exception e)
             { 
                 this.Message = e.Message;
 

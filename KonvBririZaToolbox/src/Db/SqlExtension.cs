@@ -43,12 +43,12 @@ namespace KonvBririZaToolbox.Db
         /// The DataRow overloads also turn a bad column or cast error into default, or into the
         /// given defaultValue.
         /// </summary>
-        public static T SafeGet<T>(this DataRow reader, int col)
+        public static T SafeGet<T>(this DataRow row, int col)
         {
             try
             {
-                return !reader.IsNull(col) 
-                    ? reader.Field<T>(col) 
+                return !row.IsNull(col) 
+                    ? row.Field<T>(col) 
                     : default;
             }
             catch
@@ -57,12 +57,12 @@ namespace KonvBririZaToolbox.Db
             }
         }
 
-        public static T SafeGet<T>(this DataRow reader, string nameOfColumn)
+        public static T SafeGet<T>(this DataRow row, string nameOfColumn)
         {
             try
             {
-                return !reader.IsNull(nameOfColumn) 
-                    ? reader.Field<T>(nameOfColumn) 
+                return !row.IsNull(nameOfColumn) 
+                    ? row.Field<T>(nameOfColumn) 
                     : default;
             }
             catch
@@ -71,12 +71,12 @@ namespace KonvBririZaToolbox.Db
             }
         }
 
-        public static T SafeGet<T>(this DataRow reader, int col, T defaultValue)
+        public static T SafeGet<T>(this DataRow row, int col, T defaultValue)
         {
             try
             {
-                return !reader.IsNull(col) 
-                    ? reader.Field<T>(col) 
+                return !row.IsNull(col) 
+                    ? row.Field<T>(col) 
                     : defaultValue;
             }
             catch
@@ -85,12 +85,12 @@ namespace KonvBririZaToolbox.Db
             }
         }
 
-        public static T SafeGet<T>(this DataRow reader, string nameOfColumn, T defaultValue)
+        public static T SafeGet<T>(this DataRow row, string nameOfColumn, T defaultValue)
         {
             try
             {
-                return !reader.IsNull(nameOfColumn) 
-                    ? reader.Field<T>(nameOfColumn) 
+                return !row.IsNull(nameOfColumn) 
+                    ? row.Field<T>(nameOfColumn) 
                     : defaultValue;
             }
             catch
