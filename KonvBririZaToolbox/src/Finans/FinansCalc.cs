@@ -50,7 +50,7 @@ namespace KonvBririZaToolbox.Finans
 
             using (SqlConnection connection = new SqlConnection(connectionString))
             {
-                System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
+                SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
                 // A null art is sent as DBNull. "P.Art = NULL" matches nothing, so the balance
                 // comes out as 0.
                 readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
@@ -99,7 +99,7 @@ namespace KonvBririZaToolbox.Finans
 
             using (SqlConnection connection = new SqlConnection(connectionString))
             {
-                System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
+                SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
                 readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
 
                 connection.Open();
@@ -134,7 +134,7 @@ namespace KonvBririZaToolbox.Finans
 
             using (SqlConnection connection = new SqlConnection(connectionString))
             {
-                System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
+                SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
                 readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
 
                 connection.Open();
@@ -166,7 +166,7 @@ namespace KonvBririZaToolbox.Finans
 
             using (SqlConnection connection = new SqlConnection(connectionString))
             {
-                System.Data.SqlClient.SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
+                SqlCommand readcmd = new SqlCommand(sb.ToString(), connection);
                 readcmd.Parameters.AddWithValue("@art", (object)art ?? DBNull.Value);
 
                 connection.Open();
