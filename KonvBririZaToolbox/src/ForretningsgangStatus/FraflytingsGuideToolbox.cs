@@ -39,7 +39,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                 try
                 {
                     BririZaDatabase db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
-                    ForrStat ff = new ForrStat(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
+                    ForrStat forrStat = new ForrStat(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
                     int forrStatId;
                     // Without a move-out date no guide is created. An error is returned instead of
                     // an exception.
@@ -52,7 +52,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                         // The guide copy is created with the day after the move-out date, e.g. a
                         // move-out on the 31st of a month gives the 1st of the next month. The
                         // move-out date itself is what gets written to the tenant record.
-                        forrStatId = ff.CreateFraflytGuideCopy(data.LejerId, (data.FraflytningDato?.AddDays(1)).Value, data.BrugerInit);
+                        forrStatId = forrStat.CreateFraflytGuideCopy(data.LejerId, (data.FraflytningDato?.AddDays(1)).Value, data.BrugerInit);
                         // Create Fristat object
                         ForretningsgangStatus forretningsgangStatus = new ForretningsgangStatus(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
                         forretningsgangStatus.LoadById(forrStatId);
@@ -362,11 +362,11 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                 // true-typed field.
                 if (toType == Brconsts.BrTypeBooleanFalse && dataItem.PropValue.ToString() == "J")
                 {
-                    dataItem.PropType = 9;
+                    dataItem.PropType = (byte)Brconsts.BrTypeBooleanTrue;
                 }
                 if (toType == Brconsts.BrTypeBooleanTrue && dataItem.PropValue.ToString() == "N")
                 {
-                    dataItem.PropType = 8;
+                    dataItem.PropType = (byte)Brconsts.BrTypeBooleanFalse;
                 }
                 forretningsgangStatus.AddValue(mappeid, dataItem);
             }

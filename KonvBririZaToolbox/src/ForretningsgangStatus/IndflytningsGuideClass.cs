@@ -6,7 +6,6 @@ using System.Text;
 using KonvBririZaToolbox.Generel;
 using KonvBririZaToolbox.BrReader;
 using KonvBririZaToolbox.Db;
-using KonvBririZaToolbox.Forretningsgang;
 using KonvBririZaToolbox.Kode;
 using PritaRen;
 using UsdDato;
@@ -80,7 +79,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
             try
             {
                 var db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
-                var forrstat = new BrReader.ForrStat(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
+                var forrstat = new ForrStat(db.Server, db.Database, db.UserName, db.Password, db.Integrated);
                 int id;
                 // A given LejemaalId wins over the SelskabNr/EjendomNr/LejemaalNr triple.
                 if (data.LejemaalId != null)
@@ -430,8 +429,8 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
         private Kode.Kode GetKodeFromId(int id)
         {
             var db = new BririZaDatabase(_server, _database, _username, _password, _integrated);
-            var kode = new Koder(db.Connectionstring);
-            return kode.GetKoderByKodeId(id);
+            var koder = new Koder(db.Connectionstring);
+            return koder.GetKoderByKodeId(id);
         }
 
         /// <summary>
