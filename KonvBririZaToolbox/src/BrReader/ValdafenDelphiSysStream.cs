@@ -16,13 +16,13 @@ namespace KonvBririZaToolbox.BrReader
     {
         public static byte[] ReverseBytes(byte[] input)
         {
-            var outB = new byte[input.Length];
+            var reversed = new byte[input.Length];
             var j = input.Length - 1;
 
             for (var i = 0; i <= j; i++)
-                outB[j - i] = input[i];
+                reversed[j - i] = input[i];
 
-            return outB;
+            return reversed;
 
         }
 
@@ -34,11 +34,11 @@ namespace KonvBririZaToolbox.BrReader
         public static byte[] StreamReadByte(Stream aStream, int count)
         {
 
-            var b = new byte[count];
+            var bytes = new byte[count];
 
-            aStream.Read(b, 0, count);
+            aStream.Read(bytes, 0, count);
 
-            return ReverseBytes(b);
+            return ReverseBytes(bytes);
 
         }
 
@@ -49,12 +49,12 @@ namespace KonvBririZaToolbox.BrReader
         public static short StreamReadInteger8(Stream aStream)
         {
 
-            var b = new byte[2];
+            var bytes = new byte[2];
 
 
-            aStream.Read(b, 0, 1);
-            b[1] = 0;
-            return BitConverter.ToInt16(b, 0);
+            aStream.Read(bytes, 0, 1);
+            bytes[1] = 0;
+            return BitConverter.ToInt16(bytes, 0);
         }
 
         public static short StreamReadInteger16(Stream aStream)
@@ -83,17 +83,17 @@ namespace KonvBririZaToolbox.BrReader
         public static string StreamReadStr16(Stream aStream)
         {
 
-            byte[] myByte = null;
+            byte[] bytes = null;
 
             Int16 length = StreamReadInteger16(aStream);
 
             // A negative length throws in Array.Resize.
-            Array.Resize(ref myByte, length);
-            aStream.Read(myByte, 0, (length));
+            Array.Resize(ref bytes, length);
+            aStream.Read(bytes, 0, (length));
 
             // Code page 1252 needs the CodePages encoding provider registered on .NET Core or
             // later.
-            return Encoding.GetEncoding(1252).GetString(myByte);
+            return Encoding.GetEncoding(1252).GetString(bytes);
 
         }
 
@@ -127,7 +127,7 @@ namespace KonvBririZaToolbox.BrReader
         public static string StreamReadStr8(Stream aStream)
         {
 
-            byte[] myByte=null;
+            byte[] bytes=null;
 
             Int16 length = StreamReadInteger8(aStream);
 
@@ -135,11 +135,11 @@ namespace KonvBririZaToolbox.BrReader
                 return "";
             
 
-            Array.Resize(ref myByte, length);
+            Array.Resize(ref bytes, length);
 
-            aStream.Read(myByte, 0, (length));
+            aStream.Read(bytes, 0, (length));
 
-            return Encoding.GetEncoding(1252).GetString(myByte);
+            return Encoding.GetEncoding(1252).GetString(bytes);
 
 
 
@@ -147,7 +147,7 @@ namespace KonvBririZaToolbox.BrReader
         public static string StreamReadStr8E(Stream aStream)
         {
 
-            byte[] myByte = null;
+            byte[] bytes = null;
 
             Int16 length = StreamReadInteger8(aStream);
 
@@ -156,14 +156,14 @@ namespace KonvBririZaToolbox.BrReader
 
 
             // Three bytes that follow the length are skipped before the payload is read.
-            Array.Resize(ref myByte, 3);
+            Array.Resize(ref bytes, 3);
 
-            aStream.Read(myByte, 0, 3);
+            aStream.Read(bytes, 0, 3);
 
-            Array.Resize(ref myByte, length);
-            aStream.Read(myByte, 0, (length));
+            Array.Resize(ref bytes, length);
+            aStream.Read(bytes, 0, (length));
 
-            return Encoding.UTF8.GetString(myByte);
+            return Encoding.UTF8.GetString(bytes);
 
 
 
@@ -172,7 +172,7 @@ namespace KonvBririZaToolbox.BrReader
         public static string StreamReadStr32(Stream aStream)
         {
 
-            byte[] myByte = null;
+            byte[] bytes = null;
 
             int length = StreamReadInteger32(aStream);
 
@@ -180,11 +180,11 @@ namespace KonvBririZaToolbox.BrReader
                 return "";
 
 
-            Array.Resize(ref myByte, length);
+            Array.Resize(ref bytes, length);
 
-            aStream.Read(myByte, 0, length);
+            aStream.Read(bytes, 0, length);
 
-            return Encoding.UTF8.GetString(myByte);
+            return Encoding.UTF8.GetString(bytes);
 
 
 
@@ -300,41 +300,41 @@ namespace KonvBririZaToolbox.BrReader
         /// </summary>
         public static string StreamReadStr(Stream aStream)
         {
-            byte[] myByte = null;
+            byte[] bytes = null;
 
             Int32 length = StreamReadInteger(aStream);
 
-            Array.Resize(ref myByte, length);
+            Array.Resize(ref bytes, length);
 
 
 
-            aStream.Read(myByte, 0, length);
+            aStream.Read(bytes, 0, length);
 
             //remove the 2 last chars as they contain the cr lf
 
 
 
-            var sresult = Encoding.Default.GetString(myByte);
+            var result = Encoding.Default.GetString(bytes);
 
-            if (sresult.Length >= 2)
-                sresult = sresult.Substring(0, sresult.Length-2);
+            if (result.Length >= 2)
+                result = result.Substring(0, result.Length-2);
 
-            return sresult;
+            return result;
 
         }
         public static string StreamReadFullStr(Stream aStream)
         {
 
 
-            Int32 length = System.Convert.ToInt32(aStream.Length);
+            Int32 length = Convert.ToInt32(aStream.Length);
 
-            var myByte = new byte[length];
+            var bytes = new byte[length];
 
-            aStream.Read(myByte, 0, length);
+            aStream.Read(bytes, 0, length);
 
-            var sresult = Encoding.Default.GetString(myByte);
+            var result = Encoding.Default.GetString(bytes);
 
-            return sresult;
+            return result;
 
         }
 
@@ -368,9 +368,9 @@ namespace KonvBririZaToolbox.BrReader
         public static void StreamWriteByte(Stream aStream, Int16 aInteger)
         {
 
-            var value1 = BitConverter.GetBytes(aInteger);
+            var integerBytes = BitConverter.GetBytes(aInteger);
             var value = new byte[1];
-            value[0] = value1[0];
+            value[0] = integerBytes[0];
 
             aStream.Write(value, 0, 1);
 
@@ -385,9 +385,9 @@ namespace KonvBririZaToolbox.BrReader
         {
             int i;
 
-            var abytes = Encoding.UTF8.GetBytes(aStr);
+            var bytes = Encoding.UTF8.GetBytes(aStr);
             
-            var aLength = abytes.Length;
+            var aLength = bytes.Length;
 
             ValdafenDelphiSysStream.StreamWriteInteger(aStream, aLength);
 
@@ -395,16 +395,16 @@ namespace KonvBririZaToolbox.BrReader
 
             for (i = 0; i < aLength; i++)
             {
-                var tmpbyte = BitConverter.GetBytes(abytes[i]);
+                var charBytes = BitConverter.GetBytes(bytes[i]);
                 //pad with 0 to 16 bit
 
                 for (var j = 0; j < 2; j++)
                 {
-                    packedbytes[i + j] = tmpbyte[j];
+                    packedbytes[i + j] = charBytes[j];
                 }
             }
 
-            aStream.Write(packedbytes.Select(x => x).ToArray(), 0, aLength);
+            aStream.Write(packedbytes, 0, aLength);
         }
 
 
@@ -418,21 +418,21 @@ namespace KonvBririZaToolbox.BrReader
 
             ValdafenDelphiSysStream.StreamWriteInteger(aStream, aLength);
 
-            var temp = aStr.ToCharArray();
+            var chars = aStr.ToCharArray();
             var packedbytes = new byte[aLength * 2];
 
             for (i = 0; i < aLength; i++)
             {
-                var tmpbyte = BitConverter.GetBytes(temp[i]);
+                var charBytes = BitConverter.GetBytes(chars[i]);
                 //pad with 0 to 16 bit
 
                 for (var j = 0; j < 2; j++)
                 {
-                    packedbytes[i + j] = tmpbyte[j];
+                    packedbytes[i + j] = charBytes[j];
                 }
             }
 
-            aStream.Write(packedbytes.Select(x => x).ToArray(), 0, aLength);
+            aStream.Write(packedbytes, 0, aLength);
 
 
 
@@ -444,22 +444,22 @@ namespace KonvBririZaToolbox.BrReader
 
             var aLength = aStr.Length;
 
-            var temp = Encoding.GetEncoding(1252).GetBytes(aStr);
+            var bytes = Encoding.GetEncoding(1252).GetBytes(aStr);
 
             var packedbytes = new byte[aLength * 2];
 
             for (i = 0; i < aLength; i++)
             {
-                var tmpbyte = BitConverter.GetBytes(temp[i]);
+                var charBytes = BitConverter.GetBytes(bytes[i]);
                 //pad with 0 to 16 bit
 
                 for (var j = 0; j < 2; j++)
                 {
-                    packedbytes[i + j] = tmpbyte[j];
+                    packedbytes[i + j] = charBytes[j];
                 }
             }
 
-            aStream.Write(packedbytes.Select(x => x).ToArray(), 0, aLength);
+            aStream.Write(packedbytes, 0, aLength);
 
 
 
@@ -480,22 +480,22 @@ namespace KonvBririZaToolbox.BrReader
             ValdafenDelphiSysStream.StreamWriteByte(aStream, aLength);
 
 
-            var temp = Encoding.GetEncoding(1252).GetBytes(aStr);
+            var bytes = Encoding.GetEncoding(1252).GetBytes(aStr);
 
             var packedbytes = new byte[aLength * 2];
 
             for (i = 0; i < aLength; i++)
             {
-                var tmpbyte = BitConverter.GetBytes(temp[i]);
+                var charBytes = BitConverter.GetBytes(bytes[i]);
                 //pad with 0 to 16 bit
 
                 for (var j = 0; j < 2; j++)
                 {
-                    packedbytes[i + j] = tmpbyte[j];
+                    packedbytes[i + j] = charBytes[j];
                 }
             }
 
-            aStream.Write(packedbytes.Select(x => x).ToArray(), 0, aLength);
+            aStream.Write(packedbytes, 0, aLength);
 
 
 
@@ -509,22 +509,22 @@ namespace KonvBririZaToolbox.BrReader
             ValdafenDelphiSysStream.StreamWriteInteger32(aStream, aLength);
 
 
-            var temp = Encoding.ASCII.GetBytes(aStr);
+            var bytes = Encoding.ASCII.GetBytes(aStr);
 
             var packedbytes = new byte[aLength * 2];
 
             for (i = 0; i < aLength; i++)
             {
-                var tmpbyte = BitConverter.GetBytes(temp[i]);
+                var charBytes = BitConverter.GetBytes(bytes[i]);
                 //pad with 0 to 16 bit
 
                 for (var j = 0; j < 2; j++)
                 {
-                    packedbytes[i + j] = tmpbyte[j];
+                    packedbytes[i + j] = charBytes[j];
                 }
             }
 
-            aStream.Write(packedbytes.Select(x => x).ToArray(), 0, aLength);
+            aStream.Write(packedbytes, 0, aLength);
 
 
 
