@@ -146,11 +146,11 @@ namespace KonvBririZaToolbox.BrReader
 
             objektStream.Position = 4;
 
-            var idfield = new DataList();
+            var result = new DataList();
 
             var str = ValdafenDelphiSysStream.StreamReadByteStr(objektStream);
 
-            idfield.ClassName = str;
+            result.ClassName = str;
 
             var len = ValdafenDelphiSysStream.StreamReadByte(objektStream);
 
@@ -162,7 +162,7 @@ namespace KonvBririZaToolbox.BrReader
                 objektStream.Position -= 1;
 
                     str = ValdafenDelphiSysStream.StreamReadStr8(objektStream);
-                    idfield.Name = str;
+                    result.Name = str;
 
             }
 
@@ -187,7 +187,7 @@ namespace KonvBririZaToolbox.BrReader
                         {
 
                             if(!string.IsNullOrEmpty(fldname))
-                                idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = null });
+                                result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = null });
 
                             break;
                         }
@@ -199,9 +199,9 @@ namespace KonvBririZaToolbox.BrReader
                             // The byte 255 is stored as -1. CreateStreamDataOtKomponent maps -1
                             // back to 255, so the round trip keeps the same byte.
                             if (val == 255)//blackbox conversion
-                                idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = -1 });
+                                result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = -1 });
                             else
-                                idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
+                                result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
 
                             break;
                         }
@@ -210,7 +210,7 @@ namespace KonvBririZaToolbox.BrReader
                         {
 
                             var val = ValdafenDelphiSysStream.StreamReadInteger16(objektStream);
-                            idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
+                            result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
                             break;
                         }
 
@@ -218,19 +218,19 @@ namespace KonvBririZaToolbox.BrReader
                         {
 
                             var val = ValdafenDelphiSysStream.StreamReadInteger(objektStream);
-                            idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
+                            result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
                             break;
                         }
 
                     case Brconsts.BrTypeDateTime:
                         {
-                            var preamble1 = ValdafenDelphiSysStream.StreamReadByte(objektStream, 8);
+                            var bytes = ValdafenDelphiSysStream.StreamReadByte(objektStream, 8);
                             // Only 4 of the 8 bytes are reversed, and just the low 16 bits of the
                             // result are kept as the OLE day number. Any time of day is therefore
                             // lost.
-                            var intdata = BitConverter.ToUInt16(ValdafenDelphiSysStream.ReverseBytes(new byte[4] { preamble1[0], preamble1[1], preamble1[2], preamble1[3] }), 0);
-                            var val = DateTime.FromOADate(intdata);
-                            idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
+                            var dayNumber = BitConverter.ToUInt16(ValdafenDelphiSysStream.ReverseBytes(new byte[4] { bytes[0], bytes[1], bytes[2], bytes[3] }), 0);
+                            var val = DateTime.FromOADate(dayNumber);
+                            result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
 
                             break;
                         }
@@ -238,37 +238,37 @@ namespace KonvBririZaToolbox.BrReader
                     case Brconsts.BrTypeString8:
                         {
                             var val = ValdafenDelphiSysStream.StreamReadStr8(objektStream);
-                            idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
+                            result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
                             break;
                         }
 
                     case Brconsts.BrTypeString8A:
                         {
                             var val = ValdafenDelphiSysStream.StreamReadStr8(objektStream);
-                            idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
+                            result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
                             break;
                         }
 
                     case Brconsts.BrTypeBooleanFalse:
                         {
-                            idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = false });
+                            result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = false });
                             break;
                         }
 
                     case Brconsts.BrTypeBooleanTrue:
                         {
-                            idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = true });
+                            result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = true });
                             break;
                         }
 
                     case Brconsts.BrTypeOaDate:
                         {
-                            var preamble1 = ValdafenDelphiSysStream.StreamReadByte(objektStream, 10);
+                            var bytes = ValdafenDelphiSysStream.StreamReadByte(objektStream, 10);
                             // Same day-number decoding as the DateTime case, but over a 10-byte
                             // field.
-                            var intdata = BitConverter.ToUInt16(ValdafenDelphiSysStream.ReverseBytes(new byte[4] { preamble1[0], preamble1[1], preamble1[2], preamble1[3] }), 0);
-                            var val = DateTime.FromOADate(intdata);
-                            idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
+                            var dayNumber = BitConverter.ToUInt16(ValdafenDelphiSysStream.ReverseBytes(new byte[4] { bytes[0], bytes[1], bytes[2], bytes[3] }), 0);
+                            var val = DateTime.FromOADate(dayNumber);
+                            result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
 
                             break;
                         }
@@ -276,7 +276,7 @@ namespace KonvBririZaToolbox.BrReader
                     case Brconsts.BrTypeString8Encoding:
                         {
                             var val = ValdafenDelphiSysStream.StreamReadStr8E(objektStream);
-                            idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
+                            result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
                             break;
                         }
 
@@ -284,13 +284,13 @@ namespace KonvBririZaToolbox.BrReader
                     case Brconsts.BrTypeString32:
                         {
                             var val = ValdafenDelphiSysStream.StreamReadStr32(objektStream);
-                            idfield.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
+                            result.Add(new DataItem() { PropName = fldname, PropType = fldtype, PropValue = val });
                             break;
                         }
                 }
             }
 
-            return idfield;
+            return result;
 
         }
 
@@ -313,9 +313,9 @@ namespace KonvBririZaToolbox.BrReader
                 ValdafenDelphiSysStream.StreamWriteStrAscii(objektStream, fld.PropName);
                 ValdafenDelphiSysStream.StreamWriteByte(objektStream, fld.PropType);
 
-                switch (fld.PropType)
+                switch ((Brconsts)fld.PropType)
                 {
-                    case 2: //BrTypeByte
+                    case Brconsts.BrTypeByte:
                         {
 
                             short val = Convert.ToInt16(fld.PropValue);
@@ -328,73 +328,73 @@ namespace KonvBririZaToolbox.BrReader
                             break;
                         }
 
-                    case 3: //BrTypeInteger16
+                    case Brconsts.BrTypeInteger16:
                         {
                             var val = Convert.ToInt16(fld.PropValue);
                             ValdafenDelphiSysStream.StreamWriteInteger16(objektStream, val);
                             break;
                         }
 
-                    case 4: //BrTypeInteger:
+                    case Brconsts.BrTypeInteger:
                         {
                             Int32 val = Convert.ToInt32(fld.PropValue);
                             ValdafenDelphiSysStream.StreamWriteInteger(objektStream, val);
                             break;
                         }
 
-                    case 17: //BrTypeDateTime
+                    case Brconsts.BrTypeDateTime:
                         {
                             var val = Convert.ToDateTime(fld.PropValue);
                             // The OLE date is rounded to whole days, and only its low 2 bytes are
                             // stored. The constant bytes 0x0E and 0x40 complete the field. Eight
                             // bytes are written, as read back for type 17.
-                            var x = BitConverter.GetBytes(Convert.ToInt32(val.ToOADate()));
+                            var dayBytes = BitConverter.GetBytes(Convert.ToInt32(val.ToOADate()));
 
-                            var val1 = new byte[10];
-                            val1[0] = 0;
-                            val1[1] = 0;
-                            val1[2] = 0;
-                            val1[3] = 0;
-                            val1[4] = x[0];
-                            val1[5] = x[1];
-                            val1[6] = 0x0E;
-                            val1[7] = 0x40;
+                            var bytes = new byte[10];
+                            bytes[0] = 0;
+                            bytes[1] = 0;
+                            bytes[2] = 0;
+                            bytes[3] = 0;
+                            bytes[4] = dayBytes[0];
+                            bytes[5] = dayBytes[1];
+                            bytes[6] = 0x0E;
+                            bytes[7] = 0x40;
 
                             for (int i = 0; i < 8; i++)
                             {
-                                ValdafenDelphiSysStream.StreamWriteByte(objektStream, val1[i]);
+                                ValdafenDelphiSysStream.StreamWriteByte(objektStream, bytes[i]);
                             }
                             break;
                         }
 
                     // Ten bytes are written with the day number at offsets 6 and 7, as read
                     // back for type 5.
-                    case 5: //BrTypeOaDate:
+                    case Brconsts.BrTypeOaDate:
                         {
                             var val = Convert.ToDateTime(fld.PropValue);
-                            var x = BitConverter.GetBytes(Convert.ToInt32(val.ToOADate()));
+                            var dayBytes = BitConverter.GetBytes(Convert.ToInt32(val.ToOADate()));
 
-                            var val1 = new byte[10];
-                            val1[0] = 0;
-                            val1[1] = 0;
-                            val1[2] = 0;
-                            val1[3] = 0;
-                            val1[4] = 0;
-                            val1[5] = 0;
-                            val1[6] = x[0];
-                            val1[7] = x[1];
-                            val1[8] = 0x0E;
-                            val1[9] = 0x40;
+                            var bytes = new byte[10];
+                            bytes[0] = 0;
+                            bytes[1] = 0;
+                            bytes[2] = 0;
+                            bytes[3] = 0;
+                            bytes[4] = 0;
+                            bytes[5] = 0;
+                            bytes[6] = dayBytes[0];
+                            bytes[7] = dayBytes[1];
+                            bytes[8] = 0x0E;
+                            bytes[9] = 0x40;
 
                             for (int i = 0; i < 10; i++)
                             {
-                                ValdafenDelphiSysStream.StreamWriteByte(objektStream, val1[i]);
+                                ValdafenDelphiSysStream.StreamWriteByte(objektStream, bytes[i]);
                             }
 
                             break;
                         }
 
-                    case 6: //BrTypeString8
+                    case Brconsts.BrTypeString8:
                         {
                             // A null PropValue throws here. An empty string is written as a zero
                             // length byte.
@@ -405,7 +405,7 @@ namespace KonvBririZaToolbox.BrReader
                             break;
                         }
 
-                    case 7: //BrTypeString8A:
+                    case Brconsts.BrTypeString8A:
                         {
                             if (!string.IsNullOrEmpty(fld.PropValue.ToString()))
                                 ValdafenDelphiSysStream.StreamWriteStrAscii(objektStream, fld.PropValue.ToString());
@@ -416,19 +416,19 @@ namespace KonvBririZaToolbox.BrReader
 
                     // An empty type-18 value is a zero length byte, an empty type-20 value a zero
                     // 4-byte length, as read back for each type.
-                    case 18: //BrTypeString8Encoding:
-                    case 20: //BrTypeXml:
+                    case Brconsts.BrTypeString8Encoding:
+                    case Brconsts.BrTypeXml:
                         {
                             if (!string.IsNullOrEmpty(fld.PropValue.ToString()))
                                 ValdafenDelphiSysStream.StreamWriteStrUTF8(objektStream, fld.PropValue.ToString());
-                            else if (fld.PropType == 20)
+                            else if (fld.PropType == (byte)Brconsts.BrTypeXml)
                                 ValdafenDelphiSysStream.StreamWriteInteger32(objektStream, 0);
                             else
                                 ValdafenDelphiSysStream.StreamWriteByte(objektStream, 0);
                             break;
                         }
                     // An empty type-12 value is written as a zero length.
-                    case 12: //BrTypeString32
+                    case Brconsts.BrTypeString32:
                         {
                             if (!string.IsNullOrEmpty(fld.PropValue.ToString()))
                                 ValdafenDelphiSysStream.StreamWriteStrAscii32(objektStream, fld.PropValue.ToString());
