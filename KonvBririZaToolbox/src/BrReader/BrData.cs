@@ -23,14 +23,14 @@ namespace KonvBririZaToolbox.BrReader
             {
                 bool found = false;
                 int idx = 0;
-                KeyValuePair<string, string> p = new KeyValuePair<string, string>();
+                KeyValuePair<string, string> pair = new KeyValuePair<string, string>();
                 while (!found)
                 {
                     // Searches the objects in order and stops at the first one whose list contains
-                    // the key, compared without regard to case. When no object contains it, p ends
+                    // the key, compared without regard to case. When no object contains it, pair ends
                     // as the default pair and defaultvalue is returned.
-                    p = this[idx++].DataList.FirstOrDefault(k => k.Key.ToLower().Equals(key.ToLower()));
-                    if (idx >= Count || !string.IsNullOrWhiteSpace(p.Key))
+                    pair = this[idx++].DataList.FirstOrDefault(k => k.Key.ToLower().Equals(key.ToLower()));
+                    if (idx >= Count || !string.IsNullOrWhiteSpace(pair.Key))
                     {
                         found = true;
                     }
@@ -38,16 +38,16 @@ namespace KonvBririZaToolbox.BrReader
 
                 // The stored flags "J" and "N" are mapped to "true" and "false", so callers can
                 // parse them as booleans.
-                if (p.Value == "J")
+                if (pair.Value == "J")
                 {
                     return "true";
                 }
-                if (p.Value == "N")
+                if (pair.Value == "N")
                 {
                     return "false";
                 }
 
-                return string.IsNullOrEmpty(p.Value) ? defaultvalue : p.Value;
+                return string.IsNullOrEmpty(pair.Value) ? defaultvalue : pair.Value;
             }
             // An empty archive returns "" rather than defaultvalue.
             return string.Empty;
@@ -57,20 +57,20 @@ namespace KonvBririZaToolbox.BrReader
         {
             MemoryStream stream = new MemoryStream();
             // Layout: the signature, then for each object its type, id, caption, a length and the
-            // raw data bytes. This is the same layout the sysparam SQL above reads.
-            ValdafenDelphiSysStream.StreamWriteInteger(stream, System.Convert.ToInt32(ValdafenDelphiSysArkiv.ArkivSignature1));
-            foreach (var t in this)
+            // raw data bytes.
+            ValdafenDelphiSysStream.StreamWriteInteger(stream, ValdafenDelphiSysArkiv.ArkivSignature1);
+            foreach (var mappe in this)
             {
-                ValdafenDelphiSysStream.StreamWriteInteger(stream, System.Convert.ToInt32(t.ObjektType));
-                ValdafenDelphiSysStream.StreamWriteStr(stream, t.Id);
-                ValdafenDelphiSysStream.StreamWriteStr(stream, t.Caption);
-                ValdafenDelphiSysStream.StreamWriteInteger(stream, System.Convert.ToInt32(t.ObjektStream.Length));
-                if (t.ObjektStream.Length > 0)
+                ValdafenDelphiSysStream.StreamWriteInteger(stream, System.Convert.ToInt32(mappe.ObjektType));
+                ValdafenDelphiSysStream.StreamWriteStr(stream, mappe.Id);
+                ValdafenDelphiSysStream.StreamWriteStr(stream, mappe.Caption);
+                ValdafenDelphiSysStream.StreamWriteInteger(stream, System.Convert.ToInt32(mappe.ObjektStream.Length));
+                if (mappe.ObjektStream.Length > 0)
                 {
                     // Rewinds each object stream so the whole of it is copied whatever its current
                     // position is.
-                    t.ObjektStream.Position = 0;
-                    t.ObjektStream.CopyTo(stream, System.Convert.ToInt32(t.ObjektStream.Length));
+                    mappe.ObjektStream.Position = 0;
+                    mappe.ObjektStream.CopyTo(stream, System.Convert.ToInt32(mappe.ObjektStream.Length));
                 }
             }
             stream.Position = 0;
