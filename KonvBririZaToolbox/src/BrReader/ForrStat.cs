@@ -48,7 +48,7 @@ namespace KonvBririZaToolbox.BrReader
             _ioccontainer.Register<SqlConnection>(b => new SqlConnection(_connectionString), false);
         }
 
-        public ForrStat(System.String connectionstring)
+        public ForrStat(String connectionstring)
         {
             _connectionString = connectionstring;
 
@@ -451,8 +451,8 @@ namespace KonvBririZaToolbox.BrReader
                         {
                             // Koders gets the connection string and is not part of this
                             // transaction.
-                            var kkoder = new Kode.Koder(_connectionString);
-                            var foundTomgang = kkoder.GetKoderByKodeId(kodeId);
+                            var koder = new Koder(_connectionString);
+                            var foundTomgang = koder.GetKoderByKodeId(kodeId);
                             if (foundTomgang.KodeTabelGruppe != 1)
                             {
                                 throw new Exception(string.Format("Aktuelle Lejer '{0}-{1}-{2}-{3}{4}'skal være tomgang, aktuelt '{5}'", selskabNr, ejendomNr, lejemaalNr, foundLejerNr, Environment.NewLine, foundTomgang.KodeTekst));
@@ -636,8 +636,8 @@ namespace KonvBririZaToolbox.BrReader
                         {
                             throw new Exception(string.Format("Input Lejer er ikke den boende.: '{0}-{1}-{2}-{3}'", selskabNr, ejendomNr, lejemaalNr, receivedLejerNr));
                         }
-                        var kkoder = new Kode.Koder(_connectionString);
-                        var foundBoende = kkoder.GetKoderByKodeId(kodeId);
+                        var koder = new Koder(_connectionString);
+                        var foundBoende = koder.GetKoderByKodeId(kodeId);
                         // Only status codes in groups 2 or 3 count as living in the unit.
                         if (!(new Int32[] { 2, 3 }).Contains(foundBoende.KodeTabelGruppe))
                         {
@@ -969,9 +969,6 @@ namespace KonvBririZaToolbox.BrReader
         /// </summary>
         private Int32 GetForrDefId(SqlConnection connection, Int32 selskabNr, Int32 ejendomNr, Int32 lejemaalNr, Int32 lejerNr)
         {
-            // state is read but not used.
-            ConnectionState state = connection.State;
-
             using (SqlCommand command = connection.CreateCommand())
             {
                 command.CommandText = string.Format(@"
@@ -1010,8 +1007,6 @@ namespace KonvBririZaToolbox.BrReader
         /// </summary>
         private Int32 GetForrDefId(SqlConnection connection, Int32 selskabNr, Int32 ejendomNr, Int32 lejemaalNr)
         {
-            ConnectionState state = connection.State;
-
             using (SqlCommand command = connection.CreateCommand())
             {
                 command.CommandText = string.Format(@"
