@@ -27,8 +27,8 @@ namespace KonvBririZaToolbox.BrReader
             _user = user;
             _psw = psw;
             _integrated = integrated;
-            // The connection string is built once here but never used in the shown code, because
-            // CreateUpdateData hands the raw credentials to BrReader instead.
+            // The connection string is built once here but never used, because CreateUpdateData
+            // hands the raw credentials to BrReader instead.
             _connectionString = integrated
                 ? "Persist Security Info=False;Integrated Security=True;Initial Catalog=" + database + ";Data Source=" +
                   server
@@ -44,14 +44,13 @@ namespace KonvBririZaToolbox.BrReader
         /// </summary>
         private string GetValue(string field, string defaultvalue, string brFieldname = "", bool addSep = true)
         {
-            var data = field;
             var fieldname = brFieldname;
 
             if (String.IsNullOrEmpty(fieldname))
-                fieldname = data;
+                fieldname = field;
             if (addSep)
-                return data + "="+_brData.GetValue(fieldname, defaultvalue) + "|";
-            return data + "="+ _brData.GetValue(fieldname, defaultvalue);
+                return field + "="+_brData.GetValue(fieldname, defaultvalue) + "|";
+            return field + "="+ _brData.GetValue(fieldname, defaultvalue);
         }
 
         /// <summary>
