@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.Data.SqlClient;
 using PritaRen;
 
 namespace KonvBririZaToolbox.BrReader
