@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using PritaRen;
 
 namespace KonvBririZaToolbox.BrReader
 {
@@ -17,7 +16,6 @@ namespace KonvBririZaToolbox.BrReader
         private readonly bool _integrated;
         private readonly string _connectionString;
         private BrData _brData;
-        private readonly IoC _ioccontainer;
 
         public IndflytningUpdater(string server, string database, string user, string psw, bool integrated = false)
         {
