@@ -229,12 +229,10 @@ namespace FensaRex.WindowsService.Controllers
 
                 if (plugin.Settings != null)
                 {
-                    FensaRexSettingDatabasePluginSetting[] Settings = plugin.Settings;
-                    for (int i = 0, settingsLength = Settings.Length; i < settingsLength; i++)
+                    foreach (FensaRexSettingDatabasePluginSetting setting in plugin.Settings)
                     {
-                        FensaRexSettingDatabasePluginSetting setting = Settings[i];
                         if (setting.DataType.HasValue && setting.Data != null)
-                            initInfo.Data.Add((SettingsType)((int)setting.DataType.Value), (string)setting.Data);
+                            initInfo.Data.Add((SettingsType)setting.DataType.Value, (string)setting.Data);
                     }
                 }
 
@@ -277,12 +275,10 @@ namespace FensaRex.WindowsService.Controllers
 
                 if (plugin.Settings != null)
                 {
-                    FensaRexSettingDatabasePluginSetting[] Settings = plugin.Settings;
-                    for (int i = 0, settingsLength = Settings.Length; i < settingsLength; i++)
+                    foreach (FensaRexSettingDatabasePluginSetting setting in plugin.Settings)
                     {
-                        FensaRexSettingDatabasePluginSetting setting = Settings[i];
                         if (setting.DataType.HasValue && setting.Data != null)
-                            initInfo.Data.Add((SettingsType)((int)setting.DataType.Value), (string)setting.Data);
+                            initInfo.Data.Add((SettingsType)setting.DataType.Value, (string)setting.Data);
                     }
                 }
 
@@ -304,7 +300,7 @@ namespace FensaRex.WindowsService.Controllers
 
        
 
-        private Task<IFAutoPluginResponse> ExecutePluginByFileName(string filename, string name, IFInitInfo initInfo)
+        private Task<IFAutoPluginResponse> ExecutePluginByFileName(string filename, string databaseName, IFInitInfo initInfo)
         {
             Console.WriteLine($"/ExecutePluginByFileName : " + filename);
             return Task.Run(() =>
@@ -326,23 +322,23 @@ namespace FensaRex.WindowsService.Controllers
                                         EventLogHandler.WriteToEventLog("Starter kørsel af " + plugin.CaptionString + ".", System.Diagnostics.EventLogEntryType.Information);
                                       
                                         Console.WriteLine($"/ExecutePluginByFileName trying to init {plugin.ProgramCode}");
-                                        plugin.Init(name, initInfo);
+                                        plugin.Init(databaseName, initInfo);
                                         Console.WriteLine($"/ExecutePluginByFileName init done, trying to ExecuteFromClient {plugin.ProgramCode}");
-                                        var ar = plugin.ExecuteFromClient();
+                                        var pluginResponse = plugin.ExecuteFromClient();
                                         EventLogHandler.WriteToEventLog("Kørsel af " + plugin.CaptionString + " er afsluttet.", System.Diagnostics.EventLogEntryType.Information);
-                                        return ar;
+                                        return pluginResponse;
                                     }
                                 }
                                 catch (Exception e)
                                 {
-                                    EventLogHandler.WriteToEventLog(name + " fejlede ved init eller kørsel: " + WinApiHelper.FlattenException(e), System.Diagnostics.EventLogEntryType.Error);
+                                    EventLogHandler.WriteToEventLog(databaseName + " fejlede ved init eller kørsel: " + WinApiHelper.FlattenException(e), System.Diagnostics.EventLogEntryType.Error);
                                 }
                             }
                         }
                     }
                     catch (Exception e)
                     {
-                        EventLogHandler.WriteToEventLog(name + " fejlede under DLL indlæsning: " + WinApiHelper.FlattenException(e), System.Diagnostics.EventLogEntryType.Error);
+                        EventLogHandler.WriteToEventLog(databaseName + " fejlede under DLL indlæsning: " + WinApiHelper.FlattenException(e), System.Diagnostics.EventLogEntryType.Error);
                     }
                 }
                 catch
