@@ -18,16 +18,15 @@ namespace FensaRex.WindowsService.Controllers
         [Route("Settings/Settings")]
         public FensaRexSetting ServerSettings()
         {
-            var model = SettingsLoader.GetServerSettings(null);
-            return model;
+            return SettingsLoader.GetServerSettings(null);
         }
 
         [HttpGet]
         [Route("Settings/LicenseDatabase")]
         public string LicenseDatabase()
         {
-            var model = SettingsLoader.GetServerSettings(null);
-            return model.Setting?.Database?.Value;
+            var settings = SettingsLoader.GetServerSettings(null);
+            return settings.Setting?.Database?.Value;
         }
 
         [HttpPost]
@@ -49,7 +48,7 @@ namespace FensaRex.WindowsService.Controllers
                 ?.Plugins
                 ?.FirstOrDefault(databasePlugin => databasePlugin.ProgramCode == programCode)
                 ?.Settings
-                ?.FirstOrDefault(setting => setting.DataType == 4)?.Data;
+                ?.FirstOrDefault(setting => setting.DataType == (byte)SettingsType.StoredValues)?.Data;
             return data?.Value;
         }
 
@@ -68,9 +67,9 @@ namespace FensaRex.WindowsService.Controllers
                 return;
 
             var pluginData = item.Settings
-                .FirstOrDefault(setting => setting.DataType == 4);
+                .FirstOrDefault(setting => setting.DataType == (byte)SettingsType.StoredValues);
             if (pluginData == null)
-                pluginData = new FensaRexSettingDatabasePluginSetting { DataType = 4 };
+                pluginData = new FensaRexSettingDatabasePluginSetting { DataType = (byte)SettingsType.StoredValues };
             pluginData.Data = (CData)data;
 
             var index = item.Settings.IndexOf(setting => setting.Equals(pluginData));
@@ -85,8 +84,7 @@ namespace FensaRex.WindowsService.Controllers
         [Route("Settings/PluginList")]
         public List<ApiInfo> PluginList()
         {
-            var lst = ControllerLoad.FindControllers();
-            return lst;
+            return ControllerLoad.FindControllers();
         }
 
         [HttpGet]
@@ -262,9 +260,9 @@ namespace FensaRex.WindowsService.Controllers
                 case UserLoginType.Password:
                     if(user.Password!=null)                    
                     {
-                        var pwdCompare = EncryptionSecurity.Decrypt(user.Password.ToString());
+                        var storedPassword = EncryptionSecurity.Decrypt(user.Password.ToString());
 
-                        if (pwdCompare.Equals(EncryptionSecurity.Decrypt(password)))
+                        if (storedPassword.Equals(EncryptionSecurity.Decrypt(password)))
                             return user;
                     }
                     break;
@@ -313,9 +311,7 @@ namespace FensaRex.WindowsService.Controllers
         public List<FensaRexSettingDatabase> DatabaseList()
         {
             var settings = SettingsLoader.GetServerSettings(null);
-            var databases = settings.Databases?.ToList();
-
-            return databases;
+            return settings.Databases?.ToList();
         }
 
         [HttpPost]
@@ -335,9 +331,7 @@ namespace FensaRex.WindowsService.Controllers
         public List<FensaRexSettingUser> UserList()
         {
             var settings = SettingsLoader.GetServerSettings(null);
-            var users = (settings.Users ?? Array.Empty<FensaRexSettingUser>()).ToList();
-
-            return users;
+            return (settings.Users ?? Array.Empty<FensaRexSettingUser>()).ToList();
         }
 
         [HttpPost]
