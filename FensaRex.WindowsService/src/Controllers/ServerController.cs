@@ -64,8 +64,7 @@ namespace FensaRex.WindowsService.Controllers
         [Route("Server/ServerVersion")]
         public string RegisterPlugin()
         {
-            Assembly assembly = Assembly.GetExecutingAssembly();
-           return assembly.GetName().Version.ToString();
+            return Assembly.GetExecutingAssembly().GetName().Version.ToString();
         }
     }
 }
