@@ -9,14 +9,14 @@ namespace FensaRex.WindowsService.Classes
     {
         public static void Install(string serviceName)
         {
-            using var inst = CreateInstaller(serviceName);
-            inst.Install(new Hashtable());
+            using var installer = CreateInstaller(serviceName);
+            installer.Install(new Hashtable());
         }
 
         public static void Uninstall(string serviceName)
         {
-            using var inst = CreateInstaller(serviceName);
-            inst.Uninstall(null);
+            using var installer = CreateInstaller(serviceName);
+            installer.Uninstall(null);
         }
 
         private static Installer CreateInstaller(string serviceName)
