@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Security.Cryptography;
-using System.Security.Principal;
 using System.Text;
 using PritaRen;
 
@@ -28,7 +27,7 @@ namespace IMelroRen
         /// The 32-byte key is taken from the derived bytes before the 16-byte IV, so swapping the
         /// two calls changes both. The plaintext is decoded as UTF-16 (Encoding.Unicode).
         /// </summary>
-        public static byte[] UBDecrypt(byte[] cipherData, byte[] key, byte[] iv)  {  MemoryStream ms = new MemoryStream();  Rijndael alg = Rijndael.Create();  alg.Key = key;  alg.IV = iv;  CryptoStream cs = new CryptoStream(ms,   alg.CreateDecryptor(), CryptoStreamMode.Write);  cs.Write(cipherData, 0, cipherData.Length);  cs.Close();  byte[] decryptedData = ms.ToArray();  return decryptedData; }  public static string UBDecrypt(string cipherText, string secret)  {  byte[] cipherBytes = Convert.FromBase64String(cipherText);  Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(secret, new   byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00,   0x00, 0x00, 0x00, 0x00, 0x00 });  byte[] decryptedData = UBDecrypt(cipherBytes, pdb.GetBytes(32),   pdb.GetBytes(16));  return Encoding.Unicode.GetString(decryptedData); } 
+        public static byte[] UBDecrypt(byte[] cipherData, byte[] key, byte[] iv)  {  MemoryStream ms = new MemoryStream();  Rijndael alg = Rijndael.Create();  alg.Key = key;  alg.IV = iv;  CryptoStream cs = new CryptoStream(ms,   alg.CreateDecryptor(), CryptoStreamMode.Write);  cs.Write(cipherData, 0, cipherData.Length);  cs.Close();  return ms.ToArray(); }  public static string UBDecrypt(string cipherText, string secret)  {  byte[] cipherBytes = Convert.FromBase64String(cipherText);  Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(secret, new   byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00,   0x00, 0x00, 0x00, 0x00, 0x00 });  byte[] decryptedData = UBDecrypt(cipherBytes, pdb.GetBytes(32),   pdb.GetBytes(16));  return Encoding.Unicode.GetString(decryptedData); } 
 
 
     }
