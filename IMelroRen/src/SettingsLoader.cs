@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using IMelroRen;
 using PritaRen;
 
 namespace IMelroRen
@@ -20,12 +19,12 @@ namespace IMelroRen
 
             
         }
-        public static void SetServerSettings(FensaRexSetting databases, string installFolder = null)
+        public static void SetServerSettings(FensaRexSetting settings, string installFolder = null)
         {
             var fileName = GetFileName(installFolder);
             KonvToolboxWin.EventLogHandler.WriteToEventLog("IMelroRen.SettingsLoader", "Application", $"Saved settings to {fileName}", System.Diagnostics.EventLogEntryType.Information);
             // Overwrites the file at the same location that GetServerSettings reads.
-            SerializerHelper.SaveXml(databases, fileName);
+            SerializerHelper.SaveXml(settings, fileName);
         }
         /// <summary>
         /// Get the filename of the settings file, next to the service exe if it is installed as service
