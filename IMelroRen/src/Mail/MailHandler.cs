@@ -27,9 +27,9 @@ namespace IMelroRen.Mail
             // becomes one address, so a trailing semicolon or an empty part is skipped.
             if(string.IsNullOrEmpty(input)) return;
             var mails = input.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-            foreach (var m in mails)
+            foreach (var address in mails)
             {
-                collection.Add(new MailAddress(m));
+                collection.Add(new MailAddress(address));
             }
         }
 
@@ -39,8 +39,7 @@ namespace IMelroRen.Mail
         /// </summary>
         private static KeyValuePair<string, string> LaesProperty(System.Data.SqlClient.SqlDataReader dataReader)
         {
-            var res = new KeyValuePair<string, string>(dataReader.GetFieldValue<string>(0).ToLower(), dataReader.GetFieldValue<string>(1));
-            return res;
+            return new KeyValuePair<string, string>(dataReader.GetFieldValue<string>(0).ToLower(), dataReader.GetFieldValue<string>(1));
         }
 
         public static InfoMessage SendMail(string connectionString, MailSettings input, List<Attachment> attachments = null)
@@ -52,11 +51,11 @@ namespace IMelroRen.Mail
                 SmtpClient smtp = null;
                 if (input.UseDbSettings)
                 {
-                    var bl = new KonvBririZaToolbox.Db.BririZaDatabase(false) { Connectionstring = connectionString };
-                    var dt = KonvBririZaToolbox.Db.BririZaDatabase.GetData(bl.DbConnection, "select PropertyNavn, PropertyValue from OpsaetningProperty (NOLOCK) where OpsaetningNavn = 'Destinationshaandtering'", LaesProperty, true);
+                    var database = new KonvBririZaToolbox.Db.BririZaDatabase(false) { Connectionstring = connectionString };
+                    var propertyRows = KonvBririZaToolbox.Db.BririZaDatabase.GetData(database.DbConnection, "select PropertyNavn, PropertyValue from OpsaetningProperty (NOLOCK) where OpsaetningNavn = 'Destinationshaandtering'", LaesProperty, true);
                     // ToDictionary throws on duplicate keys, so two property rows whose names
                     // differ only in case fail the send.
-                    var properties = dt.ToDictionary(x => x.Key, x => x.Value);
+                    var properties = propertyRows.ToDictionary(x => x.Key, x => x.Value);
                     
                     // All four of address, user name, password and port must exist; otherwise smtp
                     // stays null and the "no SMTP setup" error is returned.
@@ -69,8 +68,8 @@ namespace IMelroRen.Mail
                         smtp.Port = port;
                         properties.TryGetValue(SmtpSslEnabledField, out string sslValue);
                         // A missing or unparsable SSL value leaves SSL off.
-                        var sslFlag = bool.TryParse(sslValue, out bool resSsl);
-                        smtp.EnableSsl = sslFlag && resSsl;
+                        var sslParsed = bool.TryParse(sslValue, out bool sslEnabled);
+                        smtp.EnableSsl = sslParsed && sslEnabled;
                         // An empty or whitespace user name or password falls back to the process's
                         // default network credentials.
                         if (properties.ContainsKey(SmtpUserNameField) && !string.IsNullOrWhiteSpace(properties[SmtpUserNameField])
@@ -139,10 +138,10 @@ namespace IMelroRen.Mail
 
                     if (attachments != null)
                     {
-                        foreach (var a in attachments)
+                        foreach (var attachment in attachments)
                         {
                             // The caller's attachments are added to the message as they are and closed with it after the send.
-                            mail.Attachments.Add(a);
+                            mail.Attachments.Add(attachment);
                         }
                     }
                     smtp.DeliveryMethod = SmtpDeliveryMethod.Network;
