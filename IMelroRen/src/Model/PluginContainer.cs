@@ -103,20 +103,20 @@ namespace IMelroRen.Model
         /// the end of the list. HasSetup becomes true whenever the list is not empty, even if
         /// nothing matched.
         /// </summary>
-        public void UpdateSettings(List<FensaRexSettingDatabasePluginSetting> toList)
+        public void UpdateSettings(List<FensaRexSettingDatabasePluginSetting> settings)
         {
-            foreach (var s in toList)
+            foreach (var setting in settings)
             {
                 // DataType is turned into its decimal text, for example 3 becomes "3", which
                 // Enum.Parse reads as a numeric value. A null DataType gives an empty string, and
                 // Enum.Parse throws.
-                var eType = (SettingsType)Enum.Parse(typeof(SettingsType), s.DataType.ToString());
+                var settingsType = (SettingsType)Enum.Parse(typeof(SettingsType), setting.DataType.ToString());
 
-                if (SettingTypes.Any(t => t.Key == eType))
+                if (SettingTypes.Any(t => t.Key == settingsType))
                 {
-                    var kvp = SettingTypes.First(t => t.Key == eType);
+                    var kvp = SettingTypes.First(t => t.Key == settingsType);
                     SettingTypes.Remove(kvp);
-                    var keyValuePair = new KeyValuePair<SettingsType, string>(eType, s.Data?.ToString() ?? string.Empty);
+                    var keyValuePair = new KeyValuePair<SettingsType, string>(settingsType, setting.Data?.ToString() ?? string.Empty);
                     SettingTypes.Add(keyValuePair);
                 }
                 HasSetup = true;
