@@ -16,6 +16,6 @@ namespace IMelroRen
 		/// Returns the main window form.
 		/// </summary>
 		Form Execute();
-		System.Drawing.Image Icon { get; }
+		Image Icon { get; }
 	}
 }
