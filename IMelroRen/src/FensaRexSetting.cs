@@ -11,8 +11,8 @@ namespace IMelroRen
     /// </summary>
     [System.Serializable]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
-    [System.Xml.Serialization.XmlRootAttribute(Namespace = "", IsNullable = false)]
+    [XmlTypeAttribute(AnonymousType = true)]
+    [XmlRootAttribute(Namespace = "", IsNullable = false)]
     public class FensaRexSetting
     {
 
@@ -38,7 +38,7 @@ namespace IMelroRen
         /// Written as a Users element holding one User element per entry. A null array leaves the
         /// element out of the file.
         /// </summary>
-        [System.Xml.Serialization.XmlArrayItemAttribute("User", IsNullable = false)]
+        [XmlArrayItemAttribute("User", IsNullable = false)]
         public FensaRexSettingUser[] Users
         {
             get
@@ -54,7 +54,7 @@ namespace IMelroRen
         /// <summary>
         /// Each Database holds an encrypted connection and the plugins enabled for it.
         /// </summary>
-        [System.Xml.Serialization.XmlArrayItemAttribute("Database", IsNullable = false)]
+        [XmlArrayItemAttribute("Database", IsNullable = false)]
         public FensaRexSettingDatabase[] Databases
         {
             get
@@ -74,7 +74,7 @@ namespace IMelroRen
     /// </summary>
     [System.Serializable]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [XmlTypeAttribute(AnonymousType = true)]
     public class FensaRexSettingSetting
     {
 
@@ -108,7 +108,7 @@ namespace IMelroRen
             }
         }
 
-        [System.Xml.Serialization.XmlArrayItemAttribute("Plugin", IsNullable = false)]
+        [XmlArrayItemAttribute("Plugin", IsNullable = false)]
         public FensaRexSettingSettingPlugin[] Plugins
         {
             get
@@ -124,7 +124,7 @@ namespace IMelroRen
 
     [System.Serializable]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [XmlTypeAttribute(AnonymousType = true)]
     public class FensaRexSettingSettingPlugin
     {
         /// <summary>
@@ -164,7 +164,7 @@ namespace IMelroRen
     /// </summary>
     [System.Serializable]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [XmlTypeAttribute(AnonymousType = true)]
     public class FensaRexSettingUser
     {
 
@@ -214,7 +214,7 @@ namespace IMelroRen
             }
         }
 
-        [System.Xml.Serialization.XmlArrayItemAttribute("Plugin", IsNullable = false)]
+        [XmlArrayItemAttribute("Plugin", IsNullable = false)]
         public int[] Plugins
         {
             get
@@ -227,7 +227,7 @@ namespace IMelroRen
             }
         }
 
-        [System.Xml.Serialization.XmlArrayItemAttribute("Database", IsNullable = false)]
+        [XmlArrayItemAttribute("Database", IsNullable = false)]
         public CData[] Databases
         {
             get
@@ -247,7 +247,7 @@ namespace IMelroRen
     /// </summary>
     [System.Serializable]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [XmlTypeAttribute(AnonymousType = true)]
     public class FensaRexSettingDatabase
     {
 
@@ -300,7 +300,7 @@ namespace IMelroRen
             }
         }
 
-        [System.Xml.Serialization.XmlArrayItemAttribute("Plugin", IsNullable = false)]
+        [XmlArrayItemAttribute("Plugin", IsNullable = false)]
         public FensaRexSettingDatabasePlugin[] Plugins
         {
             get
@@ -316,7 +316,7 @@ namespace IMelroRen
 
     [System.Serializable]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [XmlTypeAttribute(AnonymousType = true)]
     public class FensaRexSettingDatabasePlugin
     {
         /// <summary>
@@ -338,7 +338,7 @@ namespace IMelroRen
             }
         }
 
-        [System.Xml.Serialization.XmlArrayItemAttribute("Setting", IsNullable = false)]
+        [XmlArrayItemAttribute("Setting", IsNullable = false)]
         public FensaRexSettingDatabasePluginSetting[] Settings
         {
             get
@@ -354,7 +354,7 @@ namespace IMelroRen
 
     [System.Serializable]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [XmlTypeAttribute(AnonymousType = true)]
     public class FensaRexSettingDatabasePluginSetting
     {
         /// <summary>

@@ -9,7 +9,7 @@ namespace IMelroRen.Model
     /// </summary>
     [System.Serializable]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [XmlTypeAttribute(AnonymousType = true)]
     public class PluginsPlugin
     {
         private CData nameField;
