@@ -62,7 +62,7 @@ namespace FensaRex.WindowsService.Controllers
 
         [HttpGet]
         [Route("Server/ServerVersion")]
-        public string RegisterPlugin()
+        public string ServerVersion()
         {
             return Assembly.GetExecutingAssembly().GetName().Version.ToString();
         }
