@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using System;
 using System.Configuration;
 namespace DaConfigurator
 {
@@ -10,7 +9,7 @@ namespace DaConfigurator
         /// </summary>
         /// <param name="filename">fensarex server config file</param>
         /// <returns></returns>
-        public static System.Configuration.Configuration LoadConfigFile(string filename)
+        public static Configuration LoadConfigFile(string filename)
         {
 
             return GetConfig(filename);
@@ -21,15 +20,15 @@ namespace DaConfigurator
         /// </summary>
         /// <param name="filename">fensarex server config file</param>
         /// <returns></returns>
-        private static System.Configuration.Configuration GetConfig(string filename)
+        private static Configuration GetConfig(string filename)
         {
-            var map = new System.Configuration.ExeConfigurationFileMap
+            var map = new ExeConfigurationFileMap
             {
                 ExeConfigFilename = filename
             };
             // ConfigurationUserLevel.None maps only this one file, with no per-user layer, so a
             // later Save writes back to this file.
-            var configuration = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+            var configuration = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
             return configuration;
         }
 

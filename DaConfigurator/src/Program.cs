@@ -1,6 +1,5 @@
 using System;
 using System.Configuration;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using DataExtensionToolbox;
@@ -139,7 +138,7 @@ namespace DaConfigurator
 
                 // The shortcut is removed from the all-users desktop, not the current user's.
                 var desktop = Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory);
-                var shortcutFilename = System.IO.Path.Combine(desktop, "Valdafen FensaRex Konfigurator.lnk");
+                var shortcutFilename = Path.Combine(desktop, "Valdafen FensaRex Konfigurator.lnk");
                 if (File.Exists(shortcutFilename)) File.Delete(shortcutFilename);
             }
             catch

@@ -18,10 +18,10 @@ namespace DaConfigurator
             var buildParams = "-i";
             if (!install)
                 buildParams = "-u";
-            using (var p = new System.Diagnostics.Process())
+            using (var p = new Process())
             {
-                var dir = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) ?? string.Empty;
-                var filename = System.IO.Path.Combine(dir, "FensaRex.WindowsService.exe");
+                var dir = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) ?? string.Empty;
+                var filename = Path.Combine(dir, "FensaRex.WindowsService.exe");
                 p.StartInfo.FileName = filename;
                 p.StartInfo.Arguments = buildParams;
                 p.Start();

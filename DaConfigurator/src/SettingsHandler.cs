@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.IO;
 using PritaRen;
 using KonvUiToolbox;
@@ -22,9 +21,9 @@ namespace DaConfigurator
             {
                 //remove the quotes from the string
                 var serviceExeFilename = registryKey.GetValue("ImagePath")?.ToString()?.Replace("\"", "");
-                return System.IO.Path.Combine(
+                return Path.Combine(
                             //service dir
-                            System.IO.Path.GetDirectoryName(serviceExeFilename) ?? string.Empty,
+                            Path.GetDirectoryName(serviceExeFilename) ?? string.Empty,
                             //Configuration File
                             "FensaRexSettings.xml");
             }
@@ -40,7 +39,7 @@ namespace DaConfigurator
         {
             // If the service is not registered, the settings file beside this tool is backed up
             // instead.
-            var serverFile = GetSettingsFileName() ?? System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory ?? string.Empty, "FensaRexSettings.xml");
+            var serverFile = GetSettingsFileName() ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory ?? string.Empty, "FensaRexSettings.xml");
             var source = serverFile;
             // The "s" format gives a sortable timestamp down to the second, with ':' characters
             // that file names cannot hold. Two runs in the same second overwrite one backup.
@@ -52,7 +51,7 @@ namespace DaConfigurator
                 {
                     // Creates the Backup folder when it is missing. This does nothing if it
                     // already exists.
-                    Directory.CreateDirectory(System.IO.Path.GetDirectoryName(backup) ?? string.Empty);
+                    Directory.CreateDirectory(Path.GetDirectoryName(backup) ?? string.Empty);
                     File.Copy(source, backup, true);
 
                 }
