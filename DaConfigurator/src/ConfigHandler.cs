@@ -28,8 +28,7 @@ namespace DaConfigurator
             };
             // ConfigurationUserLevel.None maps only this one file, with no per-user layer, so a
             // later Save writes back to this file.
-            var configuration = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
-            return configuration;
+            return ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
         }
 
 

@@ -40,19 +40,18 @@ namespace DaConfigurator
             // If the service is not registered, the settings file beside this tool is backed up
             // instead.
             var serverFile = GetSettingsFileName() ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory ?? string.Empty, "FensaRexSettings.xml");
-            var source = serverFile;
             // The "s" format gives a sortable timestamp down to the second, with ':' characters
             // that file names cannot hold. Two runs in the same second overwrite one backup.
             var backup = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Backup", PathHelper.FixFileName(string.Format("{0:s}{1}", DateTime.Now, "FensaRexSettings.xml"), '_'));
             try
             {
                 //check if the source file exists
-                if (File.Exists(source))
+                if (File.Exists(serverFile))
                 {
                     // Creates the Backup folder when it is missing. This does nothing if it
                     // already exists.
                     Directory.CreateDirectory(Path.GetDirectoryName(backup) ?? string.Empty);
-                    File.Copy(source, backup, true);
+                    File.Copy(serverFile, backup, true);
 
                 }
             }
