@@ -42,14 +42,14 @@ namespace DaConfigurator
                         if (userId != null)
                             builder.UserID = userId as string;
                         var dbPassword = registryKey.GetValue("DBPASSWORD");
-                        if (dbPassword is string p)
+                        if (dbPassword is string encodedPassword)
                         {
                             // Base64 length must be a multiple of 4, so stripped padding is added
                             // back. For example, length 10 gives mod4 2, and "==" is appended.
-                            var mod4 = p.Length % 4;
-                            if (mod4 > 0) p += new string('=', 4 - mod4);
+                            var mod4 = encodedPassword.Length % 4;
+                            if (mod4 > 0) encodedPassword += new string('=', 4 - mod4);
 
-                            builder.Password = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(p));
+                            builder.Password = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(encodedPassword));
                         }
                     }
                     return builder;

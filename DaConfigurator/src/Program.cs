@@ -19,11 +19,11 @@ namespace DaConfigurator
         /// <summary>
         /// Application start point,  Windows form code
         /// </summary>
-        /// <param name="vargs"></param>
+        /// <param name="args"></param>
         [STAThread]
-        private static void Main(string[] vargs)
+        private static void Main(string[] args)
         {
-            StartUpParams = new Params(vargs);
+            StartUpParams = new Params(args);
             // The backup is made before the settings are loaded and possibly rewritten below.
             SettingsHandler.BackupServerSettings();
             FensaRexSettings = SettingsLoader.GetServerSettings(SettingsHandler.GetSettingsFileName());

@@ -15,17 +15,17 @@ namespace DaConfigurator
         /// </summary>
         public void InstallerService(bool install)
         {
-            var buildParams = "-i";
+            var arguments = "-i";
             if (!install)
-                buildParams = "-u";
-            using (var p = new Process())
+                arguments = "-u";
+            using (var process = new Process())
             {
                 var dir = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) ?? string.Empty;
                 var filename = Path.Combine(dir, "FensaRex.WindowsService.exe");
-                p.StartInfo.FileName = filename;
-                p.StartInfo.Arguments = buildParams;
-                p.Start();
-                p.WaitForExit();
+                process.StartInfo.FileName = filename;
+                process.StartInfo.Arguments = arguments;
+                process.Start();
+                process.WaitForExit();
 
             }
         }
