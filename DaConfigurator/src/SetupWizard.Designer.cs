@@ -387,7 +387,7 @@ namespace DaConfigurator
 			this.pwchk.TabStop = true;
 			this.pwchk.Text = "Adgangskode";
 			this.pwchk.UseVisualStyleBackColor = true;
-			this.pwchk.CheckedChanged += new System.EventHandler(this.RadioButton1_CheckedChanged);
+			this.pwchk.CheckedChanged += new System.EventHandler(this.LoginType_CheckedChanged);
 			// 
 			// adchk
 			// 
@@ -398,7 +398,7 @@ namespace DaConfigurator
 			this.adchk.TabIndex = 9;
 			this.adchk.Text = "Automatisk";
 			this.adchk.UseVisualStyleBackColor = true;
-			this.adchk.CheckedChanged += new System.EventHandler(this.RadioButton1_CheckedChanged);
+			this.adchk.CheckedChanged += new System.EventHandler(this.LoginType_CheckedChanged);
 			// 
 			// label2
 			// 
@@ -477,7 +477,7 @@ namespace DaConfigurator
 			this.afinstallbtn.Size = new System.Drawing.Size(75, 23);
 			this.afinstallbtn.TabIndex = 9;
 			this.afinstallbtn.Text = "Afinstaller";
-			this.afinstallbtn.Click += new System.EventHandler(this.SimpleButton4_Click);
+			this.afinstallbtn.Click += new System.EventHandler(this.AfinstallBtn_Click);
 			// 
 			// installbtn
 			// 
@@ -486,7 +486,7 @@ namespace DaConfigurator
 			this.installbtn.Size = new System.Drawing.Size(75, 23);
 			this.installbtn.TabIndex = 8;
 			this.installbtn.Text = "Installer";
-			this.installbtn.Click += new System.EventHandler(this.SimpleButton10_Click);
+			this.installbtn.Click += new System.EventHandler(this.InstallBtn_Click);
 			// 
 			// installbl
 			// 

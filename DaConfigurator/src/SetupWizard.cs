@@ -319,19 +319,19 @@ namespace DaConfigurator
             StopService();
         }
 
-        private void SimpleButton4_Click(object sender, EventArgs e)
+        private void AfinstallBtn_Click(object sender, EventArgs e)
         {
             _serviceHandler.InstallerService(false);
             HandleInstallStatus();
         }
 
-        private void SimpleButton10_Click(object sender, EventArgs e)
+        private void InstallBtn_Click(object sender, EventArgs e)
         {
             _serviceHandler.InstallerService(true);
             HandleInstallStatus();
         }
 
-        private void RadioButton1_CheckedChanged(object sender, EventArgs e)
+        private void LoginType_CheckedChanged(object sender, EventArgs e)
         {
             // Shared by both radio buttons; the password is editable only for Password login.
             passwordedt.Enabled = pwchk.Checked;
