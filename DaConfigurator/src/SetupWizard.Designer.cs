@@ -24,12 +24,12 @@ namespace DaConfigurator
 
         private DevExpress.XtraWizard.WizardControl wizardControl1;
         private DevExpress.XtraWizard.WelcomeWizardPage welcomeWizardPage1;
-        private DevExpress.XtraWizard.WizardPage wizardPage1;
+        private DevExpress.XtraWizard.WizardPage servicepage;
         private DevExpress.XtraWizard.CompletionWizardPage completionWizardPage1;
         private DevExpress.XtraEditors.SimpleButton simpleButton1;
         private DevExpress.XtraEditors.LabelControl statuslbl;
         private DevExpress.XtraEditors.LabelControl labelControl1;
-        private DevExpress.XtraWizard.WizardPage wizardPage2;
+        private DevExpress.XtraWizard.WizardPage userpage;
         private DevExpress.XtraEditors.SimpleButton simpleButton5;
         private DevExpress.XtraEditors.SimpleButton stopbtn;
         private DevExpress.XtraEditors.SimpleButton startbtn;
@@ -50,7 +50,7 @@ namespace DaConfigurator
         private System.Windows.Forms.RadioButton pwchk;
         private System.Windows.Forms.RadioButton adchk;
         private DevExpress.XtraWizard.WizardPage dbpage;
-        private DevExpress.XtraEditors.SimpleButton simpleButton2;
+        private DevExpress.XtraEditors.SimpleButton testbtn;
         private DevExpress.XtraEditors.CheckEdit intchk;
         private DevExpress.XtraEditors.TextEdit pwedt;
         private DevExpress.XtraEditors.LabelControl labelControl5;
@@ -72,7 +72,7 @@ namespace DaConfigurator
 			this.wizardControl1 = new DevExpress.XtraWizard.WizardControl();
 			this.infolbl = new DevExpress.XtraEditors.LabelControl();
 			this.welcomeWizardPage1 = new DevExpress.XtraWizard.WelcomeWizardPage();
-			this.wizardPage1 = new DevExpress.XtraWizard.WizardPage();
+			this.servicepage = new DevExpress.XtraWizard.WizardPage();
 			this.simpleButton5 = new DevExpress.XtraEditors.SimpleButton();
 			this.stopbtn = new DevExpress.XtraEditors.SimpleButton();
 			this.startbtn = new DevExpress.XtraEditors.SimpleButton();
@@ -82,7 +82,7 @@ namespace DaConfigurator
 			this.completionWizardPage1 = new DevExpress.XtraWizard.CompletionWizardPage();
 			this.dbpage = new DevExpress.XtraWizard.WizardPage();
 			this.connlbl = new DevExpress.XtraEditors.LabelControl();
-			this.simpleButton2 = new DevExpress.XtraEditors.SimpleButton();
+			this.testbtn = new DevExpress.XtraEditors.SimpleButton();
 			this.intchk = new DevExpress.XtraEditors.CheckEdit();
 			this.pwedt = new DevExpress.XtraEditors.TextEdit();
 			this.labelControl5 = new DevExpress.XtraEditors.LabelControl();
@@ -92,7 +92,7 @@ namespace DaConfigurator
 			this.labelControl3 = new DevExpress.XtraEditors.LabelControl();
 			this.serverte = new DevExpress.XtraEditors.TextEdit();
 			this.labelControl2 = new DevExpress.XtraEditors.LabelControl();
-			this.wizardPage2 = new DevExpress.XtraWizard.WizardPage();
+			this.userpage = new DevExpress.XtraWizard.WizardPage();
 			this.groupControl1 = new DevExpress.XtraEditors.GroupControl();
 			this.pwchk = new System.Windows.Forms.RadioButton();
 			this.adchk = new System.Windows.Forms.RadioButton();
@@ -110,14 +110,14 @@ namespace DaConfigurator
 			this.labelControl7 = new DevExpress.XtraEditors.LabelControl();
 			((System.ComponentModel.ISupportInitialize)(this.wizardControl1)).BeginInit();
 			this.wizardControl1.SuspendLayout();
-			this.wizardPage1.SuspendLayout();
+			this.servicepage.SuspendLayout();
 			this.dbpage.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.intchk.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.pwedt.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.useredt.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.dbedt.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.serverte.Properties)).BeginInit();
-			this.wizardPage2.SuspendLayout();
+			this.userpage.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.groupControl1)).BeginInit();
 			this.groupControl1.SuspendLayout();
 			this.serverpage.SuspendLayout();
@@ -130,10 +130,10 @@ namespace DaConfigurator
 			this.wizardControl1.CancelText = "Afbryd";
 			this.wizardControl1.Controls.Add(this.infolbl);
 			this.wizardControl1.Controls.Add(this.welcomeWizardPage1);
-			this.wizardControl1.Controls.Add(this.wizardPage1);
+			this.wizardControl1.Controls.Add(this.servicepage);
 			this.wizardControl1.Controls.Add(this.completionWizardPage1);
 			this.wizardControl1.Controls.Add(this.dbpage);
-			this.wizardControl1.Controls.Add(this.wizardPage2);
+			this.wizardControl1.Controls.Add(this.userpage);
 			this.wizardControl1.Controls.Add(this.serverpage);
 			this.wizardControl1.Controls.Add(this.installpage);
 			this.wizardControl1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -146,10 +146,10 @@ namespace DaConfigurator
 			this.wizardControl1.Pages.AddRange(new DevExpress.XtraWizard.BaseWizardPage[] {
             this.welcomeWizardPage1,
             this.installpage,
-            this.wizardPage2,
+            this.userpage,
             this.serverpage,
             this.dbpage,
-            this.wizardPage1,
+            this.servicepage,
             this.completionWizardPage1});
 			this.wizardControl1.PreviousText = "< &Tilbage";
 			this.wizardControl1.Size = new System.Drawing.Size(416, 323);
@@ -173,18 +173,18 @@ namespace DaConfigurator
 			this.welcomeWizardPage1.Size = new System.Drawing.Size(199, 190);
 			this.welcomeWizardPage1.Text = "Velkommen";
 			// 
-			// wizardPage1
+			// servicepage
 			// 
-			this.wizardPage1.Controls.Add(this.simpleButton5);
-			this.wizardPage1.Controls.Add(this.stopbtn);
-			this.wizardPage1.Controls.Add(this.startbtn);
-			this.wizardPage1.Controls.Add(this.simpleButton1);
-			this.wizardPage1.Controls.Add(this.statuslbl);
-			this.wizardPage1.Controls.Add(this.labelControl1);
-			this.wizardPage1.DescriptionText = "";
-			this.wizardPage1.Name = "wizardPage1";
-			this.wizardPage1.Size = new System.Drawing.Size(384, 178);
-			this.wizardPage1.Text = "Service Status";
+			this.servicepage.Controls.Add(this.simpleButton5);
+			this.servicepage.Controls.Add(this.stopbtn);
+			this.servicepage.Controls.Add(this.startbtn);
+			this.servicepage.Controls.Add(this.simpleButton1);
+			this.servicepage.Controls.Add(this.statuslbl);
+			this.servicepage.Controls.Add(this.labelControl1);
+			this.servicepage.DescriptionText = "";
+			this.servicepage.Name = "servicepage";
+			this.servicepage.Size = new System.Drawing.Size(384, 178);
+			this.servicepage.Text = "Service Status";
 			// 
 			// simpleButton5
 			// 
@@ -251,7 +251,7 @@ namespace DaConfigurator
 			// dbpage
 			// 
 			this.dbpage.Controls.Add(this.connlbl);
-			this.dbpage.Controls.Add(this.simpleButton2);
+			this.dbpage.Controls.Add(this.testbtn);
 			this.dbpage.Controls.Add(this.intchk);
 			this.dbpage.Controls.Add(this.pwedt);
 			this.dbpage.Controls.Add(this.labelControl5);
@@ -274,14 +274,14 @@ namespace DaConfigurator
 			this.connlbl.Size = new System.Drawing.Size(0, 13);
 			this.connlbl.TabIndex = 20;
 			// 
-			// simpleButton2
+			// testbtn
 			// 
-			this.simpleButton2.Location = new System.Drawing.Point(262, 117);
-			this.simpleButton2.Name = "simpleButton2";
-			this.simpleButton2.Size = new System.Drawing.Size(75, 23);
-			this.simpleButton2.TabIndex = 19;
-			this.simpleButton2.Text = "Test";
-			this.simpleButton2.Click += new System.EventHandler(this.SimpleButton2_Click);
+			this.testbtn.Location = new System.Drawing.Point(262, 117);
+			this.testbtn.Name = "testbtn";
+			this.testbtn.Size = new System.Drawing.Size(75, 23);
+			this.testbtn.TabIndex = 19;
+			this.testbtn.Text = "Test";
+			this.testbtn.Click += new System.EventHandler(this.TestBtn_Click);
 			// 
 			// intchk
 			// 
@@ -354,17 +354,17 @@ namespace DaConfigurator
 			this.labelControl2.TabIndex = 10;
 			this.labelControl2.Text = "Server";
 			// 
-			// wizardPage2
+			// userpage
 			// 
-			this.wizardPage2.Controls.Add(this.groupControl1);
-			this.wizardPage2.Controls.Add(this.label2);
-			this.wizardPage2.Controls.Add(this.passwordedt);
-			this.wizardPage2.Controls.Add(this.label1);
-			this.wizardPage2.Controls.Add(this.brugertb);
-			this.wizardPage2.DescriptionText = "Opsætning af administrator login til FensaRex";
-			this.wizardPage2.Name = "wizardPage2";
-			this.wizardPage2.Size = new System.Drawing.Size(384, 178);
-			this.wizardPage2.Text = "Administrator login";
+			this.userpage.Controls.Add(this.groupControl1);
+			this.userpage.Controls.Add(this.label2);
+			this.userpage.Controls.Add(this.passwordedt);
+			this.userpage.Controls.Add(this.label1);
+			this.userpage.Controls.Add(this.brugertb);
+			this.userpage.DescriptionText = "Opsætning af administrator login til FensaRex";
+			this.userpage.Name = "userpage";
+			this.userpage.Size = new System.Drawing.Size(384, 178);
+			this.userpage.Text = "Administrator login";
 			// 
 			// groupControl1
 			// 
@@ -522,8 +522,8 @@ namespace DaConfigurator
 			((System.ComponentModel.ISupportInitialize)(this.wizardControl1)).EndInit();
 			this.wizardControl1.ResumeLayout(false);
 			this.wizardControl1.PerformLayout();
-			this.wizardPage1.ResumeLayout(false);
-			this.wizardPage1.PerformLayout();
+			this.servicepage.ResumeLayout(false);
+			this.servicepage.PerformLayout();
 			this.dbpage.ResumeLayout(false);
 			this.dbpage.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.intchk.Properties)).EndInit();
@@ -531,8 +531,8 @@ namespace DaConfigurator
 			((System.ComponentModel.ISupportInitialize)(this.useredt.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.dbedt.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.serverte.Properties)).EndInit();
-			this.wizardPage2.ResumeLayout(false);
-			this.wizardPage2.PerformLayout();
+			this.userpage.ResumeLayout(false);
+			this.userpage.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.groupControl1)).EndInit();
 			this.groupControl1.ResumeLayout(false);
 			this.groupControl1.PerformLayout();

@@ -276,7 +276,7 @@ namespace DaConfigurator
 
         private void WizardControl1_SelectedPageChanged(object sender, DevExpress.XtraWizard.WizardPageChangedEventArgs e)
         {
-            if (e.Page == wizardPage1)
+            if (e.Page == servicepage)
             {
                 ShowService();
                 if (intchk.Checked)
@@ -375,7 +375,7 @@ namespace DaConfigurator
             }
             return false;
         }
-        private void SimpleButton2_Click(object sender, EventArgs e)
+        private void TestBtn_Click(object sender, EventArgs e)
         {
             if (ConnectionIsOk())
             {

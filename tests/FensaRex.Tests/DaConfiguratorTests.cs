@@ -168,7 +168,7 @@ namespace FensaRex.Tests
                     // Next is refused on the install page (no service control under Mono) and on the
                     // database page (no SQL Server), so the pages are selected as Next would show them.
                     var wizard = Find<WizardControl>(form, "wizardControl1");
-                    wizard.SelectedPage = Find<WizardPage>(form, "wizardPage2");
+                    wizard.SelectedPage = Find<WizardPage>(form, "userpage");
                     Find<Control>(form, "brugertb").Text = "chef";
                     Find<Control>(form, "passwordedt").Text = "ny kode";
                     Find<RadioButton>(form, "pwchk").Checked = true;
