@@ -1,6 +1,5 @@
 using System;
 using System.Configuration;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using DataExtensionToolbox;
@@ -20,11 +19,11 @@ namespace DaConfigurator
         /// <summary>
         /// Application start point,  Windows form code
         /// </summary>
-        /// <param name="vargs"></param>
+        /// <param name="args"></param>
         [STAThread]
-        private static void Main(string[] vargs)
+        private static void Main(string[] args)
         {
-            StartUpParams = new Params(vargs);
+            StartUpParams = new Params(args);
             // The backup is made before the settings are loaded and possibly rewritten below.
             SettingsHandler.BackupServerSettings();
             FensaRexSettings = SettingsLoader.GetServerSettings(SettingsHandler.GetSettingsFileName());
@@ -139,7 +138,7 @@ namespace DaConfigurator
 
                 // The shortcut is removed from the all-users desktop, not the current user's.
                 var desktop = Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory);
-                var shortcutFilename = System.IO.Path.Combine(desktop, "Valdafen FensaRex Konfigurator.lnk");
+                var shortcutFilename = Path.Combine(desktop, "Valdafen FensaRex Konfigurator.lnk");
                 if (File.Exists(shortcutFilename)) File.Delete(shortcutFilename);
             }
             catch

@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.IO;
 using PritaRen;
 using KonvUiToolbox;
@@ -22,9 +21,9 @@ namespace DaConfigurator
             {
                 //remove the quotes from the string
                 var serviceExeFilename = registryKey.GetValue("ImagePath")?.ToString()?.Replace("\"", "");
-                return System.IO.Path.Combine(
+                return Path.Combine(
                             //service dir
-                            System.IO.Path.GetDirectoryName(serviceExeFilename) ?? string.Empty,
+                            Path.GetDirectoryName(serviceExeFilename) ?? string.Empty,
                             //Configuration File
                             "FensaRexSettings.xml");
             }
@@ -40,20 +39,19 @@ namespace DaConfigurator
         {
             // If the service is not registered, the settings file beside this tool is backed up
             // instead.
-            var serverFile = GetSettingsFileName() ?? System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory ?? string.Empty, "FensaRexSettings.xml");
-            var source = serverFile;
+            var serverFile = GetSettingsFileName() ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory ?? string.Empty, "FensaRexSettings.xml");
             // The "s" format gives a sortable timestamp down to the second, with ':' characters
             // that file names cannot hold. Two runs in the same second overwrite one backup.
             var backup = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Backup", PathHelper.FixFileName(string.Format("{0:s}{1}", DateTime.Now, "FensaRexSettings.xml"), '_'));
             try
             {
                 //check if the source file exists
-                if (File.Exists(source))
+                if (File.Exists(serverFile))
                 {
                     // Creates the Backup folder when it is missing. This does nothing if it
                     // already exists.
-                    Directory.CreateDirectory(System.IO.Path.GetDirectoryName(backup) ?? string.Empty);
-                    File.Copy(source, backup, true);
+                    Directory.CreateDirectory(Path.GetDirectoryName(backup) ?? string.Empty);
+                    File.Copy(serverFile, backup, true);
 
                 }
             }
