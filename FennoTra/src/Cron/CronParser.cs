@@ -200,15 +200,15 @@ namespace FennoTra.Cron
 
         private static Tuple<int?, int?> GetFromTo(IEnumerable<string> fromTo)
         {
-            var days = fromTo.ToList();
+            var parts = fromTo.ToList();
             // With no '-' in the input, the first and last items are the same string, so an item
             // like "7" gives from = to = 7. The caller always passes either an empty string or a
             // dashed item, though.
-            int? from = int.TryParse(days.FirstOrDefault()?.Split(',').LastOrDefault(), out int dayFrom)
-                ? (int?)dayFrom
+            int? from = int.TryParse(parts.FirstOrDefault()?.Split(',').LastOrDefault(), out int fromValue)
+                ? (int?)fromValue
                 : null;
-            int? to = int.TryParse(days.LastOrDefault()?.Split(',').LastOrDefault(), out int dayTo)
-                ? (int?)dayTo
+            int? to = int.TryParse(parts.LastOrDefault()?.Split(',').LastOrDefault(), out int toValue)
+                ? (int?)toValue
                 : null;
 
             return new Tuple<int?, int?>(from, to);
@@ -269,10 +269,10 @@ namespace FennoTra.Cron
             }
             // A plain day number is cast straight to the enum. A day above the enum's defined
             // values gives an undefined enum member, not an error.
-            if (int.TryParse(dayOfMonthString, out int variable))
-                return (DayOfMonthPeriodicity)variable;
-            if (int.TryParse(dayOfMonthString.Split('/').LastOrDefault(), out variable))
-                return (DayOfMonthPeriodicity)variable;
+            if (int.TryParse(dayOfMonthString, out int dayNumber))
+                return (DayOfMonthPeriodicity)dayNumber;
+            if (int.TryParse(dayOfMonthString.Split('/').LastOrDefault(), out dayNumber))
+                return (DayOfMonthPeriodicity)dayNumber;
             if (dayOfMonthString.Equals("?"))
                 return DayOfMonthPeriodicity.Last;
             
@@ -318,12 +318,12 @@ namespace FennoTra.Cron
             if (dayOfWeekString.Contains('#'))
             {
                 string? weekDayString = dayOfWeekString.Split('#').FirstOrDefault();
-                if (Enum.TryParse(weekDayString, true, out DayOfWeekPeriodicity weekDayLongString))
-                    return new List<DayOfWeekPeriodicity> { weekDayLongString };
+                if (Enum.TryParse(weekDayString, true, out DayOfWeekPeriodicity longNameWeekDay))
+                    return new List<DayOfWeekPeriodicity> { longNameWeekDay };
                 // If no short name matches, the default pair gives the enum's zero value.
-                var weekDayShortString = DayOfWeek.ShortWeekDayNameDictionary.FirstOrDefault(pair =>
+                var shortNamePair = DayOfWeek.ShortWeekDayNameDictionary.FirstOrDefault(pair =>
                     pair.Value.Equals(weekDayString, StringComparison.InvariantCultureIgnoreCase));
-                return new List<DayOfWeekPeriodicity> { weekDayShortString.Key };
+                return new List<DayOfWeekPeriodicity> { shortNamePair.Key };
             }
             
             if (dayOfWeekString.Contains('-'))
@@ -375,9 +375,9 @@ namespace FennoTra.Cron
                 return new Tuple<int, int>(firstInt, secondInt);
             
             // Used when either side of the range is a day name, for example "Tue-Fri".
-            DayOfWeekPeriodicity? FirstLongWeekDayName = DayOfWeek.GetLongWeekDayName(days.FirstOrDefault());
-            DayOfWeekPeriodicity? LastLongWeekDayName = DayOfWeek.GetLongWeekDayName(days.LastOrDefault());
-            if (FirstLongWeekDayName is { } firstDayName && LastLongWeekDayName is { } lastDayName)
+            DayOfWeekPeriodicity? firstLongWeekDayName = DayOfWeek.GetLongWeekDayName(days.FirstOrDefault());
+            DayOfWeekPeriodicity? lastLongWeekDayName = DayOfWeek.GetLongWeekDayName(days.LastOrDefault());
+            if (firstLongWeekDayName is { } firstDayName && lastLongWeekDayName is { } lastDayName)
                 return new Tuple<int, int>((int)firstDayName, (int)lastDayName);
             return null;
         }
@@ -441,8 +441,8 @@ namespace FennoTra.Cron
         {
             if (yearString.Contains("/"))
             {
-                var splitter = yearString.Split('/');
-                return new Tuple<string, string?>(splitter.FirstOrDefault() ?? "*", splitter.LastOrDefault());
+                var parts = yearString.Split('/');
+                return new Tuple<string, string?>(parts.FirstOrDefault() ?? "*", parts.LastOrDefault());
             }
             return new Tuple<string, string?>(yearString, null);
         }

@@ -151,7 +151,7 @@ namespace FennoTra.Cron
         {
             // The checks are in priority order: the first field containing '/' decides the type.
             // Weekly needs a weekday and a month of "0", "?" or "*".
-            var match = CronUtility.Regex.Match(cron);
+            var match = Regex.Match(cron);
             if (!match.Success)
                 return null;
             var minuteString = match.Groups["Minute"].Value;
