@@ -8,7 +8,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTab;
 using Microsoft.Extensions.Logging;
-using Newtonsoft.Json;
 using PritaRen;
 using FennoTra.Cron;
 using KonvToolboxWin;
@@ -47,23 +46,23 @@ namespace FennoTra
             MonthsOfYearComboBox.Properties.Items.AddRange(monthOfYears.ToArray());
 
             WeeksCheckedListBox.Items.Clear();
-            var weeks = DayOfWeek.GetSpecificDayOfWeekList()
+            var weekDays = DayOfWeek.GetSpecificDayOfWeekList()
                 .Select(periodicity => new CheckedListBoxItem(value: (int)periodicity, description: periodicity.GetDisplayValue()));
-            WeeksCheckedListBox.Items.AddRange(weeks.ToArray());
+            WeeksCheckedListBox.Items.AddRange(weekDays.ToArray());
 
             WeeklyPeriodicityMonthComboBox.Properties.Items.Clear();
             WeeklyPeriodicityYearComboBox.Properties.Items.Clear();
-            var days = DayOfWeek.GetDayOfWeekList().Select(periodicity => periodicity.GetDisplayValue());
-            WeeklyPeriodicityMonthComboBox.Properties.Items.AddRange(days);
-            WeeklyPeriodicityYearComboBox.Properties.Items.AddRange(days);
+            var dayOfWeekNames = DayOfWeek.GetDayOfWeekList().Select(periodicity => periodicity.GetDisplayValue());
+            WeeklyPeriodicityMonthComboBox.Properties.Items.AddRange(dayOfWeekNames);
+            WeeklyPeriodicityYearComboBox.Properties.Items.AddRange(dayOfWeekNames);
             WeeklyPeriodicityMonthComboBox.EditValue = DayOfWeek.GetName(DayOfWeekPeriodicity.Day);
             WeeklyPeriodicityYearComboBox.EditValue = DayOfWeek.GetName(DayOfWeekPeriodicity.Day);
 
             MonthlyPeriodicityMonthComboBox.Properties.Items.Clear();
             MonthlyPeriodicityYearComboBox.Properties.Items.Clear();
-            var months = DayOfMonth.GetDayOfMonthNames();
-            MonthlyPeriodicityMonthComboBox.Properties.Items.AddRange(months);
-            MonthlyPeriodicityYearComboBox.Properties.Items.AddRange(months);
+            var dayOfMonthNames = DayOfMonth.GetDayOfMonthNames();
+            MonthlyPeriodicityMonthComboBox.Properties.Items.AddRange(dayOfMonthNames);
+            MonthlyPeriodicityYearComboBox.Properties.Items.AddRange(dayOfMonthNames);
             MonthlyPeriodicityMonthComboBox.EditValue = DayOfMonth.GetDayOfMonthName(DayOfMonthPeriodicity.First);
             MonthlyPeriodicityYearComboBox.EditValue = DayOfMonth.GetDayOfMonthName(DayOfMonthPeriodicity.First);
 
@@ -131,13 +130,13 @@ namespace FennoTra
             RefreshCron();
         }
 
-        private void Input_KeyPress(object sender, KeyEventArgs e)
+        private void Input_KeyUp(object sender, KeyEventArgs e)
         {
             (sender as NumericUpDown)?.Validate();
             RefreshCron();
         }
 
-        private void ItemCheck(object sender, DevExpress.XtraEditors.Controls.ItemCheckEventArgs e)
+        private void WeeksCheckedListBox_ItemCheck(object sender, DevExpress.XtraEditors.Controls.ItemCheckEventArgs e)
         {
             RefreshCron();
         }
@@ -158,7 +157,7 @@ namespace FennoTra
             UserPasteCron(e.ClipboardText);
         }
 
-        private void OutputTextEdit_EditValueChanged(object sender, EventArgs e)
+        private void OutputTextBox_TextChanged(object sender, EventArgs e)
         {
             // While the user is typing in the output box the description is not refreshed on every
             // keystroke; it is refreshed on Leave instead.
@@ -168,20 +167,20 @@ namespace FennoTra
             }
         }
 
-        private void OutputTextEdit_Leave(object sender, EventArgs e)
+        private void OutputTextBox_Leave(object sender, EventArgs e)
         {
             ChangeHumanReadable();
         }
 
-        private void UserPasteCron(string eClipboardText)
+        private void UserPasteCron(string clipboardText)
         {
-            var cronType = CronUtility.GetTypeFromCron(eClipboardText);
+            var cronType = CronUtility.GetTypeFromCron(clipboardText);
             var page = GetCronTabFromCron(cronType);
 
             // The controls are loaded from the pasted text, the same text the tab is chosen from.
-            LoadExistingCron(eClipboardText, cronType);
+            LoadExistingCron(clipboardText, cronType);
             FrequenceTabControl.SelectedTabPage = page;
-            OutputTextBox.Text = eClipboardText;
+            OutputTextBox.Text = clipboardText;
             ChangeHumanReadable();
         }
 
@@ -273,12 +272,12 @@ namespace FennoTra
             if ((cronObject.RepeatingMonth?.Contains(",") ?? false) || cronType == CronType.Yearly)
             {
                 // Entries that are not numbers map to -1, which matches no month item.
-                var numbers =
+                var months =
                     cronObject.RepeatingMonth.Split(',').Select(s =>
                         int.TryParse(s, out var i) ? (MonthOfYearPeriodicity)i : (MonthOfYearPeriodicity)(-1));
                 foreach (var item in MonthsOfYearComboBox.Properties.Items.ToList())
                 {
-                    if (numbers.Contains((MonthOfYearPeriodicity)item.Value))
+                    if (months.Contains((MonthOfYearPeriodicity)item.Value))
                     {
                         item.CheckState = CheckState.Checked;
                     }
@@ -314,14 +313,14 @@ namespace FennoTra
             {
                 // Monthly and Yearly use only the first day in the list; Weekly checks every
                 // matching day.
-                var dayNames = cronObject.DayOfWeeks.ToList();
+                var weekDays = cronObject.DayOfWeeks.ToList();
 
                 switch (cronType)
                 {
                     case CronType.Weekly:
                         foreach (var item in WeeksCheckedListBox.Items.ToList())
                         {
-                            if (dayNames.Contains((DayOfWeekPeriodicity)item.Value))
+                            if (weekDays.Contains((DayOfWeekPeriodicity)item.Value))
                             {
                                 item.CheckState = CheckState.Checked;
                             }
@@ -330,11 +329,11 @@ namespace FennoTra
                         break;
                     case CronType.Monthly:
                         WeeklyPeriodicityMonthComboBox.EditValue =
-                            DayOfWeek.GetName(dayNames.FirstOrDefault());
+                            DayOfWeek.GetName(weekDays.FirstOrDefault());
                         break;
                     case CronType.Yearly:
                         WeeklyPeriodicityYearComboBox.EditValue =
-                            DayOfWeek.GetName(dayNames.FirstOrDefault());
+                            DayOfWeek.GetName(weekDays.FirstOrDefault());
                         break;
                 }
             }
@@ -539,7 +538,7 @@ namespace FennoTra
 
             // Names the helper returns blank are skipped, so a list of only such days would still
             // hit Aggregate; a non-empty list is guaranteed by the check above.
-            return weekDays.Select(days => days.GetShortWeekDayName()).TakeNotNull().Aggregate((current, next) =>
+            return weekDays.Select(day => day.GetShortWeekDayName()).TakeNotNull().Aggregate((current, next) =>
                 string.IsNullOrWhiteSpace(next) ? current : current + "," + next);
         }
 
@@ -582,11 +581,11 @@ namespace FennoTra
             switch (dayOfWeekPeriodicity)
             {
                 case DayOfWeekPeriodicity.Day:
-                    return (int)dayOfMonthPeriodicity == 0
+                    return dayOfMonthPeriodicity == DayOfMonthPeriodicity.Last
                         ? "L"
                         : ((int)dayOfMonthPeriodicity).ToString();
                 case DayOfWeekPeriodicity.WorkDay:
-                    return (int)dayOfMonthPeriodicity == 0
+                    return dayOfMonthPeriodicity == DayOfMonthPeriodicity.Last
                         ? "LW"
                         : $"{(int)dayOfMonthPeriodicity}W";
                 default:
@@ -607,7 +606,7 @@ namespace FennoTra
                 return "?";
             }
 
-            if ((int)dayOfMonthPeriodicity == 0)
+            if (dayOfMonthPeriodicity == DayOfMonthPeriodicity.Last)
             {
                 // The +1 shifts the zero-based enum value into the numbering this field uses.
                 return $"{(int)dayOfWeekPeriodicity + 1}L";
@@ -983,7 +982,7 @@ namespace FennoTra
                 0
             });
             this.MinutesNumericUpDown.ValueChanged += new System.EventHandler(this.ValueChangedRefreshCron);
-            this.MinutesNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Input_KeyPress);
+            this.MinutesNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Input_KeyUp);
             // 
             // layoutControlGroup1
             // 
@@ -1069,7 +1068,7 @@ namespace FennoTra
                 0
             });
             this.HoursNumericUpDown.ValueChanged += new System.EventHandler(this.ValueChangedRefreshCron);
-            this.HoursNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Input_KeyPress);
+            this.HoursNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Input_KeyUp);
             // 
             // layoutControlGroup2
             // 
@@ -1210,7 +1209,7 @@ namespace FennoTra
                 0
             });
             this.DaysNumericUpDown.ValueChanged += new System.EventHandler(this.ValueChangedRefreshCron);
-            this.DaysNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Input_KeyPress);
+            this.DaysNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Input_KeyUp);
             // 
             // layoutControlGroup3
             // 
@@ -1328,7 +1327,7 @@ namespace FennoTra
             this.WeeksCheckedListBox.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
             this.WeeksCheckedListBox.StyleController = this.layoutControl1;
             this.WeeksCheckedListBox.ItemCheck +=
-                new DevExpress.XtraEditors.Controls.ItemCheckEventHandler(this.ItemCheck);
+                new DevExpress.XtraEditors.Controls.ItemCheckEventHandler(this.WeeksCheckedListBox_ItemCheck);
             // 
             // layoutControlGroup4
             // 
@@ -1432,7 +1431,7 @@ namespace FennoTra
             });
             this.MonthlyIntervalMonthNumericUpDown.ValueChanged +=
                 new System.EventHandler(this.ValueChangedRefreshCron);
-            this.MonthlyIntervalMonthNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Input_KeyPress);
+            this.MonthlyIntervalMonthNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Input_KeyUp);
             // 
             // EndMonthDateEdit
             // 
@@ -1712,7 +1711,7 @@ namespace FennoTra
                 0
             });
             this.YearRepeatNumericUpDown.ValueChanged += new System.EventHandler(this.ValueChangedRefreshCron);
-            this.YearRepeatNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Input_KeyPress);
+            this.YearRepeatNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.Input_KeyUp);
             // 
             // MonthsOfYearComboBox
             // 
@@ -2014,8 +2013,8 @@ namespace FennoTra
             resources.ApplyResources(this.OutputTextBox, "OutputTextBox");
             this.OutputTextBox.Name = "OutputTextBox";
             this.OutputTextBox.Pasted += new System.EventHandler<DevExpressClipboardEventArgs>(this.OutputTextBox_Pasted);
-            this.OutputTextBox.TextChanged += new System.EventHandler(this.OutputTextEdit_EditValueChanged);
-            this.OutputTextBox.Leave += new System.EventHandler(this.OutputTextEdit_Leave);
+            this.OutputTextBox.TextChanged += new System.EventHandler(this.OutputTextBox_TextChanged);
+            this.OutputTextBox.Leave += new System.EventHandler(this.OutputTextBox_Leave);
             // 
             // InputTextEdit
             // 
