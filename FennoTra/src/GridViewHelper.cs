@@ -3,16 +3,12 @@ using System.Linq;
 
 namespace FennoTra
 {
-    using System.ComponentModel.Design;
-
     using DevExpress.Data;
     using DevExpress.Utils.Extensions;
     using DevExpress.Utils.Menu;
-    using DevExpress.XtraGrid;
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Menu;
     using DevExpress.XtraGrid.Views.Grid;
-    using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
     public class GridViewHelperSettings
     {
@@ -84,11 +80,11 @@ namespace FennoTra
                 gridView.OptionsClipboard.AllowCopy = DevExpress.Utils.DefaultBoolean.True;
                 // The handler is static, so calling this method twice on one view adds the
                 // "Kopier" item twice to each cell menu.
-                gridView.PopupMenuShowing += GridView1_PopupMenuShowing;
+                gridView.PopupMenuShowing += GridView_PopupMenuShowing;
             }
         }
 
-        private static void GridView1_PopupMenuShowing(object sender, PopupMenuShowingEventArgs e)
+        private static void GridView_PopupMenuShowing(object sender, PopupMenuShowingEventArgs e)
         {
             if (e.HitInfo.InRowCell)
             {

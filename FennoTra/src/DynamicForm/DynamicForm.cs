@@ -163,15 +163,15 @@ namespace FennoTra.DynamicForm
         {
             // Enumerates a snapshot. A member name that is not a public property of TClass yields
             // a null key.
-            var enumerator = new List<KeyValuePair<Expression<Func<TClass, object>>, Control>>();
+            var pairs = new List<KeyValuePair<Expression<Func<TClass, object>>, Control>>();
             _controls.ForEach(pair =>
             {
                 var property = typeof(TClass).GetProperty(pair.Key.Name);
                 var expression = property == null ? null : ExpressionHelper.GetExpression<TClass, object>(property);
                 var keyValuePair = new KeyValuePair<Expression<Func<TClass, object>>, Control>(expression, pair.Value);
-                enumerator.Add(keyValuePair);
+                pairs.Add(keyValuePair);
             });
-            return enumerator.GetEnumerator();
+            return pairs.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -226,7 +226,7 @@ namespace FennoTra.DynamicForm
                                     ?.Name ?? propertyInfo.Name;
 
                 // A leading asterisk marks a required field.
-                var label = new LabelControl { Text = (attribute.Optional ? "" : "*") + labelText, ImageAlignToText = DevExpress.XtraEditors.ImageAlignToText.LeftCenter };
+                var label = new LabelControl { Text = (attribute.Optional ? "" : "*") + labelText, ImageAlignToText = ImageAlignToText.LeftCenter };
 
                 Control control = null;
                 switch (attribute.ControlType)
